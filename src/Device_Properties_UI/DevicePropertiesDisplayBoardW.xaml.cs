@@ -1,0 +1,12 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace LORRIRIA.Device_Properties_UI
+{
+    /// <summary>
+    /// Interaction logic for DevicePropertiesDisplayBoardW.xaml
+    /// </summary>
+    public partial class DevicePropertiesDisplayBoardW : UserControl
+    {
+    }
+}

@@ -1,0 +1,48 @@
+using System.Windows;
+
+namespace LORRIRIA.Printing
+{
+    /// <summary>
+    /// Interaction logic for PrintMarginInputDialog.xaml
+    /// </summary>
+    public partial class PrintMarginInputDialog : Window
+    {
+        private string _unitText;
+        private Thickness _marginResult;
+
+        public string UnitText
+        {
+            get { return _unitText; }
+            private set { _unitText = value; }
+        }
+
+        public Thickness MarginResult
+        {
+            get { return _marginResult; }
+            private set { _marginResult = value; }
+        }
+
+        private void Button_Click(object sender, RoutedEventArgs e)
+        {
+            // An empty box counts as 0, and each value is converted back from display units.
+            double t = DisplayUnitConverter.ConvertBack((TopBox.Value ?? 0));
+            double b = DisplayUnitConverter.ConvertBack((BottomBox.Value ?? 0));
+            double l = DisplayUnitConverter.ConvertBack((LeftBox.Value ?? 0));
+            double r = DisplayUnitConverter.ConvertBack((RightBox.Value ?? 0));
+
+            // Thickness takes left, top, right, bottom, which is not the order the values are read
+            // in.
+            MarginResult = new Thickness(l, t, r, b);
+
+            DialogResult = true;
+        }
+
+        private void Button_Click_1(object sender, RoutedEventArgs e)
+        {
+            DialogResult = false;
+            // Cancel leaves a zero margin, so callers need DialogResult to tell it apart from a
+            // real zero entry.
+            MarginResult = new Thickness();
+        }
+    }
+}

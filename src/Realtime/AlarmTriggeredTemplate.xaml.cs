@@ -1,0 +1,9 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace LORRIRIA.Realtime
+{
+    public partial class AlarmTriggeredTemplate : UserControl
+    {
+    }
+}

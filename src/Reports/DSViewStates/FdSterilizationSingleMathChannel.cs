@@ -1,0 +1,28 @@
+using System;
+using MT.Common.Controls.Chart;
+using MT.Common.OperationSystem;
+
+
+namespace LORRIRIA.Reports.DSViewStates
+{
+    /// <summary>
+    /// Dry-heat lethality channel; its constants differ from the heat channel only in reference
+    /// temperature and z-value, so both share the base class logic.
+    /// </summary>
+    [Serializable]
+    public class FdSterilizationSingleMathChannel : SterilizationSingleMathChannel
+    { 
+        protected override void SetTitle()
+        {
+            Title = "Fd";
+        }
+
+        protected override void InitializeSterilizationValues()
+        {
+            this.Tmin = 100;
+            this.Tref = 250;
+            this.Z = 46.4;
+            this.trefSeconds = 60;
+        }
+    }
+}

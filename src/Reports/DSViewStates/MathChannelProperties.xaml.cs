@@ -1,0 +1,16 @@
+using LORRIRIA.Reports.MathChannels;
+using System.Windows;
+
+namespace LORRIRIA.Reports.DSViewStates
+{
+    public partial class MathChannelProperties
+    {
+        /// <summary>
+        /// Closes only; nothing is applied or reverted here.
+        /// </summary>
+        private void Button_Click(object sender, RoutedEventArgs e)
+        {
+            Close();
+        }
+    }
+}

@@ -1,0 +1,22 @@
+namespace LORRIRIA.Reports.DSViewStates
+{
+    /// <summary>
+    /// Listeners cannot replace the point list or the flag, because both setters are private.
+    /// </summary>
+    public class ViewPointsChangedEventArgs : System.EventArgs
+    {
+        private System.Collections.Generic.IList<DBox> _AddedPoints;
+        public System.Collections.Generic.IList<DBox> AddedPoints
+        {
+            get { return this._AddedPoints; }
+            private set { this._AddedPoints = value; }
+        }
+
+        private bool _PointsAdded;
+        public bool PointsAdded
+        {
+            get { return this._PointsAdded; }
+            private set { this._PointsAdded = value; }
+        }
+    }
+}

@@ -1,0 +1,97 @@
+using MTCommon;
+using LORRIRIA.Database;
+using LORRIRIA.Helper_Classes;
+using LORRIRIA.Reports.DSViewStates;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.ComponentModel;
+using System.Linq;
+
+namespace LORRIRIA.Reports
+{
+    public abstract class ObservableChildrenBase : NotifyPropertyChangedBase
+    {
+        protected abstract void OnChildrenPropertyChanged(object sender, PropertyChangedEventArgs e);
+
+        private DataViewChildrenCollection _children;
+        public DataViewChildrenCollection Children => _children;
+
+        void Children_pPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            OnChildrenPropertyChanged(sender, e);
+        }
+
+        void Children_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            List<ViewStateBase> addedViews;
+            if (e.NewItems != null)
+            {
+                addedViews = e.NewItems.Cast<ViewStateBase>().ToList();
+
+                foreach (var item in addedViews)
+                {
+                    item.PropertyChanged += View_PropertyChanged;
+                }
+
+                if (addedViews.Count > 0)
+                {
+                    OnViewStateAdded(addedViews);
+                }
+            }
+
+            if (e.OldItems != null)
+            {
+                addedViews = e.OldItems.Cast<ViewStateBase>().ToList();
+
+                foreach (var item in addedViews)
+                {
+                    item.PropertyChanged -= View_PropertyChanged;
+                }
+
+                if (addedViews.Count > 0)
+                {
+                    OnViewStateRemoved(addedViews);
+                }
+            }
+        }
+
+        void OnViewStateAdded(IList<ViewStateBase> addedViews)
+        {
+            ViewStateAdded(addedViews);
+        }
+
+        void OnViewStateRemoved(IList<ViewStateBase> removedViews)
+        {
+            ViewStateRemoved(removedViews);
+
+            // Check all math channels
+            foreach (var view in removedViews.OfType<DatasetViewState>())
+            {
+                foreach (var mathChannel in Children.OfType<ViewStateMathChannel>())
+                {
+                    if (mathChannel.HasDataset(view.Dataset, view.ChannelIndex))
+                    {
+                        mathChannel.RemoveDataset(view.Dataset, view.ChannelIndex);
+                    }
+                }
+            }
+        }
+
+        protected virtual void ViewStateAdded(IList<ViewStateBase> addedViews) { }
+
+        protected virtual void ViewStateRemoved(IList<ViewStateBase> removedViews) { }
+
+        void View_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            var view = (ViewStateBase)sender;
+            OnViewPropertyChanged(view, e);
+        }
+
+        protected virtual void OnViewPropertyChanged(ViewStateBase view, PropertyChangedEventArgs args) { }
+
+        public object GetUndoRoot()
+        {
+            return this;
+        }
+    }
+}

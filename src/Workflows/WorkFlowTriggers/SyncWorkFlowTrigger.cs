@@ -1,0 +1,29 @@
+using System.Linq;
+using VelleNix;
+
+namespace LORRIRIA.Workflows.WorkFlowTriggers
+{
+    public abstract class SyncWorkFlowTrigger : WorkFlowTrigger
+    {
+        /// <summary>
+        /// Tests the specified d.
+        /// </summary>
+        /// <param name="d">The d.</param>
+        /// <returns></returns>
+        protected abstract bool Test(VelleNix.Device d);
+
+        /// <summary>
+        /// Tests this instance.
+        /// </summary>
+        public TriggerExecutionResult Test()
+        {
+
+            // Target must be set. ToArray takes one snapshot of the matching connected devices, so
+            // Test runs once per device.
+            var temp = this.Target.GetTargets().Where(val => this.Test(val)).ToArray();
+            
+            return new TriggerExecutionResult(this,temp);
+        }
+
+    }
+}
