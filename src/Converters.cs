@@ -1,4 +1,4 @@
-using VelleNix.Device;
+using static VelleNix.Device;
 using System;
 using System.Globalization;
 using System.Windows;
@@ -54,6 +54,11 @@ namespace LORRIRIA
 
             return Visibility.Visible;
         }
+
+        public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+            throw new NotSupportedException();
+        }
     }
 
     /// <summary>
@@ -103,6 +108,11 @@ namespace LORRIRIA
             }
 
             return Visibility.Collapsed;
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+            throw new NotSupportedException();
         }
     }
 }

@@ -1,4 +1,4 @@
-using VelleNix.Device;
+using static VelleNix.Device;
 using VelleNix.Units;
 using Microsoft.Win32;
 using LORRIRIA;

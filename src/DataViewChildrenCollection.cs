@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using VelleNix.Device;
+using static VelleNix.Device;
 using VelleNix.Device.Readings;
 using VelleNix.Units;
 using Serialization = System.Runtime.Serialization;

@@ -83,5 +83,10 @@ namespace LORRIRIA
 
             return readingsDescription;
         }
+
+        public object[] ConvertBack(object value, Type[] targetTypes, object parameter, System.Globalization.CultureInfo culture)
+        {
+            throw new NotSupportedException();
+        }
     }
 }

@@ -45,5 +45,10 @@ namespace LORRIRIA
             // The date is formatted as stored, with no conversion to local time.
             return calDate.ToString(Helpers.GetShortDateFormat());
         }
+
+        public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+            throw new NotSupportedException();
+        }
     }
 }

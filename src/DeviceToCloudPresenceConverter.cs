@@ -19,5 +19,10 @@ namespace LORRIRIA
 
             return DeviceCloudStatus.IsCloudEnabled((Device) values[0]);
         }
+
+        public object[] ConvertBack(object value, Type[] targetTypes, object parameter, System.Globalization.CultureInfo culture)
+        {
+            throw new NotSupportedException();
+        }
     }
 }

@@ -44,5 +44,10 @@ namespace LORRIRIA
             // gives 15 March 2021, and 29 February rolls back to 28 February.
             return calDate.AddYears(1).ToString(Helpers.GetShortDateFormat());
         }
+
+        public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+            throw new NotSupportedException();
+        }
     }
 }

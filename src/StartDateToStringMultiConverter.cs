@@ -88,5 +88,10 @@ namespace LORRIRIA
             // Appends the system zone abbreviation, not one derived from the value's own Kind.
             return dateTime.ToString(Helpers.GetDateTimeFormat()) + " " + MTTimeZone.GetSystemTimezoneAbbreviation();
         }
+
+        public object[] ConvertBack(object value, Type[] targetTypes, object parameter, System.Globalization.CultureInfo culture)
+        {
+            throw new NotSupportedException();
+        }
     }
 }

@@ -48,5 +48,10 @@ namespace LORRIRIA
             }
             return unitForMeasurement.Label;
         }
+
+        public object[] ConvertBack(object value, Type[] targetTypes, object parameter, System.Globalization.CultureInfo culture)
+        {
+            throw new NotSupportedException();
+        }
     }
 }

@@ -33,5 +33,10 @@ namespace LORRIRIA{
             }
             return opacity;
         }
+
+        public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+            throw new NotSupportedException();
+        }
     }
 }

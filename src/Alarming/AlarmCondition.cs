@@ -1,5 +1,5 @@
 using VelleNix.Channels;
-using VelleNix.Device;
+using static VelleNix.Device;
 using VelleNix.Units;
 using MTCommon;
 using MTCommon.Extensions;

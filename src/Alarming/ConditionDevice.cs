@@ -1,4 +1,4 @@
-using VelleNix.Device;
+using static VelleNix.Device;
 using MTCommon;
 using LORRIRIA.Properties;
 

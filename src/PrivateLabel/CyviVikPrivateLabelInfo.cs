@@ -1,4 +1,4 @@
-using VelleNix.Device;
+using static VelleNix.Device;
 using LORRIRIA.PrivateLabel;
 using System.Collections;
 using System.Collections.Generic;

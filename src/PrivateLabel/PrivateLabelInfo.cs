@@ -1,4 +1,4 @@
-using VelleNix.Device;
+using static VelleNix.Device;
 using MTCommon.Extensions;
 using LORRIRIA.Properties;
 using System;

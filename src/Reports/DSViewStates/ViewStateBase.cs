@@ -6,7 +6,7 @@ using System.Linq;
 using System.Runtime.Serialization;
 using VelleNix;
 using VelleNix.Channels;
-using VelleNix.Device;
+using static VelleNix.Device;
 using VelleNix.Units;
 using MTCommon;
 using LORRIRIA.Reports.Alarms;

@@ -7,7 +7,7 @@ using System.Text;
 using Microsoft.Research.DynamicDataDisplay;
 using Microsoft.Research.DynamicDataDisplay.DataSources;
 using Microsoft.Research.DynamicDataDisplay.PointMarkers;
-using VelleNix.Device;
+using static VelleNix.Device;
 using VelleNix.Units;
 using VelleNix.Channels;
 using System.Runtime.Serialization;

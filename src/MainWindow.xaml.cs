@@ -1,0 +1,27 @@
+using System;
+using System.Windows;
+
+namespace LORRIRIA
+{
+    public partial class MainWindow : Window
+    {
+        private static MainWindow _current;
+
+        public MainWindow()
+        {
+            InitializeComponent();
+            _current = this;
+        }
+
+        /// <summary>
+        /// Shows a message in the main window's status line, from any thread.
+        /// </summary>
+        public static void WriteStatus(string status)
+        {
+            var window = _current;
+            if (window == null)
+                return;
+            window.Dispatcher.BeginInvoke(new Action(() => window.statusText.Text = status));
+        }
+    }
+}
