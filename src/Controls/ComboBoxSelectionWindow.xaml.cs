@@ -9,6 +9,14 @@ namespace LORRIRIA.Controls
     /// </summary>
     public partial class ComboBoxSelectionWindow : Window
     {
+        public ComboBoxSelectionWindow(System.Collections.IEnumerable options, string windowCaption, string caption)
+        {
+            InitializeComponent();
+            Title = windowCaption;
+            Caption.Text = caption;
+            ComboBox.ItemsSource = options;
+        }
+
         /// <summary>
         /// Returns null both when the window closes without OK and when OK is pressed with nothing
         /// selected, so callers cannot tell the two apart.

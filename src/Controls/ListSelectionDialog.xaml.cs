@@ -10,6 +10,18 @@ namespace LORRIRIA.Controls
     /// </summary>
     public partial class ListSelectionDialog : Window
     {
+        public ListSelectionDialog(IEnumerable items, string title) : this(items, title, false)
+        {
+        }
+
+        public ListSelectionDialog(IEnumerable items, string title, bool multiSelect)
+        {
+            InitializeComponent();
+            Title = title;
+            list.ItemsSource = items;
+            list.SelectionMode = multiSelect ? SelectionMode.Extended : SelectionMode.Single;
+        }
+
         /// <summary>
         /// The selected item
         /// </summary>

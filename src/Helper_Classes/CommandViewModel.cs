@@ -38,6 +38,20 @@ namespace LORRIRIA.Helper_Classes
             _ChildCommands = new ObservableCollection<CommandViewModel>(children);
         }
 
+        public CommandViewModel(ICommand command, string name)
+        {
+            Command = command;
+            Name = name;
+        }
+
+        /// <summary>
+        /// A command that is run with the given parameter, such as the report it acts on.
+        /// </summary>
+        public CommandViewModel(ICommand command, string name, object parameter) : this(command, name)
+        {
+            Parameter = parameter;
+        }
+
         public CommandViewModel(ICommand command, string name, bool isVisible)
         {
             Command = command;

@@ -7,6 +7,11 @@ namespace LORRIRIA.Helper_Classes
 {
     public class CommandsViewModel : NotifyPropertyChangedBase
     {
+        public CommandsViewModel(params CommandViewModel[] commands)
+        {
+            CommandList = new Collection<CommandViewModel>(commands);
+        }
+
         #region Properties
 
         private string _Name;

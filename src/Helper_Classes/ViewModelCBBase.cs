@@ -15,6 +15,12 @@ namespace LORRIRIA.Helper_Classes
 
         #endregion
 
+        protected ViewModelCBBase()
+        {
+            CommandBindings = new CommandBindingCollection();
+            InitializeCommandBindings();
+        }
+
         #region Protected Methods
 
         /// <summary>

@@ -15,6 +15,12 @@ namespace LORRIRIA.Helper_Classes
 
         #endregion
 
+        protected ViewModelViewServiceBase( ViewService viewService )
+        {
+            ViewService = viewService;
+            CloseCommand = new RelayCommand( DoClose );
+        }
+
         #region Public Properties
 
         /// <summary>

@@ -1,0 +1,67 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using LORRIRIA.Helper_Classes;
+using LORRIRIA.Properties;
+
+namespace LORRIRIA
+{
+    /// <summary>
+    /// The program's preferences. Each value is kept in one file in the preferences folder and is
+    /// written back whenever a value is assigned.
+    /// </summary>
+    public static class Preferences
+    {
+        private static Dictionary<string, object> _values;
+
+        /// <summary>
+        /// The folder the user's preferences are kept in; the application data folder until the
+        /// settings name another.
+        /// </summary>
+        public static string PrefDir
+        {
+            get
+            {
+                string dir = Settings.Default.PrefDir;
+                return string.IsNullOrEmpty(dir)
+                    ? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "LORRIRIA")
+                    : dir;
+            }
+        }
+
+        private static string FilePath
+        {
+            get { return Path.Combine(PrefDir, "Preferences", "Preferences.dat"); }
+        }
+
+        private static Dictionary<string, object> Values
+        {
+            get
+            {
+                if (_values == null)
+                    _values = File.Exists(FilePath)
+                        ? (Dictionary<string, object>)SerializerHelper.DeserializePreferencesFile(FilePath, true)
+                        : new Dictionary<string, object>();
+                return _values;
+            }
+        }
+
+        /// <summary>
+        /// The stored value, or a new default that is stored from then on.
+        /// </summary>
+        private static T Get<T>(string name, Func<T> createDefault)
+        {
+            object value;
+            if (!Values.TryGetValue(name, out value) || !(value is T))
+                Values[name] = value = createDefault();
+            return (T)value;
+        }
+
+        private static void Set(string name, object value)
+        {
+            Values[name] = value;
+            Directory.CreateDirectory(Path.GetDirectoryName(FilePath));
+            SerializerHelper.SerializePreferencesFile(FilePath, Values, true);
+        }
+    }
+}
