@@ -23,5 +23,14 @@ namespace LORRIRIA
                 return;
             window.Dispatcher.BeginInvoke(new Action(() => window.statusText.Text = status));
         }
+
+        /// <summary>
+        /// Adds an error to the main window's log.
+        /// </summary>
+        public void AppendLogError(MTError error)
+        {
+            lstLog.Items.Add(error);
+            lstLog.ScrollIntoView(error);
+        }
     }
 }
