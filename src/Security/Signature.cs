@@ -26,6 +26,20 @@ namespace LORRIRIA.Security
 
         #region Constructor
 
+        /// <summary>
+        /// Signs now for the given user, with the meaning given and whether the changes are accepted.
+        /// </summary>
+        internal Signature(User user, string comment, bool changesAccepted)
+        {
+            UserName = user.Username;
+            FirstName = user.FirstName;
+            LastName = user.LastName;
+            UserID = user.UserID;
+            Comment = comment;
+            ChangesAccepted = changesAccepted;
+            SignTime = DateTime.Now;
+        }
+
         #region Special serialization constructor
         /// <summary>
         /// Initializes a new instance of the Signature class.

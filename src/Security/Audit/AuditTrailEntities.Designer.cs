@@ -10,6 +10,18 @@ namespace LORRIRIA.Security.Audit
         private ObjectSet<Property> _Properties;
 
         /// <summary>
+        /// Opens the audit store named by the "AuditTrailEntities" connection string of the
+        /// application configuration.
+        /// </summary>
+        public AuditTrailEntities() : base("name=AuditTrailEntities", "AuditTrailEntities")
+        {
+        }
+
+        public AuditTrailEntities(EntityConnection connection) : base(connection, "AuditTrailEntities")
+        {
+        }
+
+        /// <summary>
         /// Deprecated Method for adding a new object to the AuditTrailEntries EntitySet. Consider using the .Add method of the associated ObjectSet&lt;T&gt; property instead.
         /// </summary>
         public void AddToAuditTrailEntries(AuditTrailEntry auditTrailEntry)
