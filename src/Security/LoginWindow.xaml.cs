@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using LORRIRIA.Properties;
 using System.Data.Objects;
-using LORRIRIA.Security.Legacy;
 using System.Data.Objects.DataClasses;
 
 namespace LORRIRIA.Security
@@ -42,7 +41,7 @@ namespace LORRIRIA.Security
                 }
                 
                 // call login success event so software will unlock
-                LoginSuccessful(this, EventArgs.Empty);
+                LoginSuccessful?.Invoke(this, EventArgs.Empty);
                 Close();
                 return;
             }
@@ -119,7 +118,7 @@ namespace LORRIRIA.Security
                     Secure.WriteToAuditTrail(AuditTrailRes.LoggedIn);
 
                     // login success event so software will unlock
-                    this.LoginSuccessful(this, EventArgs.Empty);
+                    this.LoginSuccessful?.Invoke(this, EventArgs.Empty);
                     Close();
 
                     break;
