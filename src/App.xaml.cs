@@ -1,5 +1,6 @@
 using System.Windows;
 using LORRIRIA.Helper_Classes;
+using LORRIRIA.Security;
 
 namespace LORRIRIA
 {
@@ -15,6 +16,21 @@ namespace LORRIRIA
             base.OnStartup(e);
             UITaskFactoryHelper.Initialize();
 
+            // With security on, the main window opens only after a log-in; closing the log-in
+            // window instead ends the program.
+            if (Secure.IsEnabled)
+            {
+                var login = new LoginWindow();
+                login.LoginSuccessful += (sender, args) => ShowPrimaryWindow();
+                MainWindow = login;
+                login.Show();
+                return;
+            }
+            ShowPrimaryWindow();
+        }
+
+        private void ShowPrimaryWindow()
+        {
             PrimaryWindow = new MainWindow();
             MainWindow = PrimaryWindow;
             PrimaryWindow.Show();
