@@ -8,6 +8,11 @@ namespace LORRIRIA
     /// </summary>
     public partial class AlarmAcknowledgementWindow : MTControls.IconlessWindow
     {
+        public AlarmAcknowledgementWindow()
+        {
+            InitializeComponent();
+        }
+
         /// <summary>
         /// Setting DialogResult closes the window and makes ShowDialog return true.
         /// </summary>

@@ -10,6 +10,12 @@ namespace LORRIRIA
     /// </summary>
     public partial class RealtimeAlarmLogWindow : IconlessWindow
     {
+        public RealtimeAlarmLogWindow()
+        {
+            InitializeComponent();
+            DataContext = RealtimeAlarming.AlarmLog;
+        }
+
         private void CloseCommandHandler(object sender, ExecutedRoutedEventArgs e)
         {
             ProcessClose();

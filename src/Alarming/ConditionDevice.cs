@@ -1,3 +1,4 @@
+using VelleNix;
 using static VelleNix.Device;
 using MTCommon;
 using LORRIRIA.Properties;

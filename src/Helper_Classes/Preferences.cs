@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.IO;
+using LORRIRIA.Alarming;
 using LORRIRIA.Helper_Classes;
 using LORRIRIA.Properties;
 
@@ -27,6 +29,21 @@ namespace LORRIRIA
                     ? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "LORRIRIA")
                     : dir;
             }
+        }
+
+        public static ObservableCollection<AlarmAcknowledgementCommentTemplate> AlarmCommentTemplates
+        {
+            get { return Get(nameof(AlarmCommentTemplates), () => new ObservableCollection<AlarmAcknowledgementCommentTemplate>()); }
+            set { Set(nameof(AlarmCommentTemplates), value); }
+        }
+
+        /// <summary>
+        /// The alarm rules checked on real-time readings.
+        /// </summary>
+        public static ObservableCollection<AlarmRule> AlarmRules
+        {
+            get { return Get(nameof(AlarmRules), () => new ObservableCollection<AlarmRule>()); }
+            set { Set(nameof(AlarmRules), value); }
         }
 
         private static string FilePath

@@ -5,5 +5,9 @@ namespace LORRIRIA.Realtime
 {
     public partial class AlarmTriggeredTemplate : UserControl
     {
+        public AlarmTriggeredTemplate()
+        {
+            InitializeComponent();
+        }
     }
 }

@@ -63,6 +63,48 @@ namespace LORRIRIA.Tests
             Assert.Equal(StreamingContextStates.File, fromFile.SeenOnRead);
         }
 
+        private class Item : VelleNix.IHaveDatabaseKey
+        {
+            public long DatabaseKey { get; set; }
+        }
+
+        private class ItemStore : DataFetcherStore<Item>
+        {
+            public readonly Dictionary<long, Item> Database = new Dictionary<long, Item>();
+            public int Reads;
+
+            protected override Item GetItemFromDatabase(long key)
+            {
+                Reads++;
+                Item item;
+                return Database.TryGetValue(key, out item) ? item : null;
+            }
+
+            protected override long PutItemToDatabase(Item item)
+            {
+                long key = Database.Count + 1;
+                Database[key] = item;
+                return key;
+            }
+        }
+
+        [Fact]
+        public void DataFetcherStore_ServesCachedItemsAndFetchesOnAMiss()
+        {
+            var store = new ItemStore();
+            var item = new Item();
+            store.Put(item);
+            Assert.Equal(1, item.DatabaseKey);
+            Assert.Same(item, store.Fetch(1));
+            Assert.Equal(0, store.Reads);
+
+            store.Purge(item);
+            Assert.Same(item, store.Fetch(1));
+            Assert.Equal(1, store.Reads);
+
+            Assert.Throws<ArgumentException>(() => store.Fetch(2));
+        }
+
         [Fact]
         public void IteratorHelper_ReadsMissingValuesAsDefaultAndFollowsTheCount()
         {

@@ -1,0 +1,167 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Diagnostics;
+using System.Linq;
+using System.Threading;
+using LORRIRIA.Alarming;
+using LORRIRIA.Realtime;
+using VelleNix;
+using static VelleNix.Device;
+
+namespace LORRIRIA
+{
+    /// <summary>
+    /// The real-time alarm engine: each real-time session's new readings are checked against the
+    /// alarm rules; what is met is logged, marked in the datasets and acted on.
+    /// </summary>
+    public static class RealtimeAlarming
+    {
+        /// <summary>
+        /// Where each device's real-time dataset is to be saved, set before its session starts.
+        /// </summary>
+        public static readonly List<RealTimeDeviceSaveFolderPair> InitialSaveLocations = new List<RealTimeDeviceSaveFolderPair>();
+
+        public static readonly ObservableCollection<RealtimeDataset> Sessions = new ObservableCollection<RealtimeDataset>();
+
+        public static readonly ObservableCollection<AlarmLogDialogEntry> AlarmLog = new ObservableCollection<AlarmLogDialogEntry>();
+
+        /// <summary>
+        /// Raised, on the thread that added the readings, for a rule with a pop-up action.
+        /// </summary>
+        public static event EventHandler<AlarmLogDialogEntry> PopupRequested;
+
+        /// <summary>
+        /// Starts checking a device's real-time readings against the given rules, or against the
+        /// saved rules when none are given, until the end time if one is set.
+        /// </summary>
+        public static RealtimeDataset StartSession(Device device, IEnumerable<AlarmRule> rules, DateTime endTime)
+        {
+            var dataset = new Dataset(device, device.ReadingRate, new List<ReadingValue>(), true);
+            var session = new RealtimeDataset(dataset, endTime);
+            dataset.DataPointsAdded += (sender, e) => CheckRules(rules ?? Preferences.AlarmRules, DateTime.UtcNow);
+            TimeSpan untilEnd = endTime.ToUniversalTime() - DateTime.UtcNow;
+            if (untilEnd > TimeSpan.Zero)
+                session.StopTimer = new Timer(state => StopSession(session), null, untilEnd, Timeout.InfiniteTimeSpan);
+            Sessions.Add(session);
+            return session;
+        }
+
+        public static void StopSession(RealtimeDataset session)
+        {
+            if (session.StopTimer != null)
+                session.StopTimer.Dispose();
+            session.Dataset.Device.Stop();
+            Sessions.Remove(session);
+        }
+
+        /// <summary>
+        /// Checks the enabled rules against the sessions' readings and carries out the actions of
+        /// each rule that is met and due. Returns the log entries made.
+        /// </summary>
+        public static IList<AlarmLogDialogEntry> CheckRules(IEnumerable<AlarmRule> rules, DateTime now)
+        {
+            var entries = new List<AlarmLogDialogEntry>();
+            foreach (AlarmRule rule in rules.Where(r => r.Enabled).ToArray())
+            {
+                var conditions = rule.AlarmConditions.Select(c => Evaluate(c, now)).ToList();
+                bool met = rule.AllConditions ? conditions.All(c => c.IsMet) : conditions.Any(c => c.IsMet);
+                if (!met)
+                {
+                    rule.HasTriggered = false;
+                    continue;
+                }
+                if (!IsActionDue(rule, now))
+                    continue;
+
+                rule.HasTriggered = true;
+                rule.LastTrigger = now;
+                var entry = new AlarmLogDialogEntry(rule, now, conditions.Where(c => c.IsMet).ToList());
+                foreach (AlarmConditionViewModel condition in entry.Conditions)
+                    condition.AnnotateDataset(rule.Name);
+                AlarmLog.Add(entry);
+                RunActions(rule, entry);
+                entries.Add(entry);
+            }
+            return entries;
+        }
+
+        private static bool IsActionDue(AlarmRule rule, DateTime now)
+        {
+            switch (rule.ActionFrequency)
+            {
+                case AlarmActionFrequency.Once:
+                    return !rule.HasTriggered;
+                case AlarmActionFrequency.Custom:
+                    double period = new AlarmCondition { Amount = rule.CustomAlarmActionTime, Interval = rule.CustomAlarmActionInterval }.GetTimeThresholdInSeconds();
+                    return (now - rule.LastTrigger).TotalSeconds >= period;
+                default:
+                    return true;
+            }
+        }
+
+        private static AlarmConditionViewModel Evaluate(AlarmCondition condition, DateTime now)
+        {
+            var results = new List<MetAlarmCondition>();
+            if (condition.ConditionDevice != null)
+            {
+                foreach (RealtimeDataset session in Sessions.Where(s => condition.ConditionDevice.Equals(s.Dataset.Device)))
+                {
+                    MetAlarmCondition result = Check(condition, session.Dataset, now);
+                    if (result != null)
+                        results.Add(result);
+                }
+            }
+            return new AlarmConditionViewModel(condition, results.Count > 0, results);
+        }
+
+        /// <summary>
+        /// A no-readings check is met when no reading came for the condition's time; "changes by"
+        /// when the last two readings differ by the condition's value or more; above and below
+        /// when the readings have stayed beyond the value for the condition's time.
+        /// </summary>
+        private static MetAlarmCondition Check(AlarmCondition condition, Dataset dataset, DateTime now)
+        {
+            int last = dataset.Readings.Count - 1;
+            double seconds = condition.GetTimeThresholdInSeconds();
+            if (condition.IsNoReadingsCheck)
+            {
+                DateTime lastTime = last >= 0 ? dataset.Readings[last].TimeStamp : dataset.StartTime;
+                return (now - lastTime.ToUniversalTime()).TotalSeconds >= seconds ? new NoReadingsMetAlarmCondition(dataset, last) : null;
+            }
+            if (last < 0)
+                return null;
+
+            int channel = condition.ConditionIndex;
+            Func<int, double> value = i => DatasetConversionHelper.ConvertSingleReading(i, dataset, channel, condition.Unit, 0.0);
+            if (condition.Threshold == AlarmRuleThreshold.ChangesBy)
+                return last > 0 && Math.Abs(value(last) - value(last - 1)) >= condition.Reading
+                    ? new ChangesByMetAlarmCondition(dataset, last, channel, condition.Unit) : null;
+
+            Func<int, bool> beyond = i => condition.Threshold == AlarmRuleThreshold.Above ? value(i) > condition.Reading : value(i) < condition.Reading;
+            int first = last + 1;
+            while (first > 0 && beyond(first - 1))
+                first--;
+            if (first > last || (dataset.Readings[last].TimeStamp - dataset.Readings[first].TimeStamp).TotalSeconds < seconds)
+                return null;
+            return new ThresholdMetAlarmCondition(dataset, last, channel, condition.Unit);
+        }
+
+        private static void RunActions(AlarmRule rule, AlarmLogDialogEntry entry)
+        {
+            foreach (AlarmAction action in rule.Actions)
+            {
+                switch (action.Action)
+                {
+                    case AlarmRuleAction.Popup:
+                        PopupRequested?.Invoke(null, entry);
+                        break;
+                    case AlarmRuleAction.RunProgram:
+                        if (!string.IsNullOrWhiteSpace(action.ExecutablePath))
+                            Process.Start(action.ExecutablePath);
+                        break;
+                }
+            }
+        }
+    }
+}
