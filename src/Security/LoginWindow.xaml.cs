@@ -4,6 +4,7 @@ using System.Windows;
 using System.Windows.Controls;
 using LORRIRIA.Properties;
 using System.Data.Objects;
+using LORRIRIA.Security.Legacy;
 using System.Data.Objects.DataClasses;
 
 namespace LORRIRIA.Security
