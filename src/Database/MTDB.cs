@@ -1,38 +1,109 @@
+using System;
 using System.Linq;
 using LORRIRIA.Database;
+using LORRIRIA.Helper_Classes;
+using LORRIRIA.Reports;
 
 namespace LORRIRIA
 {
     /// <summary>
-    /// The program's access to its local database.
+    /// The program's access to its local database, through one context kept for the program's
+    /// life so that the entities it hands out can load their relations.
     /// </summary>
     public static partial class MTDB
     {
         private const string UsageStatisticsPropertyName = "UsageStatistics";
+
+        private static MTDBEntities _db;
+
+        private static MTDBEntities Db
+        {
+            get { return _db ?? (_db = new MTDBEntities()); }
+        }
+
+        /// <summary>
+        /// The root folder of the reports.
+        /// </summary>
+        public static RPTDirectory RPTRoot
+        {
+            get { return Db.Directories.OfType<RPTRootDirectory>().First(); }
+        }
+
+        /// <summary>
+        /// Adds a report to a folder; returns its key.
+        /// </summary>
+        public static long ImportReport(MTReport report, RPTDirectory folder)
+        {
+            var row = Report.CreateReport(0, 0, report.Comment, 0, 0, report.CreationUser, report.LastModifiedUser, report.Title, folder.DirectoryID, (long)report.Type, 0);
+            row.Collection = Collection.CreateCollection(0);
+            row.Data = Report_Data.CreateReport_Data(0, null);
+            Db.Reports.AddObject(row);
+            WriteReport(row, report);
+            return row.ReportID;
+        }
+
+        /// <summary>
+        /// Writes a stored report's properties and content anew; returns its key.
+        /// </summary>
+        public static long UpdateReport(MTReport report)
+        {
+            WriteReport(Db.Reports.First(r => r.ReportID == report.DatabaseKey), report);
+            return report.DatabaseKey;
+        }
+
+        private static void WriteReport(Report row, MTReport report)
+        {
+            row.Title = report.Title;
+            row.Comment = report.Comment;
+            row.Created = report.CreatedDate.ToUniversalTime().ToBinary();
+            row.Modified = report.ModifiedDate.ToUniversalTime().ToBinary();
+            row.CreateUser = report.CreationUser;
+            row.ModifiedUser = report.LastModifiedUser;
+            row.Type = (long)report.Type;
+            row.Signatures = report.SignedUser == null ? null : report.SignedUser.Serialize();
+            var bins = new ByteBinSerializerHelper();
+            bins.StoreObject(report);
+            row.Data.Data = SerializerHelper.SerializeToDB(bins);
+            Db.SaveChanges();
+        }
+
+        public static MTReport GetReport(long key)
+        {
+            Report row = Db.Reports.First(r => r.ReportID == key);
+            var report = ((ByteBinSerializerHelper)SerializerHelper.DeserializeFromDB(row.Data.Data)).FetchReportByKey(0);
+            report.DatabaseKey = key;
+            report.LastSaveDestination = SaveDestination.Database;
+            return report;
+        }
+
+        /// <summary>
+        /// Loads a stored report's series rows.
+        /// </summary>
+        public static void LoadDatasetViewStates(Report row)
+        {
+            if (!row.CollectionReference.IsLoaded)
+                row.CollectionReference.Load();
+            if (!row.Collection.DatasetViewStates.IsLoaded)
+                row.Collection.DatasetViewStates.Load();
+        }
 
         /// <summary>
         /// The stored usage statistics XML, or null when none is stored.
         /// </summary>
         public static string LoadUsageStatistics()
         {
-            using (var db = new MTDBEntities())
-            {
-                Property property = db.Properties.FirstOrDefault(p => p.PropertyName == UsageStatisticsPropertyName);
-                return property == null ? null : property.PropertyValue;
-            }
+            Property property = Db.Properties.FirstOrDefault(p => p.PropertyName == UsageStatisticsPropertyName);
+            return property == null ? null : property.PropertyValue;
         }
 
         public static void SaveUsageStatistics(string xml)
         {
-            using (var db = new MTDBEntities())
-            {
-                Property property = db.Properties.FirstOrDefault(p => p.PropertyName == UsageStatisticsPropertyName);
-                if (property == null)
-                    db.Properties.AddObject(Property.CreateProperty(0, UsageStatisticsPropertyName, xml));
-                else
-                    property.PropertyValue = xml;
-                db.SaveChanges();
-            }
+            Property property = Db.Properties.FirstOrDefault(p => p.PropertyName == UsageStatisticsPropertyName);
+            if (property == null)
+                Db.Properties.AddObject(Property.CreateProperty(0, UsageStatisticsPropertyName, xml));
+            else
+                property.PropertyValue = xml;
+            Db.SaveChanges();
         }
     }
 }

@@ -9,7 +9,6 @@ using System.Threading;
 using MTControls.Helpers;
 using System.Windows.Threading;
 using LORRIRIA.Properties;
-using LORRIRIA.Common;
 using LORRIRIA.Security;
 using System.Windows.Media;
 using System.Windows;

@@ -20,7 +20,7 @@ namespace LORRIRIA.DirectoryClasses
 
         #region Fields
 
-        Dataset _dataset;
+        Database.Dataset _dataset;
         /// <summary>
         /// The image is static, so every instance shares it. It is loaded on first access.
         /// </summary>
@@ -28,7 +28,7 @@ namespace LORRIRIA.DirectoryClasses
 
         #endregion
 
-        public DatasetPreviewViewModel(Dataset dataset, CommandsViewModel ChildCommands)
+        public DatasetPreviewViewModel(Database.Dataset dataset, CommandsViewModel ChildCommands)
         {
             _dataset = dataset;
             // Names are passed through unchanged, so a binding here refreshes only where its
@@ -47,7 +47,7 @@ namespace LORRIRIA.DirectoryClasses
 
         #endregion
 
-        internal Dataset Dataset
+        internal Database.Dataset Dataset
         {
             get { return _dataset; }
         }

@@ -1,5 +1,4 @@
 using MTControls.Helpers;
-using LORRIRIA.Database.Bins;
 using LORRIRIA.Helper_Classes;
 using LORRIRIA.Properties;
 using LORRIRIA.Reports;

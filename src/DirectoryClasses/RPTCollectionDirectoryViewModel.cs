@@ -7,7 +7,6 @@ using LORRIRIA.Helper_Classes;
 using VelleNix;
 using LORRIRIA.Reports;
 using System.ComponentModel;
-using LORRIRIA.Data.MTInstrument;
 using System.Windows;
 using System.Windows.Input;
 using LORRIRIA.Security;

@@ -51,6 +51,14 @@ namespace LORRIRIA.FileFormat
             _preview = preview;
         }
 
+        /// <summary>
+        /// A file read back, with the header it was saved with.
+        /// </summary>
+        protected VelleNixFileFormat(MTFFHeader header)
+        {
+            Header = header;
+        }
+
         public static byte[] GetHeaderBytes(byte[] fileBytes, int offset, string fileName)
         {
             int length = BitConverter.ToInt32(fileBytes, offset);
@@ -82,7 +90,9 @@ namespace LORRIRIA.FileFormat
             int length = BitConverter.ToInt32(fileBytes, headerOffset);
             if (length + headerOffset + 4 > fileBytes.Length)
                 throw new System.IO.FileFormatException(new Uri(fileName), ExceptionsRes.UnrecognizedFileFormat);
-            return new byte[length];
+            byte[] preview = new byte[length];
+            Array.Copy(fileBytes, headerOffset + 4, preview, 0, length);
+            return preview;
         }
 
         private static int GetReportLength(byte[] fileBytes, int offset, string fileName)
@@ -131,8 +141,19 @@ namespace LORRIRIA.FileFormat
 
             List<byte> totalBytes = new List<byte>();
             totalBytes.AddRange(MTFF_HEADER);
-            if (_preview == null)
-                totalBytes.AddRange(BitConverter.GetBytes(0));
+            byte[] previewBytes = new byte[0];
+            if (_preview != null)
+            {
+                var encoder = new System.Windows.Media.Imaging.PngBitmapEncoder();
+                encoder.Frames.Add(System.Windows.Media.Imaging.BitmapFrame.Create(_preview));
+                using (var stream = new MemoryStream())
+                {
+                    encoder.Save(stream);
+                    previewBytes = stream.ToArray();
+                }
+            }
+            totalBytes.AddRange(BitConverter.GetBytes(previewBytes.Length));
+            totalBytes.AddRange(previewBytes);
 
             byte[] headerBytes = Header.Serialise();
             totalBytes.AddRange(BitConverter.GetBytes(headerBytes.Length));
@@ -167,6 +188,22 @@ namespace LORRIRIA.FileFormat
         public const int FILE_VERSION_MAJOR = 1;
         public const int FILE_VERSION_MINOR = 0;
         public const int HEADER_VERSION = 1;
+        /// <summary>
+        /// A header describing this program and machine, for a file about to be saved.
+        /// </summary>
+        public MTFFHeader()
+        {
+            FileVersionMajor = FILE_VERSION_MAJOR;
+            FileVersionMinor = FILE_VERSION_MINOR;
+            HeaderVersion = HEADER_VERSION;
+            AppVersion = typeof(MTFFHeader).Assembly.GetName().Version;
+            MTVersion = typeof(MTCommon.NotifyPropertyChangedBase).Assembly.GetName().Version;
+            CLRVersion = Environment.Version;
+            OSVersion = Environment.OSVersion;
+            Is64BitOS = Environment.Is64BitOperatingSystem;
+            Is64BitProcess = Environment.Is64BitProcess;
+        }
+
         public int FileVersionMajor { get; private set; } 
         public int FileVersionMinor { get; private set; }
         public int HeaderVersion { get; private set; }

@@ -130,7 +130,7 @@ namespace LORRIRIA.Reports
 
         private void BuildReportFromDB()
 		{
-			foreach (var key in _directory.Reports.Select(a => Report.Fetch(a.ReportID)))
+			foreach (var key in _directory.Reports.Select(a => global::MTReports.Report.Fetch(a.ReportID)))
 			{
 				_helper.StoreObject(key);
 			}

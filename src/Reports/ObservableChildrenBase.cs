@@ -16,6 +16,23 @@ namespace LORRIRIA.Reports
         private DataViewChildrenCollection _children;
         public DataViewChildrenCollection Children => _children;
 
+        protected ObservableChildrenBase()
+        {
+            AttachChildren(new DataViewChildrenCollection());
+        }
+
+        /// <summary>
+        /// Takes a collection of series as this one's children and watches it and its series.
+        /// </summary>
+        protected void AttachChildren(DataViewChildrenCollection children)
+        {
+            _children = children;
+            _children.CollectionChanged += Children_CollectionChanged;
+            ((INotifyPropertyChanged)_children).PropertyChanged += Children_pPropertyChanged;
+            foreach (var item in _children)
+                item.PropertyChanged += View_PropertyChanged;
+        }
+
         void Children_pPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             OnChildrenPropertyChanged(sender, e);
@@ -65,7 +82,7 @@ namespace LORRIRIA.Reports
             ViewStateRemoved(removedViews);
 
             // Check all math channels
-            foreach (var view in removedViews.OfType<DatasetViewState>())
+            foreach (var view in removedViews.OfType<DSViewStates.DatasetViewState>())
             {
                 foreach (var mathChannel in Children.OfType<ViewStateMathChannel>())
                 {

@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using MTCommon;
 using MTCommon.Extensions;
-using LORRIRIA.Enumerations;
 using LORRIRIA.Security;
 
 namespace LORRIRIA.Reports

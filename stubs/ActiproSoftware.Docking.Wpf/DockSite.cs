@@ -15,3 +15,11 @@ namespace ActiproSoftware.Windows.Controls.Docking
         public string Title { get; set; }
     }
 }
+
+namespace ActiproSoftware.Windows.Controls.Docking.Serialization
+{
+    // The program imports this namespace and uses nothing from it.
+    internal static class Namespace
+    {
+    }
+}

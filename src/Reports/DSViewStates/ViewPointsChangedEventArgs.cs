@@ -5,6 +5,20 @@ namespace LORRIRIA.Reports.DSViewStates
     /// </summary>
     public class ViewPointsChangedEventArgs : System.EventArgs
     {
+        /// <summary>
+        /// The points of the series changed as a whole.
+        /// </summary>
+        public ViewPointsChangedEventArgs()
+        {
+            AddedPoints = new DBox[0];
+        }
+
+        public ViewPointsChangedEventArgs(System.Collections.Generic.IList<DBox> addedPoints)
+        {
+            AddedPoints = addedPoints;
+            PointsAdded = true;
+        }
+
         private System.Collections.Generic.IList<DBox> _AddedPoints;
         public System.Collections.Generic.IList<DBox> AddedPoints
         {

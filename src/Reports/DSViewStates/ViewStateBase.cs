@@ -381,6 +381,10 @@ namespace LORRIRIA.Reports.DSViewStates
             private readonly double _Resolution;
             private readonly int _Precision;
 
+            internal double Resolution { get { return _Resolution; } }
+
+            internal int Precision { get { return _Precision; } }
+
             internal PrecisionResolution(double resolution, int precision)
             {
                 _Resolution = resolution;

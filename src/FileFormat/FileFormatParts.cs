@@ -1,0 +1,42 @@
+namespace LORRIRIA.FileFormat
+{
+    using System;
+    using LORRIRIA.Reports;
+
+    public partial class FileVersionException
+    {
+        public FileVersionException(Uri file, string message, MTFFHeader header) : base(file, message)
+        {
+            Header = header;
+        }
+    }
+
+    public partial class MTFFCollectionReport
+    {
+        public MTFFCollectionReport(MTReportCollection collection) : base((System.Windows.Media.Imaging.BitmapImage)null)
+        {
+            Collection = collection;
+        }
+
+        public MTFFCollectionReport(MTReportCollection collection, MTFFHeader header) : base(header)
+        {
+            Collection = collection;
+        }
+    }
+
+    public partial class MTFFReport
+    {
+        public MTFFReport(MTReport report) : base((System.Windows.Media.Imaging.BitmapImage)null)
+        {
+            Report = report;
+        }
+
+        /// <summary>
+        /// The report read back from a file's serialized bins.
+        /// </summary>
+        public MTFFReport(ByteBinSerializerHelper bins, MTFFHeader header) : base(header)
+        {
+            Report = bins.FetchReportByKey(0);
+        }
+    }
+}

@@ -1,0 +1,133 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
+using LORRIRIA.Reports.DSViewStates;
+using VelleNix.Units;
+
+namespace LORRIRIA.Reports
+{
+    /// <summary>
+    /// Where a report's series are stored while the report is serialized: each is kept apart and
+    /// referred to by the id it gets.
+    /// </summary>
+    public interface ISerializerDestination
+    {
+        long StoreObject(ViewStateBase view);
+        ViewStateBase FetchDSVS(long id);
+    }
+
+    public class ReportSavedEventArgs : EventArgs
+    {
+        public ReportSavedEventArgs(MTReport report)
+        {
+            Report = report;
+        }
+
+        public MTReport Report { get; private set; }
+    }
+
+    /// <summary>
+    /// Reports and their series as separate serialized bins: a report file or collection holds
+    /// one of these. A series shared by reports is stored once.
+    /// </summary>
+    [Serializable]
+    public class ByteBinSerializerHelper : ISerializerDestination
+    {
+        private readonly List<byte[]> _bins = new List<byte[]>();
+
+        [NonSerialized]
+        private Dictionary<object, long> _stored;
+        [NonSerialized]
+        private Dictionary<long, object> _fetched;
+
+        [field: NonSerialized]
+        public event EventHandler<ReportSavedEventArgs> ReportSaved;
+
+        private Dictionary<object, long> Stored
+        {
+            get { return _stored ?? (_stored = new Dictionary<object, long>()); }
+        }
+
+        private Dictionary<long, object> Fetched
+        {
+            get { return _fetched ?? (_fetched = new Dictionary<long, object>()); }
+        }
+
+        private BinaryFormatter CreateFormatter()
+        {
+            var selector = new SurrogateSelector();
+            var context = new StreamingContext(StreamingContextStates.File, this);
+            selector.AddSurrogate(typeof(DataViewChildrenCollection), context, new DataViewChildrenCollectionSurrogate());
+            selector.AddSurrogate(typeof(RateUnit), context, new RateUnitSurrogate());
+            return new BinaryFormatter(selector, context);
+        }
+
+        private long Store(object item)
+        {
+            long id;
+            if (Stored.TryGetValue(item, out id))
+                return id;
+            id = _bins.Count;
+            _bins.Add(null);
+            Stored[item] = id;
+            Fetched[id] = item;
+            _bins[(int)id] = Serialize(item);
+            return id;
+        }
+
+        private byte[] Serialize(object item)
+        {
+            using (var stream = new MemoryStream())
+            {
+                CreateFormatter().Serialize(stream, item);
+                return stream.ToArray();
+            }
+        }
+
+        private object Fetch(long id)
+        {
+            object item;
+            if (!Fetched.TryGetValue(id, out item))
+            {
+                using (var stream = new MemoryStream(_bins[(int)id]))
+                    item = CreateFormatter().Deserialize(stream);
+                Fetched[id] = item;
+                Stored[item] = id;
+            }
+            return item;
+        }
+
+        public long StoreObject(ViewStateBase view)
+        {
+            return Store(view);
+        }
+
+        public ViewStateBase FetchDSVS(long id)
+        {
+            return (ViewStateBase)Fetch(id);
+        }
+
+        public long StoreObject(IReportModifications report)
+        {
+            return Store(report);
+        }
+
+        /// <summary>
+        /// The stored report; saving it again stores it anew under its key and raises ReportSaved.
+        /// </summary>
+        public MTReport FetchReportByKey(int key)
+        {
+            var report = (MTReport)Fetch(key);
+            report.PropertyChanged += (sender, e) =>
+            {
+                if (e.PropertyName != "Saved" || !report.Saved)
+                    return;
+                _bins[key] = Serialize(report);
+                ReportSaved?.Invoke(this, new ReportSavedEventArgs(report));
+            };
+            return report;
+        }
+    }
+}

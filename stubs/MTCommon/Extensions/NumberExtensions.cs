@@ -1,0 +1,37 @@
+// Stand-in for the common library's number and time extensions: the members the program calls.
+using System;
+
+namespace MTCommon
+{
+    public static class DoubleExtensions
+    {
+        /// <summary>
+        /// The number of decimal places a value needs, up to 15: 0.01 gives 2, 0.5 gives 1, 3 gives 0.
+        /// </summary>
+        public static int GetPrecision(this double value)
+        {
+            int precision = 0;
+            value = Math.Abs(value);
+            while (precision < 15 && Math.Abs(value - Math.Round(value)) > 1e-9 * Math.Max(1, value))
+            {
+                value *= 10;
+                precision++;
+            }
+            return precision;
+        }
+    }
+}
+
+namespace MTCommon.Extensions
+{
+    public static class NumberExtensions
+    {
+        /// <summary>
+        /// A time stored as the binary form of a UTC time, in local time.
+        /// </summary>
+        public static DateTime FromUTCBinary(this long value)
+        {
+            return DateTime.SpecifyKind(DateTime.FromBinary(value), DateTimeKind.Utc).ToLocalTime();
+        }
+    }
+}
