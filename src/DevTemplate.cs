@@ -23,6 +23,10 @@ namespace LORRIRIA
             set { device = value; }
         }
 
+        public DevTemplate()
+        {
+        }
+
         /// <summary>
         /// This is the deserialization constructor, and its keys must match GetObjectData. The
         /// device is rebuilt as a virtual device from the stored bytes.

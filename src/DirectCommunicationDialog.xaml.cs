@@ -7,6 +7,11 @@ namespace LORRIRIA
 {
     public partial class DirectCommunicationDialog : Window
     {
+        public DirectCommunicationDialog()
+        {
+            InitializeComponent();
+        }
+
         protected override void OnContentRendered(EventArgs e)
         {
             base.OnContentRendered(e);

@@ -14,6 +14,11 @@ namespace LORRIRIA.Device_Properties_UI
     /// </summary>
     public partial class DevicePropertiesDiagnostics : UserControl
     {
+        public DevicePropertiesDiagnostics()
+        {
+            InitializeComponent();
+        }
+
         private void btnCopyDebug_Click(object sender, RoutedEventArgs e)
         {
             // Model details come first, then configuration details, separated by a single carriage

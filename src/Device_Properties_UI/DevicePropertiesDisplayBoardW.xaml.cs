@@ -8,5 +8,9 @@ namespace LORRIRIA.Device_Properties_UI
     /// </summary>
     public partial class DevicePropertiesDisplayBoardW : UserControl
     {
+        public DevicePropertiesDisplayBoardW()
+        {
+            InitializeComponent();
+        }
     }
 }

@@ -8,5 +8,9 @@ namespace LORRIRIA.Device_Properties_UI
     /// </summary>
     public partial class DevicePropertiesEngineeringUnitsStandard : UserControl
     {
+        public DevicePropertiesEngineeringUnitsStandard()
+        {
+            InitializeComponent();
+        }
     }
 }

@@ -48,9 +48,13 @@ namespace LORRIRIA.Helper_Classes
                 return CreateFormatter(StreamingContextStates.File).Deserialize(stream);
         }
 
+        /// <summary>
+        /// Data written by other versions of the program's assemblies is read back through the
+        /// version-tolerant binder.
+        /// </summary>
         private static BinaryFormatter CreateFormatter(StreamingContextStates state)
         {
-            return new BinaryFormatter { Context = new StreamingContext(state) };
+            return new BinaryFormatter { Context = new StreamingContext(state), Binder = new VersionTolerantSerializationBinder() };
         }
 
         private static byte[] Serialize(object value, StreamingContextStates state)

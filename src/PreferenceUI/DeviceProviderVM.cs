@@ -11,6 +11,11 @@ namespace LORRIRIA.PreferenceUI
     {
         private DeviceProviderBase _provider;
 
+        internal DeviceProviderVM(DeviceProviderBase provider)
+        {
+            Provider = provider;
+        }
+
         internal DeviceProviderBase Provider
         {
             get { return _provider; }

@@ -2,6 +2,16 @@ namespace LORRIRIA.PrivateLabel
 {
     public class Address
     {
+        public Address(string address1, string address2, string city, string state, string country, string zip)
+        {
+            Address1 = address1;
+            Address2 = address2;
+            City = city;
+            State = state;
+            Country = country;
+            Zip = zip;
+        }
+
         public string Address1 { get; private set; }
         public string Address2 { get; private set; }
         public string City { get; private set; }

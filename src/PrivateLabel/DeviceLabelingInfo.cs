@@ -4,6 +4,12 @@ namespace LORRIRIA.PrivateLabel
 {
     public sealed class DeviceLabelingInfo
     {
+        public DeviceLabelingInfo(string defaultName, Func<VelleNix.Device, bool> label)
+        {
+            DefaultName = defaultName;
+            Label = label;
+        }
+
         /// <summary>
         /// The name given for the device model when it is registered.
         /// </summary>

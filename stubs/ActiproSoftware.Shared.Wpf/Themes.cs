@@ -1,0 +1,67 @@
+// Stand-in for the shared library's theme support: the theme manager keeps the catalogs that
+// programs register, each naming the resource dictionaries that style the built-in themes.
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Reflection;
+
+namespace ActiproSoftware.Windows
+{
+    public static class ResourceHelper
+    {
+        /// <summary>The pack URI of an assembly's resources, ending in a slash.</summary>
+        public static string GetLocationUriStringBase(Assembly assembly)
+        {
+            return string.Format("pack://application:,,,/{0};component/", assembly.GetName().Name);
+        }
+    }
+}
+
+namespace ActiproSoftware.Windows.Themes
+{
+    public enum ThemeName
+    {
+        AeroNormalColor,
+        Aero2NormalColor,
+        AeroLiteNormalColor,
+        ClassicNormalColor,
+        HighContrast,
+        LunaHomestead,
+        LunaMetallic,
+        LunaNormalColor,
+        MetroDark,
+        MetroLight,
+        Office2007Black,
+        Office2007Blue,
+        Office2010Blue,
+        RoyaleNormalColor
+    }
+
+    public class ThemedResourceDictionaryReference
+    {
+        public Uri LocationUri { get; set; }
+
+        public string[] Themes { get; set; }
+    }
+
+    public abstract class ThemeCatalogBase
+    {
+        public abstract IEnumerable<ThemedResourceDictionaryReference> DictionaryReferences { get; }
+    }
+
+    public static class ThemeManager
+    {
+        private static readonly List<ThemeCatalogBase> catalogs = new List<ThemeCatalogBase>();
+
+        public static ReadOnlyCollection<ThemeCatalogBase> Catalogs
+        {
+            get { return catalogs.AsReadOnly(); }
+        }
+
+        public static void RegisterThemeCatalog(ThemeCatalogBase catalog)
+        {
+            if (!catalogs.Contains(catalog))
+                catalogs.Add(catalog);
+        }
+    }
+}
