@@ -1,6 +1,8 @@
 using System.Windows;
+using ActiproSoftware.Windows.Themes;
 using LORRIRIA.Helper_Classes;
 using LORRIRIA.Security;
+using VelleNix;
 
 namespace LORRIRIA
 {
@@ -15,6 +17,13 @@ namespace LORRIRIA
         {
             base.OnStartup(e);
             UITaskFactoryHelper.Initialize();
+            ThemeManager.RegisterThemeCatalog(new CustomThemeCatalog());
+            // Every device found or created takes the private label's name and description.
+            DeviceRegistry.Devices.CollectionChanged += (sender, args) =>
+            {
+                foreach (Device device in args.NewItems ?? new Device[0])
+                    PrivateLabel.PrivateLabel.LabelingInformation.ApplyDeviceLabeling(device);
+            };
 
             // With security on, the main window opens only after a log-in; closing the log-in
             // window instead ends the program.

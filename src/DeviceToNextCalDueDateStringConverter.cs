@@ -35,9 +35,9 @@ namespace LORRIRIA
 
             DateTime calDate = d.CalibrationDate;
 
-            // DateTime equality compares ticks and ignores Kind. Only an exact epoch value means
-            // calibration is required, with no UTC conversion first.
-            if (calDate == VelleNix.Extensions.MTEPOCH)
+            // As for the calibration date: the epoch or MinValueUTC, compared in UTC, means no
+            // calibration was recorded, so calibration is required.
+            if (calDate.ToUniversalTime() == VelleNix.Extensions.MTEPOCH || calDate.ToUniversalTime() == MTCommon.Extensions.DateTimeExtensions.MinValueUTC)
                 return Properties.Resources.Required;
 
             // The due date is one calendar year after calibration. For example, 15 March 2020

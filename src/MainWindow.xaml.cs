@@ -1,7 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Windows;
+using System.Windows.Controls;
 using LORRIRIA.Alarming;
+using LORRIRIA.Cloud;
+using LORRIRIA.Controls;
+using LORRIRIA.Device_Properties_UI;
+using LORRIRIA.PreferenceUI;
 using LORRIRIA.Helper_Classes;
 using LORRIRIA.Realtime;
 using LORRIRIA.Security;
@@ -20,6 +25,9 @@ namespace LORRIRIA
             InitializeComponent();
             _current = this;
             RealtimeAlarming.PopupRequested += (sender, entry) => Dispatcher.BeginInvoke(new Action(() => ShowAlarm(entry)));
+            // Cloud downloads only where the label has a cloud service that allows them.
+            if (!PrivateLabel.PrivateLabel.LabelingInformation.CloudInfo.CanDownloadData)
+                cloudDownloadMenu.Visibility = Visibility.Collapsed;
         }
 
         /// <summary>
@@ -71,6 +79,77 @@ namespace LORRIRIA
                 _alarmLogWindow = new RealtimeAlarmLogWindow { Owner = this };
             _alarmLogWindow.Show();
             _alarmLogWindow.Activate();
+        }
+
+        private void CommunicationsPrefs_Click(object sender, RoutedEventArgs e)
+        {
+            new PreferencesWindow(new CommunicationsPrefsVM()) { Owner = this }.ShowDialog();
+        }
+
+        private void InteropPrefs_Click(object sender, RoutedEventArgs e)
+        {
+            new PreferencesWindow(new InteropVM()) { Owner = this }.ShowDialog();
+        }
+
+        private void CloudDownload_Click(object sender, RoutedEventArgs e)
+        {
+            new CloudDownloadDialog { Owner = this }.ShowDialog();
+        }
+
+        /// <summary>
+        /// Adds a device of the chosen model and serial number without hardware.
+        /// </summary>
+        private void AddDevice_Click(object sender, RoutedEventArgs e)
+        {
+            var dialog = new DeviceSelectionDialog { Owner = this };
+            if (dialog.ShowDialog() != true)
+                return;
+            Device device = Device.CreateVirtualDevice(dialog.Model);
+            if (dialog.UseSerial)
+                device.SerialNumber = dialog.Serial;
+            if (dialog.UseID)
+                device.ID = dialog.ID;
+            DeviceRegistry.Devices.Add(device);
+        }
+
+        /// <summary>
+        /// Lists the registered devices, each with its pages and templates.
+        /// </summary>
+        private void Devices_SubmenuOpened(object sender, RoutedEventArgs e)
+        {
+            if (e.OriginalSource != devicesMenu)
+                return;
+            while (devicesMenu.Items.Count > 1)
+                devicesMenu.Items.RemoveAt(1);
+            foreach (Device device in DeviceRegistry.Devices)
+            {
+                var item = new MenuItem { Header = device.ToDisplayString() };
+                item.Items.Add(NewMenuItem("Properties", () => ShowDeviceProperties(device)));
+                item.Items.Add(NewMenuItem("Save as template", () => DeviceTemplate.SaveTemplate(device, DateTime.Now.ToString("yyyy-MM-dd HH-mm-ss"))));
+                item.Items.Add(NewMenuItem("Templates", () =>
+                {
+                    var template = ComboBoxSelectionWindow.ShowDialog(DeviceTemplate.GetTemplates(device), "Templates", device.Name) as DevTemplate;
+                    if (template != null)
+                        ShowDeviceProperties(template.Device);
+                }));
+                devicesMenu.Items.Add(item);
+            }
+        }
+
+        private static MenuItem NewMenuItem(string header, Action action)
+        {
+            var item = new MenuItem { Header = header };
+            item.Click += (sender, e) => action();
+            return item;
+        }
+
+        private void ShowDeviceProperties(Device device)
+        {
+            var tabs = new TabControl();
+            tabs.Items.Add(new TabItem { Header = "Diagnostics", Content = new DevicePropertiesDiagnostics() });
+            tabs.Items.Add(new TabItem { Header = "Display board", Content = new DevicePropertiesDisplayBoardW() });
+            tabs.Items.Add(new TabItem { Header = "Engineering units", Content = new DevicePropertiesEngineeringUnitsStandard() });
+            new Window { Owner = this, Title = device.ToDisplayString(), Width = 480, Height = 360, DataContext = device, Content = tabs }.Show();
         }
     }
 }

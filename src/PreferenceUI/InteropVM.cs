@@ -220,7 +220,7 @@ namespace LORRIRIA.PreferenceUI
         private void UpdateHTTPAddress()
         {
             string format = "{0}://localhost:{1}/{2}";
-            string protocol = (UseHTTPS) ? "https" : string.Empty;
+            string protocol = (UseHTTPS) ? "https" : "http";
             HTTPAddress = string.Format(format, protocol, HTTPPort, ServiceName);
         }
 
