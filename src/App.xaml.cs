@@ -1,6 +1,8 @@
 using System.Windows;
+using LORRIRIA.Email;
 using LORRIRIA.Helper_Classes;
 using LORRIRIA.Security;
+using LORRIRIA.Workflows;
 
 namespace LORRIRIA
 {
@@ -34,6 +36,11 @@ namespace LORRIRIA
             PrimaryWindow = new MainWindow();
             MainWindow = PrimaryWindow;
             PrimaryWindow.Show();
+
+            // The saved workflows run from now on, and the test e-mail goes out if it is on.
+            WorkflowScheduler.Start(Preferences.Workflows);
+            if (Preferences.EmailTestSettings.IsAutoTestEnabled)
+                EmailSettingsTestTimer.Start();
         }
     }
 }

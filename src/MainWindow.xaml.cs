@@ -5,6 +5,8 @@ using LORRIRIA.Alarming;
 using LORRIRIA.Helper_Classes;
 using LORRIRIA.Realtime;
 using LORRIRIA.Security;
+using LORRIRIA.Workflows.UI;
+using LORRIRIA.Workflows.VMs;
 using VelleNix;
 
 namespace LORRIRIA
@@ -71,6 +73,13 @@ namespace LORRIRIA
                 _alarmLogWindow = new RealtimeAlarmLogWindow { Owner = this };
             _alarmLogWindow.Show();
             _alarmLogWindow.Activate();
+        }
+
+        private void Workflows_Click(object sender, RoutedEventArgs e)
+        {
+            var dialog = new WorkflowManagementDialog { Owner = this };
+            dialog.DataContext = new WorkflowManagementVM(new ViewService(dialog));
+            dialog.ShowDialog();
         }
     }
 }

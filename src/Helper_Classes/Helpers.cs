@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.Globalization;
+using System.Net.NetworkInformation;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media;
@@ -99,6 +100,23 @@ namespace LORRIRIA
                 value = (T)raw;
                 return true;
             }
+        }
+
+        /// <summary>
+        /// Whether this computer is joined to a network domain, that is, sits in a managed internal
+        /// network rather than standing alone.
+        /// </summary>
+        public static bool IsNetworkInternal
+        {
+            get { return !string.IsNullOrEmpty(IPGlobalProperties.GetIPGlobalProperties().DomainName); }
+        }
+
+        /// <summary>
+        /// The day's name in the current culture.
+        /// </summary>
+        public static string GetDayOfWeekDescription(this DayOfWeek dayOfWeek)
+        {
+            return CultureInfo.CurrentCulture.DateTimeFormat.GetDayName(dayOfWeek);
         }
 
         /// <summary>

@@ -3,8 +3,10 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
 using LORRIRIA.Alarming;
+using LORRIRIA.Email;
 using LORRIRIA.Helper_Classes;
 using LORRIRIA.Properties;
+using LORRIRIA.Workflows;
 
 namespace LORRIRIA
 {
@@ -44,6 +46,39 @@ namespace LORRIRIA
         {
             get { return Get(nameof(AlarmRules), () => new ObservableCollection<AlarmRule>()); }
             set { Set(nameof(AlarmRules), value); }
+        }
+
+        /// <summary>
+        /// The people e-mail can be sent to.
+        /// </summary>
+        public static ObservableCollection<Contact> Contacts
+        {
+            get { return Get(nameof(Contacts), () => new ObservableCollection<Contact>()); }
+            set { Set(nameof(Contacts), value); }
+        }
+
+        public static EmailTestNotificationSettings EmailTestSettings
+        {
+            get { return Get(nameof(EmailTestSettings), () => new EmailTestNotificationSettings()); }
+            set { Set(nameof(EmailTestSettings), value); }
+        }
+
+        /// <summary>
+        /// The workflows, run by the WorkflowScheduler started with the main window.
+        /// </summary>
+        public static ObservableCollection<WorkFlow> Workflows
+        {
+            get { return Get(nameof(Workflows), () => new ObservableCollection<WorkFlow>()); }
+            set { Set(nameof(Workflows), value); }
+        }
+
+        /// <summary>
+        /// The retry and failure e-mail settings of every workflow that does not override them.
+        /// </summary>
+        public static WorkflowSettings DefaultWorkflowSettings
+        {
+            get { return Get(nameof(DefaultWorkflowSettings), () => new WorkflowSettings()); }
+            set { Set(nameof(DefaultWorkflowSettings), value); }
         }
 
         private static string FilePath

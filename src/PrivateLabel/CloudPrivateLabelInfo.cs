@@ -34,6 +34,13 @@ namespace LORRIRIA.PrivateLabel
         private Type _loggedInDetailsControlType;
 
         /// <summary>
+        /// A label without a cloud service.
+        /// </summary>
+        public CloudPrivateLabelInfo()
+        {
+        }
+
+        /// <summary>
         /// Take care with the parameter order: the logged-in control type comes before the
         /// logged-out one, the reverse of the field order. Callers passing arguments by position
         /// must follow this list.

@@ -1,4 +1,5 @@
 using static VelleNix.Device;
+using VelleNix;
 using MTCommon.Extensions;
 using LORRIRIA.Properties;
 using System;

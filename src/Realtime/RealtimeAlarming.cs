@@ -147,6 +147,28 @@ namespace LORRIRIA
             return new ThresholdMetAlarmCondition(dataset, last, channel, condition.Unit);
         }
 
+        /// <summary>
+        /// Mails the rule's name and what was met, off the readings' thread; a mail that cannot be
+        /// sent is shown in the status line.
+        /// </summary>
+        private static void SendEmail(Email.Contact contact, AlarmRule rule, AlarmLogDialogEntry entry)
+        {
+            string body = string.Join(Environment.NewLine, entry.Conditions.SelectMany(c => c.Results).Select(r => r.ToString()));
+            System.Threading.Tasks.Task.Factory.StartNew(() =>
+            {
+                try
+                {
+                    Email.EmailHelper.Send(contact.Email, rule.Name, body, false);
+                }
+                catch (Exception e)
+                {
+                    if (Utils.IsCriticalException(e))
+                        throw;
+                    MainWindow.WriteStatus(e.GetInnerMessage());
+                }
+            });
+        }
+
         private static void RunActions(AlarmRule rule, AlarmLogDialogEntry entry)
         {
             foreach (AlarmAction action in rule.Actions)
@@ -155,6 +177,10 @@ namespace LORRIRIA
                 {
                     case AlarmRuleAction.Popup:
                         PopupRequested?.Invoke(null, entry);
+                        break;
+                    case AlarmRuleAction.Email:
+                        if (action.Contact != null)
+                            SendEmail(action.Contact, rule, entry);
                         break;
                     case AlarmRuleAction.RunProgram:
                         if (!string.IsNullOrWhiteSpace(action.ExecutablePath))

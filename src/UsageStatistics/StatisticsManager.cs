@@ -66,10 +66,10 @@ namespace LORRIRIA.UsageStatistics
         [System.Xml.Serialization.XmlAttribute("PasswordStarts")]
         public int PasswordStarts { get; set; }
 
-        public ChannelInfoUsageStatistic ReadingCount { get; set; }
-        public ItemVoter TCType { get; set; }
-        public ItemVoter ReadingRate { get; set; }
-        public List<ChannelInfoUsageStatistic> ChannelStats { get; set; }
+        public ChannelInfoUsageStatistic ReadingCount { get; set; } = new ChannelInfoUsageStatistic();
+        public ItemVoter TCType { get; set; } = new ItemVoter();
+        public ItemVoter ReadingRate { get; set; } = new ItemVoter();
+        public List<ChannelInfoUsageStatistic> ChannelStats { get; set; } = new List<ChannelInfoUsageStatistic>();
 
         /// <summary>
         /// Updates the option counters, the start-mode count and the value tallies for a single

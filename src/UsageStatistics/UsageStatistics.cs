@@ -466,7 +466,7 @@ namespace LORRIRIA.UsageStatistics
             // This is rewritten on every refresh. Post calls this method before sending, so a
             // report loaded from an older file still goes out with this number.
             ReportVersion = 7;
-            Internal = LORRIRIA.Helper_Classes.Helpers.IsNetworkInternal;
+            Internal = LORRIRIA.Helpers.IsNetworkInternal;
 
             var computerInfo = new ComputerInfo();
 

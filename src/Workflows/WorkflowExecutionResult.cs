@@ -11,6 +11,13 @@ namespace LORRIRIA.Workflows
 
     public class WorkFlowExecutionResult
     {
+        public WorkFlowExecutionResult(WorkFlow workFlow, IList<TriggerExecutionResult> triggers, DateTime triggerTime)
+        {
+            WorkFlow = workFlow;
+            Triggers = triggers;
+            TriggerTime = triggerTime;
+        }
+
         #region Properties
 
         public WorkFlow WorkFlow { get; private set; }

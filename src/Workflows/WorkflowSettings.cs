@@ -27,6 +27,10 @@ namespace LORRIRIA.Workflows
         private Boolean _IsFailureEmailEnabled;
         private IEnumerable<Contact> _EmailRecipients;
 
+        public WorkflowSettings()
+        {
+        }
+
         #region Serialization
 
         private WorkflowSettings(SerializationInfo info, StreamingContext context)

@@ -45,7 +45,7 @@ namespace LORRIRIA.Workflows.VMs
 			_isFailureEmailEnabled = settings.IsFailureEmailEnabled;
 
 			// Recipients are copied, so edits reach stored settings only through the save action.
-			EmailRecipients = new ObservableCollection<Contact>(settings.EmailRecipients);
+			EmailRecipients = new ObservableCollection<Contact>(settings.EmailRecipients ?? Enumerable.Empty<Contact>());
 			EmailRecipientsVM = new SelectedItemCollectionVM2<Contact>(EmailRecipients);
 
 			// Read once at construction. The commands re-check the permission each time they are
@@ -122,6 +122,20 @@ namespace LORRIRIA.Workflows.VMs
 
 		public ICommand AddEmailRecipientsCommand => _addEmailRecipientsCommand;
 		public ICommand RemoveEmailRecipientsCommand => _removeEmailRecipientsCommand;
+
+		/// <summary>
+		/// The settings as edited here.
+		/// </summary>
+		public WorkflowSettings ToSettings()
+		{
+			return new WorkflowSettings
+			{
+				IsActionRetryEnabled = IsActionRetryEnabled,
+				ActionRetryCount = ActionRetryCount,
+				IsFailureEmailEnabled = IsFailureEmailEnabled,
+				EmailRecipients = EmailRecipients.ToArray(),
+			};
+		}
 
 		private void AddEmailRecipients()
 		{

@@ -12,7 +12,6 @@ namespace LORRIRIA.Workflows.WorkFlowActions
     using MTControls.Helpers.XAMLtoHTML;
     using LORRIRIA.Email;
     using LORRIRIA.Exceptions;
-    using LORRIRIA.Extensions;
     using LORRIRIA.Helper_Classes;
     using LORRIRIA.Logging;
     using LORRIRIA.Properties;

@@ -11,7 +11,6 @@ namespace LORRIRIA.Workflows.WorkFlowActions
     using LORRIRIA.Downloads;
     using LORRIRIA.ExchangeLink;
     using LORRIRIA.Exceptions;
-    using LORRIRIA.Extensions;
     using LORRIRIA.Email;
     using LORRIRIA.Helper_Classes;
     using LORRIRIA.Properties;
@@ -23,6 +22,14 @@ namespace LORRIRIA.Workflows.WorkFlowActions
     [Serializable]
     public class QuickStartDeviceWorkFlowAction : MultipleDeviceWorkFlowAction
     {
+        public QuickStartDeviceWorkFlowAction()
+        {
+        }
+
+        protected QuickStartDeviceWorkFlowAction(SerializationInfo info, StreamingContext context)
+        {
+        }
+
         #region Properties
 
         public override string Name
@@ -65,6 +72,10 @@ namespace LORRIRIA.Workflows.WorkFlowActions
         #endregion Fields
 
         #region Constructors
+
+        public RealTimeStartDeviceWorkFlowAction()
+        {
+        }
 
         /// <summary>
         /// Chains to the parameterless constructor, then reads only the folder entry; other entries
@@ -168,6 +179,14 @@ namespace LORRIRIA.Workflows.WorkFlowActions
     [Serializable]
     public class StopDeviceWorkFlowAction : MultipleDeviceWorkFlowAction
     {
+        public StopDeviceWorkFlowAction()
+        {
+        }
+
+        protected StopDeviceWorkFlowAction(SerializationInfo info, StreamingContext context)
+        {
+        }
+
         #region Properties
 
         public override string Name

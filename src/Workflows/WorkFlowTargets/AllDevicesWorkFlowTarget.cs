@@ -1,6 +1,7 @@
 #region
 
 using System;
+using System.Runtime.Serialization;
 using VelleNix;
 using LORRIRIA.Properties;
 
@@ -14,6 +15,15 @@ namespace LORRIRIA.Workflows.WorkFlowTargets
   [Serializable]
   public class AllDevicesWorkFlowTarget : WorkFlowTarget, IEquatable<AllDevicesWorkFlowTarget>
   {
+    public AllDevicesWorkFlowTarget()
+    {
+    }
+
+    protected AllDevicesWorkFlowTarget(SerializationInfo info, StreamingContext context)
+      : base(info, context)
+    {
+    }
+
     #region overrides
 
     /// <summary>

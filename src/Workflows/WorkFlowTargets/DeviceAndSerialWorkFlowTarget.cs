@@ -55,6 +55,12 @@ namespace LORRIRIA.Workflows.WorkFlowTargets
       _id = device.ID;
     }
 
+    public DeviceAndSerialWorkFlowTarget(DeviceModel model, String serial)
+    {
+      Model = model;
+      Serial = serial;
+    }
+
     /// <summary>
     /// Initializes a new instance of the <see cref="DeviceAndSerialWorkFlowTarget"/> class.
     /// </summary>

@@ -18,6 +18,10 @@ namespace LORRIRIA.Workflows.WorkFlowTargets
 
     private String _DeviceID;
 
+    public DeviceIDWorkFlowTarget()
+    {
+    }
+
     /// <summary>
     /// Initializes a new instance of the <see cref="DeviceIDWorkFlowTarget"/> class.
     /// </summary>

@@ -45,6 +45,11 @@ namespace LORRIRIA.Workflows.WorkFlowTargets
       Devices = PrivateLabel.PrivateLabel.LabelingInformation.GetSupportedDevicesList();
     }
 
+    public DeviceTypeWorkFlowTarget(DeviceModel model)
+    {
+      DeviceModel = model;
+    }
+
     /// <summary>
     /// Initializes a new instance of the <see cref="DeviceTypeWorkFlowTarget"/> class.
     /// </summary>

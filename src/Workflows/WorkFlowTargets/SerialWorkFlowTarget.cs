@@ -22,6 +22,10 @@ namespace LORRIRIA.Workflows.WorkFlowTargets
         private string _Serial;
 
         #region Construction
+        public SerialWorkFlowTarget()
+        {
+        }
+
         /// <summary>
         /// Deserialization constructor
         /// </summary>

@@ -13,6 +13,14 @@ namespace LORRIRIA.Workflows.WorkFlowTargets
     /// </summary>
     public abstract class WorkFlowTarget : NotifyPropertyChangedBase, IComparable, ISerializable
     {
+        protected WorkFlowTarget()
+        {
+        }
+
+        protected WorkFlowTarget(SerializationInfo info, StreamingContext context)
+        {
+        }
+
         /// <summary>
         /// Gets the name.
         /// </summary>

@@ -16,6 +16,18 @@ namespace LORRIRIA.Workflows.WorkFlowTriggers
         /// </summary>
         public event EventHandler<DeviceTriggerEventArgs> Triggered;
 
+        protected AsyncWorkFlowTrigger()
+        {
+        }
+
+        protected AsyncWorkFlowTrigger(AsyncWorkFlowTrigger trigger) : base(trigger)
+        {
+        }
+
+        protected AsyncWorkFlowTrigger(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context)
+        {
+        }
+
         /// <summary>
         /// Called when [triggered].
         /// </summary>

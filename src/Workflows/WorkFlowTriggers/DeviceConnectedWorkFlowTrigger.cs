@@ -3,7 +3,7 @@ using System.Collections.Specialized;
 using System.Linq;
 using System.Runtime.Serialization;
 using VelleNix;
-using MTControls.Helpers.WeakEventListener;
+using MTControls.Helpers;
 using LORRIRIA.Workflows.WorkFlowTargets;
 using LORRIRIA.Properties;
 namespace LORRIRIA.Workflows.WorkFlowTriggers

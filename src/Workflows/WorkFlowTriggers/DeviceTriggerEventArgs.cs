@@ -8,6 +8,11 @@ namespace LORRIRIA.Workflows.WorkFlowTriggers
     /// </summary>
     public class DeviceTriggerEventArgs : EventArgs
     {
+        public DeviceTriggerEventArgs(VelleNix.Device device)
+        {
+            Device = device;
+        }
+
         /// <summary>
         /// Gets or sets the device.
         /// </summary>

@@ -5,6 +5,18 @@ namespace LORRIRIA.Workflows.WorkFlowTriggers
 {
     public abstract class SyncWorkFlowTrigger : WorkFlowTrigger
     {
+        protected SyncWorkFlowTrigger()
+        {
+        }
+
+        protected SyncWorkFlowTrigger(SyncWorkFlowTrigger trigger) : base(trigger)
+        {
+        }
+
+        protected SyncWorkFlowTrigger(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context)
+        {
+        }
+
         /// <summary>
         /// Tests the specified d.
         /// </summary>

@@ -44,6 +44,25 @@ namespace LORRIRIA.Workflows.WorkFlowTriggers
         }
 
         /// <summary>
+        /// A copy of the trigger's settings and target.
+        /// </summary>
+        private TimeWorkFlowTrigger(TimeWorkFlowTrigger trigger) : base(trigger)
+        {
+            Recurrence = trigger.Recurrence;
+            DayInterval = trigger.DayInterval;
+            WeekInterval = trigger.WeekInterval;
+            MonthInterval = trigger.MonthInterval;
+            YearInterval = trigger.YearInterval;
+            DayOfWeekFlagged = trigger.DayOfWeekFlagged;
+            DayOfWeek = trigger.DayOfWeek;
+            WeekOfMonth = trigger.WeekOfMonth;
+            MonthOfYear = trigger.MonthOfYear;
+            ByPattern = trigger.ByPattern;
+            Time = trigger.Time;
+            TimeFormat = trigger.TimeFormat;
+        }
+
+        /// <summary>
         /// Entries are matched by name and unknown names are skipped. Absent entries keep the field
         /// defaults, so an interval missing from the stream stays 0 rather than the 1 the public
         /// constructor sets. Each setter rebuilds Description, so it reflects the whole state only
@@ -359,11 +378,12 @@ namespace LORRIRIA.Workflows.WorkFlowTriggers
                 case Recurrence.Yearly:
                     if (ByPattern)
                     {
-                        return (int)MonthOfYear == now.Month && now.DayOfWeek == DayOfWeek && MatchWeekOfMonth(now, WeekOfMonth);
+                        return (now.Year - firstTriggerTime.Year).Mod(YearInterval) == 0 &&
+                               (int)MonthOfYear == now.Month && now.DayOfWeek == DayOfWeek && MatchWeekOfMonth(now, WeekOfMonth);
                     }
                     // Yearly by date matches the day exactly, without the cap the Monthly case
                     // applies.
-                    return (int)MonthOfYear == now.Month && DayInterval == now.Day;
+                    return (now.Year - firstTriggerTime.Year).Mod(YearInterval) == 0 && (int)MonthOfYear == now.Month && DayInterval == now.Day;
                 default:
                     return false;
             }
@@ -540,7 +560,7 @@ namespace LORRIRIA.Workflows.WorkFlowTriggers
             ByPattern = true;
             MonthInterval = 1;
             WeekOfMonth = RecurrenceWeekOfMonth.Second;
-            DayOfWeekFlagged = RecurrenceDayOfWeek.Friday;
+            DayOfWeek = DayOfWeek.Friday;
             Console.WriteLine(TestDate(new DateTime(2014, 8, 8, 16, 45, 5)));
             Console.WriteLine(TestDate(new DateTime(2014, 8, 9, 16, 45, 5)));
         }
@@ -635,13 +655,15 @@ namespace LORRIRIA.Workflows.WorkFlowTriggers
 
         private bool MatchWeekOfMonth(DateTime time, RecurrenceWeekOfMonth weekOfMonth)
         {
+            // The nth weekday of a name falls in the nth run of seven days; the last in the final
+            // seven days of the month.
             if (weekOfMonth == RecurrenceWeekOfMonth.Last)
             {
-                return time.DayOfMonth() == time.TotalDaysInMonth();
+                return time.DayOfMonth() + 7 > time.TotalDaysInMonth();
             }
             else
             {
-                return time.DayOfMonth() == (int)weekOfMonth;
+                return (time.DayOfMonth() - 1) / 7 + 1 == (int)weekOfMonth;
             }
         }
 
@@ -728,7 +750,8 @@ namespace LORRIRIA.Workflows.WorkFlowTriggers
             {
                 calcVal = calcVal.AddDays(1);
             }
-            int week = (int)(weekOfMonth == RecurrenceWeekOfMonth.Last ? (RecurrenceWeekOfMonth)calcVal.TotalDaysInMonth() : weekOfMonth);
+            // The last is the count of that weekday in the month, 4 or 5.
+            int week = weekOfMonth == RecurrenceWeekOfMonth.Last ? (calcVal.TotalDaysInMonth() - calcVal.Day) / 7 + 1 : (int)weekOfMonth;
             // (int)weekOfMonth counts from 1 here, so a value of 2 adds seven days. With 1 August
             // 2014 a Friday, the second Friday is 8 August.
             calcVal = calcVal.AddDays((week - 1) * 7);

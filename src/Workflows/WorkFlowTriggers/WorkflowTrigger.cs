@@ -7,6 +7,16 @@ namespace LORRIRIA.Workflows.WorkFlowTriggers
 {
     public class TriggerExecutionResult
     {
+        /// <summary>
+        /// The trigger passed when it picked at least one device.
+        /// </summary>
+        public TriggerExecutionResult(WorkFlowTrigger trigger, System.Collections.Generic.IList<VelleNix.Device> devices)
+        {
+            Trigger = trigger;
+            Devices = devices;
+            TriggerPassed = devices.Count > 0;
+        }
+
         public WorkFlowTrigger Trigger { get; private set; }
         public System.Collections.Generic.IList<VelleNix.Device> Devices { get; private set; }
         public bool TriggerPassed { get; private set; }
@@ -23,6 +33,19 @@ namespace LORRIRIA.Workflows.WorkFlowTriggers
         /// </summary>
         private Workflows.WorkFlowTargets.WorkFlowTarget _Target;
         private bool _isEnabled;
+
+        protected WorkFlowTrigger()
+        {
+        }
+
+        /// <summary>
+        /// Copies the settings of a trigger, with a copy of its target.
+        /// </summary>
+        protected WorkFlowTrigger(WorkFlowTrigger trigger)
+        {
+            this.Target = trigger.Target == null ? null : trigger.Target.Clone();
+            this.IsEnabled = trigger.IsEnabled;
+        }
 
         protected WorkFlowTrigger(SerializationInfo info, StreamingContext context)
         {
