@@ -3,6 +3,8 @@ using ActiproSoftware.Windows.Themes;
 using LORRIRIA.Helper_Classes;
 using LORRIRIA.Security;
 using VelleNix;
+using LORRIRIA.Email;
+using LORRIRIA.Workflows;
 
 namespace LORRIRIA
 {
@@ -43,6 +45,11 @@ namespace LORRIRIA
             PrimaryWindow = new MainWindow();
             MainWindow = PrimaryWindow;
             PrimaryWindow.Show();
+
+            // The saved workflows run from now on, and the test e-mail goes out if it is on.
+            WorkflowScheduler.Start(Preferences.Workflows);
+            if (Preferences.EmailTestSettings.IsAutoTestEnabled)
+                EmailSettingsTestTimer.Start();
         }
     }
 }

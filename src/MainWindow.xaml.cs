@@ -10,6 +10,8 @@ using LORRIRIA.PreferenceUI;
 using LORRIRIA.Helper_Classes;
 using LORRIRIA.Realtime;
 using LORRIRIA.Security;
+using LORRIRIA.Workflows.UI;
+using LORRIRIA.Workflows.VMs;
 using VelleNix;
 
 namespace LORRIRIA
@@ -150,6 +152,13 @@ namespace LORRIRIA
             tabs.Items.Add(new TabItem { Header = "Display board", Content = new DevicePropertiesDisplayBoardW() });
             tabs.Items.Add(new TabItem { Header = "Engineering units", Content = new DevicePropertiesEngineeringUnitsStandard() });
             new Window { Owner = this, Title = device.ToDisplayString(), Width = 480, Height = 360, DataContext = device, Content = tabs }.Show();
+        }
+
+        private void Workflows_Click(object sender, RoutedEventArgs e)
+        {
+            var dialog = new WorkflowManagementDialog { Owner = this };
+            dialog.DataContext = new WorkflowManagementVM(new ViewService(dialog));
+            dialog.ShowDialog();
         }
     }
 }
