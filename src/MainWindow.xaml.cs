@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows;
+using ActiproSoftware.Windows.Controls.Docking;
 using System.Windows.Controls;
 using LORRIRIA.Alarming;
 using LORRIRIA.Cloud;
@@ -9,6 +11,7 @@ using LORRIRIA.Device_Properties_UI;
 using LORRIRIA.PreferenceUI;
 using LORRIRIA.Helper_Classes;
 using LORRIRIA.Realtime;
+using LORRIRIA.Reports;
 using LORRIRIA.Security;
 using LORRIRIA.Workflows.UI;
 using LORRIRIA.Workflows.VMs;
@@ -44,6 +47,32 @@ namespace LORRIRIA
         }
 
         /// <summary>
+        /// The reports open in the main window.
+        /// </summary>
+        public static IEnumerable<MTReport> OpenReports
+        {
+            get
+            {
+                var window = _current;
+                return window == null ? new MTReport[0] : window.dockSite.DocumentWindows.Select(w => w.DataContext).OfType<MTReport>().ToList();
+            }
+        }
+
+        /// <summary>
+        /// Shows a report in its own document window, or brings its window forward when it is open.
+        /// </summary>
+        public void CheckDisplayReport(MTReport report)
+        {
+            DocumentWindow window = dockSite.DocumentWindows.FirstOrDefault(w => w.DataContext == report);
+            if (window == null)
+            {
+                window = new DocumentWindow { Title = report.Title, DataContext = report, Content = report.View ?? report };
+                dockSite.DocumentWindows.Add(window);
+            }
+            dockSite.Content = window;
+        }
+
+        /// <summary>
         /// Adds an error to the main window's log.
         /// </summary>
         public void AppendLogError(MTError error)
@@ -73,6 +102,11 @@ namespace LORRIRIA
             window.alarm.DataContext = entry;
             if (window.ShowDialog() == true)
                 Secure.WriteToAuditTrail(string.Format("{0}: {1}", viewModel.Action, viewModel.Comments));
+        }
+
+        private void AlarmCommentTemplates_Click(object sender, RoutedEventArgs e)
+        {
+            new ItemManagementDialog { Owner = this, DataContext = new AlarmAcknowledgementCommentTemplateVM() }.ShowDialog();
         }
 
         private void AlarmLog_Click(object sender, RoutedEventArgs e)

@@ -16,4 +16,12 @@ namespace LORRIRIA.Reports
     {
         T SelectedItem { get; set; }
     }
+
+    /// <summary>
+    /// A list whose selected entry is the view model of one of its items.
+    /// </summary>
+    public interface ISelectedVM<T>
+    {
+        MTControls.ViewModels.ViewModelBase<T> SelectedItem { get; set; }
+    }
 }

@@ -10,6 +10,11 @@ namespace LORRIRIA.Reports
     /// </summary>
     public partial class ItemManagementDialog : IconlessWindow
     {
+        public ItemManagementDialog()
+        {
+            InitializeComponent();
+        }
+
         /// <summary>
         /// If the view model asks for it, the add flow runs on load with this window as owner, then
         /// the first entry takes focus if its container exists yet.

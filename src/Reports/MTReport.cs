@@ -70,6 +70,14 @@ namespace LORRIRIA.Reports
 
         public abstract ReportType Type { get; }
 
+        /// <summary>
+        /// The control that shows the report in the main window, or null when it has none.
+        /// </summary>
+        public virtual object View
+        {
+            get { return null; }
+        }
+
         public string Title
         {
             get { return _title; }

@@ -43,7 +43,7 @@ namespace LORRIRIA.Reports
             {
                 if (value == _Index) return;
                 _Index = value;
-                OnPropertyChanged("SequentialIndex");
+                OnPropertyChanged("Index");
             }
         }
 

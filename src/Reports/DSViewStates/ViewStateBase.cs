@@ -313,9 +313,9 @@ namespace LORRIRIA.Reports.DSViewStates
         protected ViewStateBase(SerializationInfo info, StreamingContext ctxt)
             : this()
         {
-            // Annotations are read only when the context is not Persistence. GetObjectData writes
-            // them only for File contexts.
-            if (ctxt.State != StreamingContextStates.Persistence)
+            // Annotations are read only for File contexts, the only ones GetObjectData writes them
+            // for.
+            if (ctxt.State == StreamingContextStates.File)
             {
                 var annotations = (VSAnnotation[])info.GetValue("Annotations", typeof(VSAnnotation[]));
                 Annotations = new AnnotationDictionary();

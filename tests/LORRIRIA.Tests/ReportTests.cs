@@ -1,0 +1,74 @@
+using System;
+using System.Linq;
+using LORRIRIA.FileFormat;
+using LORRIRIA.Reports;
+using LORRIRIA.Reports.DSViewStates;
+using Xunit;
+
+namespace LORRIRIA.Tests
+{
+    public class ReportTests
+    {
+        private static PhantomReport Report(string title)
+        {
+            var report = new PhantomReport { Title = title, Comment = "batch 7" };
+            report.Children.StartTime = new DateTime(2026, 5, 4, 9, 0, 0);
+            return report;
+        }
+
+        // The report file class holds a WPF image, the header an OperatingSystem and the markers a
+        // brush, none of which Mono serializes: the file's report bins are tested without them.
+        [Fact]
+        public void ReportFileContent_IsWrittenAndReadBack()
+        {
+            PhantomReport report = Report("Oven run");
+            report.TimeMarkers.Add(new TimeMarkerCollection { Name = "Phases" });
+
+            var bins = new ByteBinSerializerHelper();
+            bins.StoreObject(report);
+            var read = ((ByteBinSerializerHelper)Helper_Classes.SerializerHelper.DeserializeFromFile(
+                Helper_Classes.SerializerHelper.SerializeToFile(bins))).FetchReportByKey(0);
+
+            Assert.Equal("Oven run", read.Title);
+            Assert.Equal("batch 7", read.Comment);
+            Assert.Equal(new DateTime(2026, 5, 4, 9, 0, 0), read.StartTime);
+            Assert.Equal("Phases", read.TimeMarkers.Single().Name);
+            Assert.Equal(ReportType.CollectionHeader, read.Type);
+        }
+
+        [Fact]
+        public void TimeMarkers_AreAddedAfterTheLatestAndRemovedDownToOne()
+        {
+            PhantomReport report = Report("Oven run");
+            var markers = new TimeMarkerCollection();
+            var vm = new TimeMarkerCollectionVM(markers, report);
+            Assert.Equal(report.StartTime, markers.Markers.Single().Time);
+
+            markers.Markers[0].Time = new DateTime(2026, 5, 4, 10, 0, 0);
+            vm.AddLineCommand.Execute(null);
+            Assert.Equal(new DateTime(2026, 5, 4, 10, 1, 0), vm.SelectedItem.Time);
+
+            Assert.True(vm.RemoveLineCommand.CanExecute(null));
+            vm.RemoveLineCommand.Execute(null);
+            Assert.Single(markers.Markers);
+            Assert.False(vm.RemoveLineCommand.CanExecute(null));
+        }
+
+        [Fact]
+        public void TimeMarkerSummary_ShowsTheTimeInTheReportsFormat()
+        {
+            var summary = new TimeMarkerSummary("door open", new DateTime(2026, 5, 4, 9, 30, 0), "HH:mm", TimeSpan.FromMinutes(15));
+            Assert.Equal("09:30", summary.Time);
+            Assert.Equal(TimeSpan.FromMinutes(15), summary.Elapsed);
+        }
+
+        [Fact]
+        public void SeriesValueFormat_FollowsThePrecision()
+        {
+            Assert.Equal("#,##0", ViewStateBase.GetValueStringFormat(0));
+            Assert.Equal("#,##0.000", ViewStateBase.GetValueStringFormat(3));
+            Assert.Equal(2, MTReport.GetNumberofSigDigits(0.25));
+            Assert.Equal(0, MTReport.GetNumberofSigDigits(30));
+        }
+    }
+}
