@@ -7,3 +7,11 @@ namespace ActiproSoftware.Windows.Controls.DataGrid
     {
     }
 }
+
+namespace ActiproSoftware.Windows.Controls
+{
+    // The program imports this namespace and uses nothing from it.
+    internal static class Namespace
+    {
+    }
+}
