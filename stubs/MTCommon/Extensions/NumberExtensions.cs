@@ -1,5 +1,7 @@
 // Stand-in for the common library's number and time extensions: the members the program calls.
 using System;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace MTCommon
 {
@@ -32,6 +34,18 @@ namespace MTCommon.Extensions
         public static DateTime FromUTCBinary(this long value)
         {
             return DateTime.SpecifyKind(DateTime.FromBinary(value), DateTimeKind.Utc).ToLocalTime();
+        }
+
+        /// <summary>
+        /// The sample standard deviation (divided by n - 1); 0 for fewer than two values.
+        /// </summary>
+        public static double StandardDeviation(this IEnumerable<double> values)
+        {
+            var list = values.ToList();
+            if (list.Count < 2)
+                return 0;
+            double mean = list.Average();
+            return Math.Sqrt(list.Sum(v => (v - mean) * (v - mean)) / (list.Count - 1));
         }
     }
 }
