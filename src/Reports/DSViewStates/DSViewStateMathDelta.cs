@@ -8,6 +8,14 @@ namespace LORRIRIA.Reports.DSViewStates
     [System.Serializable]
     public class DSViewStateMathDelta : DSViewStateMultiMathChannel
     {
+        public DSViewStateMathDelta()
+        {
+        }
+
+        protected DSViewStateMathDelta(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context)
+        {
+        }
+
         public override string Description
         {
             get { return MathChannelRes.DeltaChannelDesc; }

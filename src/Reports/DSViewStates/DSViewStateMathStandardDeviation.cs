@@ -8,6 +8,14 @@ namespace LORRIRIA.Reports.DSViewStates
     [System.Serializable]
     public class DSViewStateMathStandardDeviation : DSViewStateMultiMathChannel
     {
+        public DSViewStateMathStandardDeviation()
+        {
+        }
+
+        protected DSViewStateMathStandardDeviation(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context)
+        {
+        }
+
         public override string Description
         {
             get { return MathChannelRes.StandardDeviationChannelDesc; }

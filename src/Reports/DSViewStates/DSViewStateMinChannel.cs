@@ -8,6 +8,14 @@ namespace LORRIRIA.Reports.DSViewStates
     [System.Serializable]
     public class DSViewStateMinChannel : DSViewStateMultiMathChannel
     {
+        public DSViewStateMinChannel()
+        {
+        }
+
+        protected DSViewStateMinChannel(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context)
+        {
+        }
+
         public override string Description
         {
             get { return MathChannelRes.MinChannelDesc; }

@@ -6,6 +6,14 @@ namespace LORRIRIA.Reports.DSViewStates
     [System.Serializable]
     public class DSViewStateSubChannel : DSViewStateMultiMathChannel
     {
+        public DSViewStateSubChannel()
+        {
+        }
+
+        protected DSViewStateSubChannel(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context)
+        {
+        }
+
         public override string Description
         {
             get { return MathChannelRes.SubtractionChannelDesc; }

@@ -1,6 +1,4 @@
 using System;
-using MT.Common.Controls.Chart;
-using MT.Common.OperationSystem;
 
 
 namespace LORRIRIA.Reports.DSViewStates
@@ -12,6 +10,14 @@ namespace LORRIRIA.Reports.DSViewStates
     [Serializable]
     public class FdSterilizationSingleMathChannel : SterilizationSingleMathChannel
     { 
+        public FdSterilizationSingleMathChannel()
+        {
+        }
+
+        protected FdSterilizationSingleMathChannel(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context)
+        {
+        }
+
         protected override void SetTitle()
         {
             Title = "Fd";
@@ -21,7 +27,7 @@ namespace LORRIRIA.Reports.DSViewStates
         {
             this.Tmin = 100;
             this.Tref = 250;
-            this.Z = 46.4;
+            this.ZValue = 46.4;
             this.trefSeconds = 60;
         }
     }

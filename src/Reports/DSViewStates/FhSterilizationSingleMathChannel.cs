@@ -1,6 +1,4 @@
 using System;
-using MT.Common.Controls.Chart;
-using MT.Common.OperationSystem;
 
 
 namespace LORRIRIA.Reports.DSViewStates
@@ -12,6 +10,14 @@ namespace LORRIRIA.Reports.DSViewStates
     [Serializable]
     public class FhSterilizationSingleMathChannel : SterilizationSingleMathChannel
     {
+        public FhSterilizationSingleMathChannel()
+        {
+        }
+
+        protected FhSterilizationSingleMathChannel(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context)
+        {
+        }
+
         
         protected override void SetTitle()
         {
@@ -22,7 +28,7 @@ namespace LORRIRIA.Reports.DSViewStates
         {
             this.Tmin = 100;
             this.Tref = 170;
-            this.Z = 20;
+            this.ZValue = 20;
 
             this.trefSeconds = 60;
         }

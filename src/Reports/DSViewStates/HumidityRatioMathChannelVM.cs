@@ -1,6 +1,5 @@
 using VelleNix;
 using VelleNix.Units;
-using LORRIRIA.Reports.MathChannels;
 using PsychroLib;
 using System;
 using System.Collections.Generic;

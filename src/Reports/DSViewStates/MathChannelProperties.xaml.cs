@@ -1,10 +1,14 @@
-using LORRIRIA.Reports.MathChannels;
 using System.Windows;
 
 namespace LORRIRIA.Reports.DSViewStates
 {
     public partial class MathChannelProperties
     {
+        public MathChannelProperties()
+        {
+            InitializeComponent();
+        }
+
         /// <summary>
         /// Closes only; nothing is applied or reverted here.
         /// </summary>

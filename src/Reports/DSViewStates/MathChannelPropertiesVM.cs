@@ -84,7 +84,6 @@ namespace LORRIRIA.Reports.DSViewStates
                     }
 
                     OnPropertyChanged("SelectedMathChannel");
-                    OnPropertyChanged("CanFeedback");
                 }
             }
         }
@@ -154,7 +153,7 @@ namespace LORRIRIA.Reports.DSViewStates
 
             List<ViewStateMathChannel> availableMathChannels = _report.Children.OfType<ViewStateMathChannel>().ToList();
 
-            foreach (var item in AvailableMathChannels)
+            foreach (var item in AvailableMathChannels.ToList())
             {
                 if (!availableMathChannels.Contains(item))
                 {

@@ -9,6 +9,14 @@ namespace LORRIRIA.Reports.DSViewStates
     [Serializable]
     public class PasteurizationSingleMathChannel : SterilizationSingleMathChannel
     {
+        public PasteurizationSingleMathChannel()
+        {
+        }
+
+        protected PasteurizationSingleMathChannel(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context)
+        {
+        }
+
         public override string Description
         {
             get

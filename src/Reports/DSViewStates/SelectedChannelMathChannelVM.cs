@@ -6,6 +6,10 @@ namespace LORRIRIA.Reports.DSViewStates
     /// </summary>
     public class SelectedEnableItemCollectionVM : MTControls.ViewModels.SelectedItemCollectionVM<DatasetViewState>
     {
+        public SelectedEnableItemCollectionVM(System.Collections.Generic.IEnumerable<DatasetViewState> items) : base(items)
+        {
+        }
+
         protected override MTControls.ViewModels.SelectedItemVM<DatasetViewState> GetItemContainer(DatasetViewState item)
         {
             return new SelectedEnableItemVM { Item = item };

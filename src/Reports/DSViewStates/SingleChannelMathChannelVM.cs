@@ -4,6 +4,13 @@ namespace LORRIRIA.Reports.DSViewStates
     {
         private DatasetViewState _selectedChannel;
         private readonly System.ComponentModel.ICollectionView _channelsView;
+
+        public SingleChannelMathChannelVM(SingleMathChannel mathChannel, System.Collections.Generic.IEnumerable<DatasetViewState> channels) : base(mathChannel, channels)
+        {
+            _channelsView = new System.Windows.Data.CollectionViewSource { Source = ReportChannels }.View;
+            _selectedChannel = System.Linq.Enumerable.FirstOrDefault(ReportChannels, c => c.Dataset == MathChannel.Dataset && c.ChannelIndex == MathChannel.ChannelIndex);
+        }
+
         public System.ComponentModel.ICollectionView ChannelsView
         {
             get { return _channelsView; }

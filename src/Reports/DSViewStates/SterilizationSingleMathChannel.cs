@@ -14,6 +14,13 @@ namespace LORRIRIA.Reports.DSViewStates
         private double _Tref;
         private int _trefSeconds;
 
+        protected SterilizationSingleMathChannel()
+        {
+            this.SetTitle();
+            this.InitializePrecisionResolution();
+            this.InitializeSterilizationValues();
+        }
+
         protected SterilizationSingleMathChannel(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext ctx) : base(info, ctx)
         {
             // Title and precision are set before the stored values are read, because this

@@ -116,7 +116,8 @@ namespace LORRIRIA.Reports.DSViewStates
         {
             _Datasets.Add(dataset);
             channelIndices.Add(channelIndex);
-            dataset.DataPointsAdded += OnDataPointAdded;
+            if (dataset != null)
+                dataset.DataPointsAdded += OnDataPointAdded;
         }
 
         protected void AddPoint(double value, ReadingStatus readingStatus, DateTime time, int index)
