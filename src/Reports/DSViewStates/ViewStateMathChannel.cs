@@ -33,6 +33,10 @@ namespace LORRIRIA.Reports.DSViewStates
             var indices = (int[])info.GetValue("ChannelIndices", typeof(int[]));
             for (int i = 0; i < datasets.Length; i++)
                 Attach(datasets[i], indices[i]);
+            // The base could not check the saved unit against the sources, which it did not know yet.
+            Dataset first = _Datasets.FirstOrDefault();
+            UpdateUnit(first == null ? ViewBaseUnit : first.Device.Channels[channelIndices[0]].DisplayUnit, (Unit)info.GetValue("Unit", typeof(Unit)));
+            UpdatePrecisionResolution();
             Recalculate();
             Modified = false;
         }
