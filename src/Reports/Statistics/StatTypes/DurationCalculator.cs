@@ -23,8 +23,8 @@ namespace LORRIRIA.Reports.Statistics.StatTypes
             for (int i = _set.StartIndex + 1; i < _set.EndIndex; i++)
             {
                 int index = i;
-                // For wire-length units the reading that ends each interval is tested instead of
-                // the one starting it.
+                // For wire-length units the reading that starts each interval is tested instead
+                // of the one ending it.
                 if(_set.ViewState.ViewBaseUnit.Type == UnitType.WireLength)
                 {
                     index--;
