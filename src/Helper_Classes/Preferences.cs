@@ -2,11 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
+using System.Linq;
 using LORRIRIA.Alarming;
 using LORRIRIA.Email;
 using LORRIRIA.Helper_Classes;
 using LORRIRIA.Properties;
+using LORRIRIA.Reports.Statistics.StatTypes;
 using LORRIRIA.Workflows;
+using VelleNix.Units;
 
 namespace LORRIRIA
 {
@@ -79,6 +82,23 @@ namespace LORRIRIA
         {
             get { return Get(nameof(DefaultWorkflowSettings), () => new WorkflowSettings()); }
             set { Set(nameof(DefaultWorkflowSettings), value); }
+        }
+
+        /// <summary>
+        /// The statistics a new statistics report starts with.
+        /// </summary>
+        public static StatisticCollection DefaultStatistics
+        {
+            get { return Get(nameof(DefaultStatistics), () => new StatisticCollection()); }
+            set { Set(nameof(DefaultStatistics), value); }
+        }
+
+        /// <summary>
+        /// The units offered, one group per unit type.
+        /// </summary>
+        public static ObservableCollection<UnitGroup> Units
+        {
+            get { return Get(nameof(Units), () => new ObservableCollection<UnitGroup>(Unit.AllUnits.GroupBy(a => a.Type).Select(a => new UnitGroup(a.Key, a)))); }
         }
 
         private static string FilePath

@@ -120,6 +120,22 @@ namespace LORRIRIA.Tests
         }
 
         [Fact]
+        public void GridRow_ResultsFollowTheRangeAndTheSettings()
+        {
+            var range = new DateRangeViewModel { StartDate = T0.AddMinutes(3), EndDate = T0.AddMinutes(10) };
+            var threshold = new AscendingTimeToThresholdStatistic { Threshold = 4 };
+            var count = new CountStatistic();
+            var row = new StatisticsGridRow(Series.Of(TemperatureC.Instance, 300, 1, 4, 2, 5), range, new Statistic[] { count, threshold });
+
+            Assert.Equal(4, row.Stats[count.UniqueName].Result);
+            Assert.Equal(TimeSpan.FromMinutes(5), row.Stats[threshold.UniqueName].Result);
+            range.Visible = true;
+            Assert.Equal(2, row.Stats[count.UniqueName].Result);
+            threshold.Threshold = 2;
+            Assert.Equal(TimeSpan.Zero, row.Stats[threshold.UniqueName].Result);
+        }
+
+        [Fact]
         public void TimeToThreshold_RisingAndFalling_AndNeverReached()
         {
             var rising = Whole(Series.Of(TemperatureC.Instance, 60, 1, 2, 3, 4));

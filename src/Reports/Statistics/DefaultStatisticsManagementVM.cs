@@ -25,6 +25,9 @@ namespace LORRIRIA.Reports.Statistics
                 Items.Add(this.GetItemVM(item));
             }
 
+            // Each add, removal or move is written back to the preferences.
+            Items.CollectionChanged += (sender, e) => Preferences.DefaultStatistics = new StatisticCollection(Items.Select(a => a.Item));
+
             // This is null when there are no defaults, leaving nothing selected.
             SelectedItem = Items.FirstOrDefault();
         }

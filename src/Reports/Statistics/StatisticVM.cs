@@ -1,10 +1,7 @@
 using VelleNix.Units;
-using MTControls.Adapters;
-using MTControls.Forms;
 using MTControls.ViewModels;
 using LORRIRIA.Reports.Statistics;
 using LORRIRIA.Reports.Statistics.StatTypes;
-using LORRIRIA.Reports.Utilities;
 using System.Windows;
 
 
@@ -14,6 +11,8 @@ namespace LORRIRIA.Reports.Statistics {
     /// list displays.
     /// </summary>
     public class StatisticVM : ViewModelBase<Statistic> {
+        public StatisticVM(Statistic item) : base(item) { }
+
         public override string ToString() { return Item.Name; }
     }
 }

@@ -1,6 +1,6 @@
-using ActiproSoftware.Windows.Data;
 using VelleNix.Units;
 using MT.Cloud.Common;
+using LORRIRIA.Reports.DSViewStates;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -16,6 +16,9 @@ namespace LORRIRIA.Reports.Statistics
     /// </summary>
     public class StatisticsManagementVM : ReportItemManagementVM<StatTypes.Statistic, MTStatisticsView>
     {
+        public StatisticsManagementVM(MTStatisticsView report) : base(report, "Item.Name", true)
+        {
+        }
 
         public override string DialogTitle
         {
