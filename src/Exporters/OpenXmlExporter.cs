@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using LORRIRIA.Reports;
 using LORRIRIA.Reports.Grid;
 using OfficeOpenXml;
 using OfficeOpenXml.Drawing.Chart;
@@ -16,6 +17,8 @@ namespace LORRIRIA.Exporters {
         private ExcelRangeBase currentCells;
         private ExcelChartsheet currentChart;
 
+        public OpenXmlExporter(MTReport report) : base(report) {
+        }
 
         /// <summary>Exports report data in xlsx format to a temporary file, then opens it.</summary>
         public override void Export() {
@@ -230,15 +233,15 @@ namespace LORRIRIA.Exporters {
             for (int i = 0; i < grid.Children.Count; ++i) {
                 seriesColumnIndex += 1;
                 ExcelChartSerie serie = chart.Series.Add(currentWorksheet.Cells[8, seriesColumnIndex, currentWorksheet.Dimension.Rows, seriesColumnIndex], currentWorksheet.Cells[8, 2, currentWorksheet.Dimension.Rows, 2]);
-                serie.Header = grid.Children[i].ChannelHeaderText + " (" + currentWorksheet.Cells[7, seriesColumnIndex].Value;
+                serie.Header = grid.Children[i].ChannelHeaderText + " (" + currentWorksheet.Cells[7, seriesColumnIndex].Value + ")";
             }
 
             // Legend Set
             chart.Legend.Font.Size = 9;
 
             XmlNode xmlNode = chart.ChartXml.DocumentElement.GetElementsByTagName("c:v")[0];
-            xmlNode.InnerXml = xmlNode.InnerXml.Replace("_x00B0_", "0xC2, 0xB0,");
-            xmlNode.InnerXml = xmlNode.InnerXml.Replace("_xB7_", "0xC2, 0xB7,");
+            xmlNode.InnerXml = xmlNode.InnerXml.Replace("_x00B0_", "\u00B0");
+            xmlNode.InnerXml = xmlNode.InnerXml.Replace("_xB7_", "\u00B7");
         }
 
         protected override void SelectChart() {
