@@ -116,8 +116,8 @@ namespace LORRIRIA.Exporters
             byte[] config = stringToBytes(data.ConfigurationBytes);
 
             VelleNix.Device device = VelleNix.Device.CreateVirtualDevice(modelInfo, config);
-            // Packet data is joined in array order, not by PackNumber.
-            VelleNix.Dataset dataSet = device.TranslateDataToReading(data.Packets.SelectMany(p => stringToBytes(p.PackData)).ToArray(), false, null);
+            // Packet data is joined in PackNumber order, whatever the order in the file.
+            VelleNix.Dataset dataSet = device.TranslateDataToReading(data.Packets.OrderBy(p => p.PackNumber).SelectMany(p => stringToBytes(p.PackData)).ToArray(), false, null);
 
             dataSet = new VelleNix.Dataset(dataSet.Device, dataSet.ReadingRate, dataSet.Readings.ToList(), false);
 
