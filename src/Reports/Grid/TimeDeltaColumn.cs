@@ -4,7 +4,6 @@ using System.Text;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
-using ActiproSoftware.Windows.Controls.DataGrid.Converters.Trees;
 
 namespace LORRIRIA.Reports.Grid
 {
@@ -65,7 +64,7 @@ namespace LORRIRIA.Reports.Grid
         private void UpdateTSS()
         {
             TimeSpan maximum = MaxFromEpoch;
-            StringBuilder formatString = new StringBuilder("{0: ");
+            StringBuilder formatString = new StringBuilder("{0:");
             // Units are added from largest to smallest. A 02:15:00 maximum gives hh, mm and ss but
             // no days; under one second only the fraction remains.
             if (Math.Abs(maximum.TotalDays) >= 1)
