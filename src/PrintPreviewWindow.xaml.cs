@@ -26,6 +26,7 @@ namespace LORRIRIA
             _model = model;
             // The view model becomes the binding source for the window's XAML.
             this.DataContext = _model;
+            dViewer.Document = _model.Document;
         }
 
         #endregion

@@ -10,6 +10,19 @@ namespace LORRIRIA.Printing
         private string _unitText;
         private Thickness _marginResult;
 
+        /// <summary>
+        /// Shows the given margin, in display units, for editing.
+        /// </summary>
+        public PrintMarginInputDialog(Thickness margin)
+        {
+            InitializeComponent();
+            UnitText = DisplayUnitConverter.UnitText;
+            TopBox.Value = DisplayUnitConverter.Convert(margin.Top);
+            LeftBox.Value = DisplayUnitConverter.Convert(margin.Left);
+            BottomBox.Value = DisplayUnitConverter.Convert(margin.Bottom);
+            RightBox.Value = DisplayUnitConverter.Convert(margin.Right);
+        }
+
         public string UnitText
         {
             get { return _unitText; }

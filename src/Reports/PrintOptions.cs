@@ -9,6 +9,11 @@ namespace LORRIRIA.Reports
     [Serializable]
     public class PrintOptions : ISerializable
     {
+        public PrintOptions()
+        {
+            PrintTicket = new PrintTicket();
+        }
+
         private PrintOptions(SerializationInfo info, StreamingContext context)
         {
             Margin = new Thickness(info.GetDouble("MarginLeft"),

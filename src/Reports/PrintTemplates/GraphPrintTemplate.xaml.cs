@@ -9,6 +9,12 @@ namespace LORRIRIA.Reports.PrintTemplates
     /// </summary>
     public partial class GraphPrintTemplate : UserControl
     {
+        public GraphPrintTemplate()
+        {
+            InitializeComponent();
+            DataContextChanged += GraphPrintTemplate_DataContextChanged;
+        }
+
         private void GraphPrintTemplate_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
             var report = DataContext as MTReport;

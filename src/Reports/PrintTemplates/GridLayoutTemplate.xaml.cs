@@ -7,5 +7,9 @@ namespace LORRIRIA.Reports.PrintTemplates
     /// </summary>
     public partial class GridLayoutTemplate : UserControl
     {
+        public GridLayoutTemplate()
+        {
+            InitializeComponent();
+        }
     }
 }

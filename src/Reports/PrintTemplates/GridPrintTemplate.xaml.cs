@@ -9,6 +9,12 @@ namespace LORRIRIA.Reports.PrintTemplates
     /// </summary>
     public partial class GridPrintTemplate : UserControl
     {
+        public GridPrintTemplate()
+        {
+            InitializeComponent();
+            DataContextChanged += GridPrintTemplate_DataContextChanged;
+        }
+
         private void GridPrintTemplate_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
             var report = HeaderPanel.DataContext as MTReport;
