@@ -15,6 +15,7 @@ namespace LORRIRIA.Reports
     public interface ISerializerDestination
     {
         long StoreObject(ViewStateBase view);
+        long StoreObject(IReportModifications report);
         ViewStateBase FetchDSVS(long id);
     }
 

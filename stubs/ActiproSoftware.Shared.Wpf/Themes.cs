@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 
 namespace ActiproSoftware.Windows
 {
@@ -34,7 +35,8 @@ namespace ActiproSoftware.Windows.Themes
         Office2007Black,
         Office2007Blue,
         Office2010Blue,
-        RoyaleNormalColor
+        RoyaleNormalColor,
+        DynamicBlue
     }
 
     public class ThemedResourceDictionaryReference
@@ -52,6 +54,7 @@ namespace ActiproSoftware.Windows.Themes
     public static class ThemeManager
     {
         private static readonly List<ThemeCatalogBase> catalogs = new List<ThemeCatalogBase>();
+        private static readonly ConditionalWeakTable<object, string> themes = new ConditionalWeakTable<object, string>();
 
         public static ReadOnlyCollection<ThemeCatalogBase> Catalogs
         {
@@ -62,6 +65,13 @@ namespace ActiproSoftware.Windows.Themes
         {
             if (!catalogs.Contains(catalog))
                 catalogs.Add(catalog);
+        }
+
+        /// <summary>Sets the theme an element is shown in, by its name.</summary>
+        public static void SetTheme(object element, string themeName)
+        {
+            themes.Remove(element);
+            themes.Add(element, themeName);
         }
     }
 }

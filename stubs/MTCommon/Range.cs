@@ -15,5 +15,11 @@ namespace MTCommon
         public double Minimum { get; }
 
         public double Maximum { get; }
+
+        /// <summary>The span from minimum to maximum.</summary>
+        public double ValRange
+        {
+            get { return Maximum - Minimum; }
+        }
     }
 }

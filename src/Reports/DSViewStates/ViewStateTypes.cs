@@ -16,17 +16,18 @@ namespace LORRIRIA.Reports.DSViewStates
     }
 
     /// <summary>
-    /// A series' annotations by reading index, announcing each change.
+    /// A dictionary sorted by key that announces each change; the changed items are its
+    /// key-value pairs.
     /// </summary>
     [Serializable]
-    public class AnnotationDictionary : IEnumerable<KeyValuePair<int, VSAnnotation>>, INotifyCollectionChanged
+    public class ObservableDictionary<TKey, TValue> : IEnumerable<KeyValuePair<TKey, TValue>>, INotifyCollectionChanged
     {
-        private readonly SortedDictionary<int, VSAnnotation> _annotations = new SortedDictionary<int, VSAnnotation>();
+        private readonly SortedDictionary<TKey, TValue> _annotations = new SortedDictionary<TKey, TValue>();
 
         [field: NonSerialized]
         public event NotifyCollectionChangedEventHandler CollectionChanged;
 
-        public ICollection<VSAnnotation> Values
+        public ICollection<TValue> Values
         {
             get { return _annotations.Values; }
         }
@@ -36,18 +37,18 @@ namespace LORRIRIA.Reports.DSViewStates
             get { return _annotations.Count; }
         }
 
-        public bool TryGetValue(int index, out VSAnnotation annotation)
+        public bool TryGetValue(TKey index, out TValue annotation)
         {
             return _annotations.TryGetValue(index, out annotation);
         }
 
-        public void Add(int index, VSAnnotation annotation)
+        public void Add(TKey index, TValue annotation)
         {
             _annotations.Add(index, annotation);
-            CollectionChanged?.Invoke(this, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, annotation));
+            CollectionChanged?.Invoke(this, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, new KeyValuePair<TKey, TValue>(index, annotation)));
         }
 
-        public IEnumerator<KeyValuePair<int, VSAnnotation>> GetEnumerator()
+        public IEnumerator<KeyValuePair<TKey, TValue>> GetEnumerator()
         {
             return _annotations.GetEnumerator();
         }
@@ -57,15 +58,23 @@ namespace LORRIRIA.Reports.DSViewStates
             return GetEnumerator();
         }
 
-        public bool Remove(int index)
+        public bool Remove(TKey index)
         {
-            VSAnnotation annotation;
+            TValue annotation;
             if (!_annotations.TryGetValue(index, out annotation))
                 return false;
             _annotations.Remove(index);
-            CollectionChanged?.Invoke(this, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Remove, annotation));
+            CollectionChanged?.Invoke(this, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Remove, new KeyValuePair<TKey, TValue>(index, annotation)));
             return true;
         }
+    }
+
+    /// <summary>
+    /// A series' annotations by reading index, announcing each change.
+    /// </summary>
+    [Serializable]
+    public class AnnotationDictionary : ObservableDictionary<int, VSAnnotation>
+    {
     }
 
     public class MathChannelException : Exception

@@ -310,7 +310,7 @@ namespace LORRIRIA.Reports.Graph
                     // directly. Changing its Color restyles all of them without rebuilding.
                     LineBrush.Color = value;
 
-                    OnPropertyChanged("lineColor");
+                    OnPropertyChanged("LineColor");
 
                     Modified = true;
                 }
@@ -966,8 +966,8 @@ namespace LORRIRIA.Reports.Graph
             // Only graphs currently owned by this provider update the selection.
             if (_graphs.Contains(sender as LineGraph))
             {
+                // The SelectedIndex setter raises GraphSelectionChanged.
                 SelectedIndex = IndexRelativeToAbsolute(e.Index, e.SelectedGraph);
-                OnGraphSelectionChanged(SelectedIndex);
             }
         }
 
@@ -1409,7 +1409,7 @@ namespace LORRIRIA.Reports.Graph
             public void FreezeEndPoint()
             {
                 ToEnd = false;
-                _endPoint = _times.Count;
+                _endPoint = _times.Count - 1;
             }
 
             public override int Length

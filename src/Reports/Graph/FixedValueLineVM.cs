@@ -1,4 +1,5 @@
 using VelleNix.Units;
+using LORRIRIA.Alarming;
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;

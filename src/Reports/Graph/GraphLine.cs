@@ -218,9 +218,9 @@ namespace LORRIRIA.Reports.Graph
                 if (_isUserVisible == value) return;
                 _isUserVisible = value;
                 OnPropertyChanged(nameof(IsUserVisible));
-                // The line and label panel bind to "LineVisibility", so this notification is
-                // needed for them to re-read it.
-                OnPropertyChanged("LineVisibility");
+                // The line and label panel bind to IsVisible, so this notification is needed for
+                // them to re-read it.
+                OnPropertyChanged(nameof(IsVisible));
                 UpdateLabelPlacement();
             }
         }
@@ -297,11 +297,13 @@ namespace LORRIRIA.Reports.Graph
                 #region Position
 
                 Point p, p2;
-                int ydir = LabelPosition == GraphLineLabelPosition.TopRight ? -1 : 1;
+                // On a horizontal line both top positions put the label above it.
+                int ydir = LabelPosition == GraphLineLabelPosition.TopRight
+                    || (Orientation == Orientation.Horizontal && LabelPosition == GraphLineLabelPosition.TopLeft) ? -1 : 1;
                 if (Orientation == Orientation.Horizontal)
                 {
                     // Anchors at the left edge of the visible area, on the line. Screen Y grows
-                    // downward, so ydir = -1 (TopRight) moves the label above the line. Example:
+                    // downward, so ydir = -1 (TopLeft, TopRight) moves the label above the line. Example:
                     // with width 80, height 20 and thickness 2, TopRight gives (p.X + 40, p.Y -
                     // 12).
                     p = Plotter.Transform.DataToScreen(new Point(visible.XMin, _line.Value));
@@ -348,7 +350,7 @@ namespace LORRIRIA.Reports.Graph
 
             _line.CanDrag = CanDrag;
             _line.SetBinding(Shape.StrokeProperty, new CultureAwareBinding(nameof(LineBrush)) { Source = this });
-            _line.SetBinding(UIElement.VisibilityProperty, new CultureAwareBinding("LineVisibility") { Source = this, Converter = new BooleanToVisibilityConverter() });
+            _line.SetBinding(UIElement.VisibilityProperty, new CultureAwareBinding(nameof(IsVisible)) { Source = this, Converter = new BooleanToVisibilityConverter() });
             _line.SetBinding(Shape.StrokeThicknessProperty, new CultureAwareBinding(nameof(Thickness)) { Source = this });
 
             //Prepare label
@@ -378,7 +380,7 @@ namespace LORRIRIA.Reports.Graph
 
             //Prepare label panel
             _panel = new ViewportHostPanel();
-            _panel.SetBinding(ViewportHostPanel.VisibilityProperty, new CultureAwareBinding("LineVisibility") { Source = this, Converter = new BooleanToVisibilityConverter() });
+            _panel.SetBinding(ViewportHostPanel.VisibilityProperty, new CultureAwareBinding(nameof(IsVisible)) { Source = this, Converter = new BooleanToVisibilityConverter() });
             _panel.BeginBatchAdd();
             _panel.Children.Add(_labelBlock);
         }
@@ -475,7 +477,7 @@ namespace LORRIRIA.Reports.Graph
             UpdateLinePlacement();
             UpdateLabelPlacement();
 
-            OnPropertyChanged("LineVisibility");
+            OnPropertyChanged(nameof(IsVisible));
         }
 
         protected virtual void ProcessReportAttached()

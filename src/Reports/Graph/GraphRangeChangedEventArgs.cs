@@ -8,6 +8,11 @@ namespace LORRIRIA.Reports.Graph
     /// </summary>
     public class GraphRangeChangedEventArgs : EventArgs
     {
+        public GraphRangeChangedEventArgs(Unit unit)
+        {
+            Unit = unit;
+        }
+
         /// <summary>
         /// The unit for the selected vertical range.
         /// </summary>

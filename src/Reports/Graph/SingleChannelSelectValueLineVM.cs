@@ -1,3 +1,5 @@
+using System.Collections.ObjectModel;
+using System.Linq;
 using MTControls.ViewModels;
 using LORRIRIA.Reports.DSViewStates;
 
@@ -6,6 +8,12 @@ namespace LORRIRIA.Reports.Graph
     public class SingleChannelSelectValueLineVM : ChannelSelectValueLineVM
     {
         private SelectedItemVM2<DataGraphProvider> _selectedChannel;
+
+        public SingleChannelSelectValueLineVM(SingleChannelCalculatedValueLine item, ObservableCollection<DataGraphProvider> channels)
+            : base(item, channels)
+        {
+            _selectedChannel = ChannelsVM.Items.FirstOrDefault(c => c.Item == item.Channel);
+        }
 
         public SelectedItemVM2<DataGraphProvider> SelectedChannel
         {

@@ -29,6 +29,16 @@ namespace LORRIRIA.Reports.Graph
         public TimeMarkerLine(TimeMarker marker)
         {
             _marker = marker;
+            _time = marker.Time;
+            DisplayLabel = marker.Label;
+            LabelPosition = marker.LabelPosition;
+            AllowDragging = marker.AllowDragging;
+            IsLabelUserVisible = marker.DisplayLabel;
+            DisplayTime = marker.DisplayTime;
+            Thickness = marker.Thickness;
+            LineBrush = marker.Brush;
+            IsUserVisible = marker.IsVisible;
+            _marker.PropertyChanged += marker_PropertyChanged;
         }
 
         protected override bool CanDrag
@@ -209,6 +219,22 @@ namespace LORRIRIA.Reports.Graph
             // The grid is aligned in UTC ticks, then returned as local time.
             var convertedTime = new DateTime(Convert.ToInt64(br * readingRate), DateTimeKind.Utc);
             return convertedTime.ToLocalTime();
+        }
+
+        protected override void ProcessReportAttached()
+        {
+            Report.Children.CollectionChanged += Children_CollectionChanged;
+            Report.Chart.GotFocus += Chart_GotFocus;
+            RecalculatePrecision();
+            Format = Report.Children.DateFormat;
+            // The marker's time is put on the grid of the report's reading rates.
+            Time = _marker.Time;
+        }
+
+        protected override void ProcessReportDetached()
+        {
+            Report.Children.CollectionChanged -= Children_CollectionChanged;
+            Report.Chart.GotFocus -= Chart_GotFocus;
         }
 
         public override void Refresh()

@@ -75,7 +75,7 @@ namespace LORRIRIA.Reports.Graph
             get { return this._unit; }
             set
             {
-                if (_unit.Matches(value))
+                if (_unit != null && _unit.Matches(value))
                     return;
 
                 Unit oldValue = _unit;
@@ -106,6 +106,7 @@ namespace LORRIRIA.Reports.Graph
                 if (_canBeVisible == value) return;
                 this._canBeVisible = value;
                 OnPropertyChanged("CanBeVisible");
+                OnPropertyChanged(nameof(IsVisible));
                 UpdateLabelPlacement();
             }
         }
@@ -270,7 +271,7 @@ namespace LORRIRIA.Reports.Graph
         {
             _precision = GetPrecision();
             _resolution = GetResolution(_precision);
-            _valueFormat = ViewStateBase.GetValueStringFormat(_precision);
+            _valueFormat = "{0:" + ViewStateBase.GetValueStringFormat(_precision) + "}";
         }
 
         /// <summary>

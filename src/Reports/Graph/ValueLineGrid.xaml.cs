@@ -8,6 +8,11 @@ namespace LORRIRIA.Reports.Graph
     /// </summary>
     public partial class ValueLineGrid : UserControl
     {
+        public ValueLineGrid()
+        {
+            InitializeComponent();
+        }
+
         private void ValueLinesSource_Filter(object sender, FilterEventArgs e)
         {
             ValueLine line = e.Item as ValueLine;

@@ -6,6 +6,11 @@ namespace LORRIRIA.Reports.Graph
 
     public sealed class ValueLinePropertiesVM : ReportItemManagementVM<ValueLine, MTGraph>
     {
+        public ValueLinePropertiesVM(MTGraph report)
+            : base(report, "Item.FullLabel")
+        {
+        }
+
         #region Text
 
         public override string DialogTitle

@@ -8,6 +8,7 @@ namespace LORRIRIA.Reports.Graph
     using VelleNix.Units;
     using MTCommon;
     using LORRIRIA.Reports.DSViewStates;
+    using LORRIRIA.Alarming;
 
     public sealed class VerticalGraphScaleManagementVM : NotifyPropertyChangedBase, ISelectedItem<VerticalScaleInfoVM>
     {

@@ -7,6 +7,7 @@ namespace LORRIRIA.Reports.Graph
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
     using System.Linq;
+    using LORRIRIA.Alarming;
 
     /// <summary>
     /// Keeps the limits and unit last settled on as a reference, so that a change of unit converts
@@ -44,7 +45,7 @@ namespace LORRIRIA.Reports.Graph
                 {
                     label = SelectedItem.Label;
                 }
-                return string.Format(Strings.Caption__UnitFormat, this.UnitType.GetDescription(), label);
+                return string.Format(Properties.Strings.Strings.Caption__UnitFormat, this.UnitType.GetDescription(), label);
             }
         }
 
@@ -92,6 +93,7 @@ namespace LORRIRIA.Reports.Graph
                     UpdateDefaultUnit();
                 }
                 _scale.Max = value;
+                UpdateDefaultUnit();
                 OnPropertyChanged("Max");
             }
         }

@@ -33,5 +33,13 @@ namespace MTCommon.Extensions
         {
             return DateTime.SpecifyKind(DateTime.FromBinary(value), DateTimeKind.Utc).ToLocalTime();
         }
+
+        /// <summary>
+        /// The value kept within minimum and maximum.
+        /// </summary>
+        public static double Clamp(this double value, double minimum, double maximum)
+        {
+            return Math.Max(minimum, Math.Min(maximum, value));
+        }
     }
 }
