@@ -47,5 +47,13 @@ namespace MTCommon.Extensions
             double mean = list.Average();
             return Math.Sqrt(list.Sum(v => (v - mean) * (v - mean)) / (list.Count - 1));
         }
+
+        /// <summary>
+        /// The value kept within minimum and maximum.
+        /// </summary>
+        public static double Clamp(this double value, double minimum, double maximum)
+        {
+            return Math.Max(minimum, Math.Min(maximum, value));
+        }
     }
 }
