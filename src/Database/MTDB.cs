@@ -18,7 +18,7 @@ namespace LORRIRIA
 
         private static MTDBEntities Db
         {
-            get { return _db ?? (_db = new MTDBEntities()); }
+            get { return _db ?? (_db = OpenStore()); }
         }
 
         /// <summary>

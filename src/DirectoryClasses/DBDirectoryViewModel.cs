@@ -238,7 +238,7 @@ namespace LORRIRIA.DirectoryClasses
                 {
                     // One icon shared by all instances, loaded the first time any instance asks
                     // for it.
-                    _previewImage = Helpers.GetAutoSizeIcon(new Uri("/Icons/emblem-downloads.png", UriKind.Absolute), 256);
+                    _previewImage = Helpers.GetAutoSizeIcon(new Uri("pack://application:,,,/Icons/emblem-downloads.png", UriKind.Absolute), 256);
                 }
                 return _previewImage;
             }

@@ -16,6 +16,10 @@ namespace LORRIRIA.DirectoryClasses
     /// </summary>
     public class DSRecycleDirectoryViewModel : DSDirectoryViewModel
     {
+        public DSRecycleDirectoryViewModel(DSRecycleDirectory directory, DSDirectoryViewModel parent)
+            : base(directory, parent)
+        {
+        }
 
         protected override void InitializeCommandsInternal()
         {
@@ -30,7 +34,7 @@ namespace LORRIRIA.DirectoryClasses
                     },
                     CanEmpty),
                 Resources.EmptyDeletedItems);
-            LocalizationHelpers.BindLocalizedStringToObject(emptyCommand, "EmptyDeletedItems", "Name");
+            LocalizationHelpers.BindLocalizedStringToObject(emptyCommand, "Name", "EmptyDeletedItems");
             _menuItems.Add(emptyCommand);
 
             // Restore-all reuses CanEmpty, so it has the same trial, permission and non-empty
@@ -39,7 +43,7 @@ namespace LORRIRIA.DirectoryClasses
                 new RelayCommand(
                     a => MTDB.RestoreDeletedDatasets(), CanEmpty),
                 Resources.RestoreDeletedItems);
-            LocalizationHelpers.BindLocalizedStringToObject(restoreAllCommand, "RestoreDeletedItems", "Name");
+            LocalizationHelpers.BindLocalizedStringToObject(restoreAllCommand, "Name", "RestoreDeletedItems");
             _menuItems.Add(restoreAllCommand);
 
             var restoreCommand = new CommandViewModel(
@@ -49,7 +53,7 @@ namespace LORRIRIA.DirectoryClasses
                             SelectedSets.Select(a => a.Dataset).ToArray()),
                     CanRestore),
                 Resources.Restore);
-            LocalizationHelpers.BindLocalizedStringToObject(restoreCommand, "Restore", "Name");
+            LocalizationHelpers.BindLocalizedStringToObject(restoreCommand, "Name", "Restore");
 
             // Only restore and delete act on the selected datasets. Empty and restore-all go to
             // the folder menu.
@@ -83,7 +87,7 @@ namespace LORRIRIA.DirectoryClasses
         {
             get
             {
-                return new Uri("Images/TrashCan.png", UriKind.Absolute);
+                return new Uri("pack://application:,,,/Images/TrashCan.png", UriKind.Absolute);
             }
         }
 
@@ -138,7 +142,7 @@ namespace LORRIRIA.DirectoryClasses
         private bool CanRestore(object a)
         {
             return !Secure.IsTrialExpired &&
-                Secure.CurrentUserHasPermission(UserPermissions.MoveDeleteReports) &&
+                Secure.CurrentUserHasPermission(UserPermissions.MoveDeleteDatasets) &&
                 SelectedSets.Count > 0;
         }
     }

@@ -27,10 +27,13 @@ namespace LORRIRIA.DirectoryClasses
         public RPTCollectionDirectoryViewModel(RPTCollectionDirectory directory, RPTDirectoryViewModel parent)
             : base(directory, parent)
         {
+            // The child commands must exist before Reports is read, or the member previews get
+            // none.
+            InitializeCommands();
             // Reading Reports loads the directory's reports when the gate allows, builds the list
             // and subscribes to changes. This has to happen before the header lookup below.
             this.Reports.Count();
-            var collection = ((RPTDirectory)_directory).Reports.FirstOrDefault(a => a.Type == (long)ReportType.PhantomReport);                                                          
+            var collection = ((RPTDirectory)_directory).Reports.FirstOrDefault(a => a.Type == (long)ReportType.CollectionHeader);                                                          
             if (collection != null)
                 _header = global::MTReports.Report.Fetch(collection.ReportID) as PhantomReport; 
             else
@@ -44,6 +47,11 @@ namespace LORRIRIA.DirectoryClasses
 
             // Built after the header has been found or created.
             _collection = new MTReportCollection(_directory as RPTCollectionDirectory);
+
+            _menuItems.Add(null);
+            _menuItems.Add(new CommandViewModel(new SaveCollectionCommand(this), Resources.SaveToFile));
+            _menuItems.Add(new CommandViewModel(new ShowPropertiesCommand(_header), Resources.ViewProperties));
+            _menuItems.Add(new CommandViewModel(new SignReportCommand(_header), "Sign..."));
         }
 
         #region ICollectionViewModel Members
@@ -60,7 +68,7 @@ namespace LORRIRIA.DirectoryClasses
                 {
                     _header.Title = value;
 
-                    this.OnPropertyChanged(NotifyPropertyChangedBase.COLLECTION_TITLE);
+                    this.OnPropertyChanged("Name");
                 }
             }
         }
@@ -81,7 +89,7 @@ namespace LORRIRIA.DirectoryClasses
                         Directory.Reports.Load();
                                       
                     // The phantom header report is excluded, so only member reports are listed.
-                    _sets = new ObservableCollection<ReportDBPreviewViewModel>(MTDB.GetReportsFromDirectory(Directory).Where(a => a.Type != (long)ReportType.PhantomReport)
+                    _sets = new ObservableCollection<ReportDBPreviewViewModel>(MTDB.GetReportsFromDirectory(Directory).Where(a => a.Type != (long)ReportType.CollectionHeader)
                         .Select(val => new ReportDBPreviewViewModel(val, _childCommands)).ToList());
                                         
                     Directory.Reports.AssociationChanged += new System.ComponentModel.CollectionChangeEventHandler(Reports_AssociationChanged);
@@ -99,7 +107,7 @@ namespace LORRIRIA.DirectoryClasses
         {   
             if (e.Element is Report)
             {
-                if ((e.Element as Report).Type != (long)ReportType.PhantomReport)
+                if ((e.Element as Report).Type != (long)ReportType.CollectionHeader)
                 {
                     switch (e.Action)
                     {

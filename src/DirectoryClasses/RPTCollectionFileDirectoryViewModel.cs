@@ -19,6 +19,14 @@ namespace LORRIRIA.DirectoryClasses
     /// </summary>
     public class RPTCollectionFileDirectoryViewModel : DirectoryViewModel
     {
+        /// <summary>
+        /// A top node: it has no parent.
+        /// </summary>
+        public RPTCollectionFileDirectoryViewModel()
+            : base(null)
+        {
+        }
+
         public ReadOnlyObservableCollection<ReportCollectionViewModel> Children
         {
             get

@@ -198,7 +198,6 @@ namespace LORRIRIA.DirectoryClasses
             if (Directory == null || Directory.Reports == null)
                 return;
             MTDB.RefreshObjects(Directory.Reports);
-            OnPropertyChanged("ReportCount");
             OnPropertyChanged("Reports");
         }
 
@@ -224,8 +223,10 @@ namespace LORRIRIA.DirectoryClasses
         /// <returns>A new RPTDirectoryViewModel created from the node.</returns>
         protected override DBDirectoryViewModel CreateViewModelChild(Directory child)
         {
-            // Recycle folders get their own view model type. Any other child is cast with "as", so
-            // a child that is not an RPTDirectory is passed on as null.
+            // Recycle folders and collections get their own view model types. Any other child is
+            // cast with "as", so a child that is not an RPTDirectory is passed on as null.
+            if (child is RPTCollectionDirectory)
+                return new RPTCollectionDirectoryViewModel((RPTCollectionDirectory)child, this);
             return child is RPTRecycleDirectory ? new RPTRecycleDirectoryViewModel((RPTRecycleDirectory)child, this) : new RPTDirectoryViewModel(child as RPTDirectory, this);
         }
 

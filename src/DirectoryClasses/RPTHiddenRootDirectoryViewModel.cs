@@ -18,7 +18,7 @@ namespace LORRIRIA.DirectoryClasses
         {
             get
             {
-                return new Uri(@"Resources/rootFolder_16.png", UriKind.Absolute);
+                return new Uri(@"pack://application:,,,/Resources/rootFolder_16.png", UriKind.Absolute);
             }
         }
 

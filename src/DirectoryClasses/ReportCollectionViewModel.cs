@@ -154,7 +154,7 @@ namespace LORRIRIA.DirectoryClasses
 
         protected override Uri IconURI
         {
-            get { return new Uri("Images/Report-Collection.png", UriKind.Absolute); }
+            get { return new Uri("pack://application:,,,/Images/Report-Collection.png", UriKind.Absolute); }
         }
 
         public override string PreviewText

@@ -16,6 +16,7 @@ namespace MTCommon
         public const string IS_SIGNED = "IsSigned";
         public const string SIGNATURE_DATE_STRING = "SignedUser";
         public const string COLLECTION_TITLE = "CollectionTitle";
+        public const string REPORTS = "Reports";
 
         [field: NonSerialized]
         public event PropertyChangedEventHandler PropertyChanged;

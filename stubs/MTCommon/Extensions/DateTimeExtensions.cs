@@ -45,5 +45,19 @@ namespace MTCommon.Extensions
         {
             return DateTime.DaysInMonth(date.Year, date.Month);
         }
+
+        /// <summary>Whether the date falls in the current week (weeks start as the current culture starts them).</summary>
+        public static bool IsDuringThisWeek(this DateTime date)
+        {
+            DateTime start = DateTime.Now.StartOfWeek().Date;
+            return date >= start && date < start.AddDays(7);
+        }
+
+        /// <summary>Whether the date falls in the week before the current one.</summary>
+        public static bool IsDuringLastWeek(this DateTime date)
+        {
+            DateTime start = DateTime.Now.StartOfWeek().Date.AddDays(-7);
+            return date >= start && date < start.AddDays(7);
+        }
     }
 }
