@@ -7,6 +7,7 @@ using System.Windows.Controls;
 using LORRIRIA.Alarming;
 using LORRIRIA.Cloud;
 using LORRIRIA.Controls;
+using LORRIRIA.DirectoryClasses;
 using LORRIRIA.Device_Properties_UI;
 using LORRIRIA.PreferenceUI;
 using LORRIRIA.Helper_Classes;
@@ -33,6 +34,112 @@ namespace LORRIRIA
             // Cloud downloads only where the label has a cloud service that allows them.
             if (!PrivateLabel.PrivateLabel.LabelingInformation.CloudInfo.CanDownloadData)
                 cloudDownloadMenu.Visibility = Visibility.Collapsed;
+            Loaded += (sender, e) => ShowExplorer();
+        }
+
+        /// <summary>
+        /// Shows the dataset and report folder trees on the left, and the selected folder's
+        /// datasets or reports below them.
+        /// </summary>
+        private void ShowExplorer()
+        {
+            try
+            {
+                AddTree(ExplorerTrees.DatasetRoots(), 0);
+                AddTree(ExplorerTrees.ReportRoots(), 1);
+            }
+            catch (Exception ex)
+            {
+                WriteStatus(ex.GetInnerMessage());
+            }
+        }
+
+        private void AddTree(List<DirectoryViewModel> roots, int row)
+        {
+            TreeView tree = ExplorerTrees.CreateTreeView(roots);
+            tree.SelectedItemChanged += (sender, e) => ShowFolderItems(e.NewValue);
+            Grid.SetRow(tree, row);
+            explorer.Children.Add(tree);
+        }
+
+        private object _shownFolder;
+
+        private void ShowFolderItems(object folder)
+        {
+            _shownFolder = folder;
+            folderItems.DisplayMemberPath = folder is DSDirectoryViewModel ? "Device_Name" : "Title";
+            folderItems.ItemsSource = folder is DSDirectoryViewModel ? (System.Collections.IEnumerable)((DSDirectoryViewModel)folder).Datasets
+                : folder is RPTDirectoryViewModel ? ((RPTDirectoryViewModel)folder).Reports
+                : folder is ReportCollectionViewModel ? ((ReportCollectionViewModel)folder).Reports : null;
+        }
+
+        private void FolderItems_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (_shownFolder is DSDirectoryViewModel)
+                ((DSDirectoryViewModel)_shownFolder).SelectedSets = new System.Collections.ObjectModel.ObservableCollection<DatasetPreviewViewModel>(folderItems.SelectedItems.OfType<DatasetPreviewViewModel>());
+            else if (_shownFolder is RPTDirectoryViewModel)
+                ((RPTDirectoryViewModel)_shownFolder).SelectedSets = new System.Collections.ObjectModel.ObservableCollection<IReportPreview>(folderItems.SelectedItems.OfType<IReportPreview>());
+        }
+
+        private void FolderItems_MouseDoubleClick(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            var folder = _shownFolder as RPTDirectoryViewModel;
+            if (folder != null && folder.OpenReportsCommand != null && folder.OpenReportsCommand.Command.CanExecute(null))
+                folder.OpenReportsCommand.Command.Execute(null);
+        }
+
+        /// <summary>
+        /// A folder's menu on a folder, the commands on the selected items on the item list.
+        /// </summary>
+        private void Explorer_ContextMenuOpening(object sender, ContextMenuEventArgs e)
+        {
+            var source = e.OriginalSource as FrameworkElement;
+            var folder = source == null ? null : source.DataContext as DirectoryViewModel;
+            IEnumerable<CommandViewModel> commands = null;
+            if (folder != null)
+                commands = folder.MenuItems;
+            else if (folderItems.SelectedItem is ReportDBPreviewViewModel)
+                commands = ((ReportDBPreviewViewModel)folderItems.SelectedItem).CommandsVM.CommandList;
+            else if (folderItems.SelectedItem is DatasetPreviewViewModel)
+                commands = ((DatasetPreviewViewModel)folderItems.SelectedItem).CommandsVM.CommandList;
+            if (commands == null)
+                return;
+            var menu = new ContextMenu();
+            foreach (CommandViewModel command in commands)
+                menu.Items.Add(command == null ? (object)new Separator() : new MenuItem { Header = command.Name, Command = command.Command, CommandParameter = command.Parameter });
+            ((FrameworkElement)sender).ContextMenu = menu;
+        }
+
+        /// <summary>
+        /// Drags the selected items, or the folder under the mouse, to another folder.
+        /// </summary>
+        private void Explorer_MouseMove(object sender, System.Windows.Input.MouseEventArgs e)
+        {
+            if (e.LeftButton != System.Windows.Input.MouseButtonState.Pressed)
+                return;
+            var source = e.OriginalSource as FrameworkElement;
+            if (source == null || source is System.Windows.Controls.Primitives.ScrollBar || source.DataContext == null)
+                return;
+            if (source.DataContext is DirectoryViewModel)
+                DragDrop.DoDragDrop(source, new DataObject(typeof(DirectoryViewModel), source.DataContext), DragDropEffects.Move);
+            else if (folderItems.SelectedItems.Count > 0)
+                DragDrop.DoDragDrop(source, new DataObject(typeof(object[]), folderItems.SelectedItems.Cast<object>().ToArray()), DragDropEffects.Move);
+        }
+
+        private void Explorer_Drop(object sender, DragEventArgs e)
+        {
+            var source = e.OriginalSource as FrameworkElement;
+            var target = source == null ? null : source.DataContext as DirectoryViewModel;
+            if (target == null)
+                return;
+            var folder = e.Data.GetData(typeof(DirectoryViewModel)) as DirectoryViewModel;
+            if (folder != null && target.CanCopyHere(folder))
+                target.CopyFolderHere(folder);
+            // Items move under the same rule as the move and delete commands.
+            var items = e.Data.GetData(typeof(object[])) as object[];
+            UserPermissions permission = items != null && items.OfType<DatasetPreviewViewModel>().Any() ? UserPermissions.MoveDeleteDatasets : UserPermissions.MoveDeleteReports;
+            if (items != null && !Secure.IsTrialExpired && Secure.CurrentUserHasPermission(permission))
+                target.CopyObjectsHere(items);
         }
 
         /// <summary>
