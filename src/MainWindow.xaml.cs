@@ -103,11 +103,14 @@ namespace LORRIRIA
             else if (folderItems.SelectedItem is DatasetPreviewViewModel)
                 commands = ((DatasetPreviewViewModel)folderItems.SelectedItem).CommandsVM.CommandList;
             if (commands == null)
+            {
+                e.Handled = true;
                 return;
-            var menu = new ContextMenu();
+            }
+            var menu = ((FrameworkElement)sender).ContextMenu;
+            menu.Items.Clear();
             foreach (CommandViewModel command in commands)
                 menu.Items.Add(command == null ? (object)new Separator() : new MenuItem { Header = command.Name, Command = command.Command, CommandParameter = command.Parameter });
-            ((FrameworkElement)sender).ContextMenu = menu;
         }
 
         /// <summary>
