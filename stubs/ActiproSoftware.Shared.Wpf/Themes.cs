@@ -75,3 +75,25 @@ namespace ActiproSoftware.Windows.Themes
         }
     }
 }
+
+namespace ActiproSoftware.Windows.Controls.Ribbon
+{
+    // The program imports the suite's ribbon namespaces and uses nothing from them.
+    internal static class Namespace
+    {
+    }
+}
+
+namespace ActiproSoftware.Windows.Controls.Ribbon.Primitives
+{
+    internal static class Namespace
+    {
+    }
+}
+
+namespace ActiproSoftware.Windows.Media.Animation
+{
+    internal static class Namespace
+    {
+    }
+}
