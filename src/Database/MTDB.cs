@@ -35,7 +35,6 @@ namespace LORRIRIA
         public static long ImportReport(MTReport report, RPTDirectory folder)
         {
             var row = Report.CreateReport(0, 0, report.Comment, 0, 0, report.CreationUser, report.LastModifiedUser, report.Title, folder.DirectoryID, (long)report.Type, 0);
-            row.Collection = Collection.CreateCollection(0);
             row.Data = Report_Data.CreateReport_Data(0, null);
             Db.Reports.AddObject(row);
             WriteReport(row, report);
@@ -64,6 +63,10 @@ namespace LORRIRIA
             var bins = new ByteBinSerializerHelper();
             bins.StoreObject(report);
             row.Data.Data = SerializerHelper.SerializeToDB(bins);
+            // The series also get rows of their own, through the series list store, so that the
+            // reports using a dataset can be found.
+            global::MTReports.Children.Put(report.Children);
+            row.Collection = Db.Collections.First(c => c.CollectionID == report.Children.DatabaseKey);
             Db.SaveChanges();
         }
 

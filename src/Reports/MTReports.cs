@@ -12,6 +12,12 @@ internal static class MTReports
     public static readonly ReportStore Report = new ReportStore();
 
     /// <summary>
+    /// The reports' series lists and series, kept in their own database rows.
+    /// </summary>
+    public static readonly DataViewChildrenStore Children = new DataViewChildrenStore();
+    public static readonly ViewStateStore ViewStates = new ViewStateStore();
+
+    /// <summary>
     /// The report collections opened from files.
     /// </summary>
     public static readonly ObservableCollection<MTReportCollection> OpenCollections = new ObservableCollection<MTReportCollection>();
