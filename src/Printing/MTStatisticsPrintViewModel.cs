@@ -126,7 +126,7 @@ namespace LORRIRIA.Printing
             {
                 if (Equals(_secureSignatureVisibility, value)) return;
                 _secureSignatureVisibility = value;
-                OnPropertyChanged(@"SignaturePageVisibility");
+                OnPropertyChanged(@"SecureSignatureVisibility");
             }
         }
         public Visibility SecureReasonVisibility
@@ -203,7 +203,7 @@ namespace LORRIRIA.Printing
             {
                 if (Equals(_datasetGridSources, value)) return;
                 _datasetGridSources = value;
-                OnPropertyChanged(@"DatasetGridSource");
+                OnPropertyChanged(@"DatasetGridSources");
             }
         }
 

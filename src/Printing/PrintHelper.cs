@@ -49,11 +49,15 @@ namespace LORRIRIA.Printing
                 PrintTicket pt = new PrintTicket();
                 pt.PageMediaSize = new PageMediaSize(data.PageSize.Width, data.PageSize.Height);
 
-                // Grid paginators are wrapped in GridDocumentPaginator before writing; all others
-                // are written as given.
+                // Grid paginators are wrapped in GridDocumentPaginator and statistics paginators in
+                // MTStatisticsPreviewPaginator before writing; all others are written as given.
                 if (data is GridPaginator<MelbeMexGridRow>)
                 {
                     writer.Write(new GridDocumentPaginator<MelbeMexGridRow>(data as GridPaginator<MelbeMexGridRow>), pt);
+                }
+                else if (data is MTStatisticsPaginator)
+                {
+                    writer.Write(new MTStatisticsPreviewPaginator(data as MTStatisticsPaginator), pt);
                 }
                 else
                 {

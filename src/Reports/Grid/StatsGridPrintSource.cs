@@ -1,3 +1,4 @@
+using LORRIRIA.Printing;
 using LORRIRIA.Reports.Statistics;
 using LORRIRIA.Reports.Statistics.StatTypes;
 using System.Collections.Generic;

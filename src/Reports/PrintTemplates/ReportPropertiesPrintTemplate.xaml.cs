@@ -1,10 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using MTCommon.Extensions;
-using LORRIRIA.Action_Classes.Produce;
-using LORRIRIA.Action_Classes.Produce.ReportGeneration;
-using LORRIRIA.Helper_Classes.Utilities;
-using LORRIRIA.Reports.Produce.Internal;
 using LORRIRIA.Security;
 
 namespace LORRIRIA.Reports.PrintTemplates

@@ -1,14 +1,8 @@
 using System;
 using MTCommon;
 using MTCommon.Extensions;
-using LORRIRIA.Action_Classes.Produce;
-using LORRIRIA.Action_Classes.Produce.ReportGeneration;
-using LORRIRIA.Countdowns;
-using LORRIRIA.Helper_Classes.Utilities;
 using LORRIRIA.Properties;
-using LORRIRIA.Reports.Produce.Internal;
 using LORRIRIA.Security;
-using LORRIRIA.Views;
 
 namespace LORRIRIA.Reports.PrintTemplates
 {

@@ -2,11 +2,7 @@ using System.ServiceModel;
 using System.Windows;
 using System.Windows.Controls;
 using MTCommon.Extensions;
-using LORRIRIA.Service_Classes;
-using LORRIRIA.Helper_Classes.Utilities;
-using LORRIRIA.Reports.Produce.Internal;
 using LORRIRIA.Security;
-using LORRIRIA.Views;
 
 namespace LORRIRIA.Reports.PrintTemplates
 {
