@@ -1,6 +1,4 @@
 using LORRIRIA.DirectoryClasses;
-using LORRIRIA.DirectoryClasses.Model.DirectoryModels;
-using LORRIRIA.VM;
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
@@ -13,6 +11,11 @@ namespace LORRIRIA
 {
     public partial class DatasetGrid : System.Windows.Controls.UserControl
     {
+        public DatasetGrid()
+        {
+            InitializeComponent();
+        }
+
         protected override void OnInitialized(EventArgs e)
         {
             Loaded += new RoutedEventHandler(DatasetGrid_Loaded);

@@ -94,6 +94,15 @@ namespace LORRIRIA
         }
 
         /// <summary>
+        /// The dataset list's column layout; empty until the user changes it.
+        /// </summary>
+        public static ObservableCollection<ColumnInfo> DatasetGridColumnInfo
+        {
+            get { return Get(nameof(DatasetGridColumnInfo), () => new ObservableCollection<ColumnInfo>()); }
+            set { Set(nameof(DatasetGridColumnInfo), value); }
+        }
+
+        /// <summary>
         /// The units offered, one group per unit type.
         /// </summary>
         public static ObservableCollection<UnitGroup> Units

@@ -12,8 +12,8 @@ using static VelleNix.Device;
 namespace LORRIRIA.Tests
 {
     // The statistics paginator and its preview wrapper are WPF DocumentPaginators, and the print
-    // view model and StatsGridPrintSource need WPF too, so none of them loads under Mono; their
-    // rows are pure.
+    // view model, StatsGridPrintSource and CustomDataGrid need WPF too, so none of them loads
+    // under Mono; their rows and the layout rule are pure.
     public class StatisticsPrintAndGridTests
     {
         private class Series : ViewStateBase
@@ -49,6 +49,20 @@ namespace LORRIRIA.Tests
             var empty = new DatasetSummaryVM(Series.Of("empty"));
             Assert.Null(empty.FirstReading);
             Assert.Equal(0, empty.Readings);
+        }
+
+        [Fact]
+        public void SavedLayout_OrdersItsColumnsFirst_ThenTheOthersInColumnOrder()
+        {
+            var layout = new[]
+            {
+                new ColumnInfo { Header = "Serial", DisplayIndex = 2 },
+                new ColumnInfo { Header = "Gone", DisplayIndex = 0 },
+                new ColumnInfo { Header = "Name", DisplayIndex = 1 },
+            };
+            // Name and Serial take 0 and 1; Start and End, which the layout misses, follow.
+            Assert.Equal(new[] { 2, 0, 3, 1 }, ColumnInfo.GetDisplayIndices(new[] { "Start", "Name", "End", "Serial" }, layout));
+            Assert.Equal(new[] { 0, 1 }, ColumnInfo.GetDisplayIndices(new[] { "A", "B" }, new ColumnInfo[0]));
         }
 
     }
