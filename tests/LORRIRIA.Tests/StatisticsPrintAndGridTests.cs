@@ -1,10 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.Serialization;
 using LORRIRIA.Reports.Alarms;
 using LORRIRIA.Reports.DSViewStates;
 using LORRIRIA.Reports.Statistics;
+using VelleNix.Channels;
 using VelleNix.Units;
 using Xunit;
 using static VelleNix.Device;
@@ -13,7 +16,7 @@ namespace LORRIRIA.Tests
 {
     // The statistics paginator and its preview wrapper are WPF DocumentPaginators, and the print
     // view model, StatsGridPrintSource and CustomDataGrid need WPF too, so none of them loads
-    // under Mono; their rows and the layout rule are pure.
+    // under Mono; their rows, the layout rule and the unit choice are pure.
     public class StatisticsPrintAndGridTests
     {
         private class Series : ViewStateBase
@@ -65,5 +68,29 @@ namespace LORRIRIA.Tests
             Assert.Equal(new[] { 0, 1 }, ColumnInfo.GetDisplayIndices(new[] { "A", "B" }, new ColumnInfo[0]));
         }
 
+        [Fact]
+        public void PreferenceUnit_CustomThenPreferredThenDisplay()
+        {
+            // Preferences read their file from the settings' folder, which doesn't resolve here,
+            // so the stored values are given directly.
+            var units = new ObservableCollection<UnitGroup>
+            {
+                new UnitGroup(UnitType.Temperature, new Unit[] { TemperatureF.Instance, TemperatureC.Instance }),
+                new UnitGroup(UnitType.Humidity, new Unit[] { HumidityA.Instance, HumidityRH.Instance }),
+            };
+            typeof(Preferences).GetField("_values", BindingFlags.NonPublic | BindingFlags.Static)
+                .SetValue(null, new Dictionary<string, object> { { "Units", units } });
+
+            var celsius = new Channel(TemperatureC.Instance);
+            Assert.Same(TemperatureC.Instance, UnitConverter.GetPreferenceUnit(celsius, false, false));
+            Assert.Same(TemperatureF.Instance, UnitConverter.GetPreferenceUnit(celsius, true, false));
+            // No custom unit: the preferred one still applies.
+            Assert.Same(TemperatureF.Instance, UnitConverter.GetPreferenceUnit(celsius, true, true));
+            // The preferred unit must convert from the display unit: relative humidity is kept.
+            Assert.Same(HumidityRH.Instance, UnitConverter.GetPreferenceUnit(new Channel(HumidityRH.Instance), true, false));
+
+            var scaled = new EngineeringUnit("oven units", TemperatureC.Instance, 2, 0);
+            Assert.Same(scaled, UnitConverter.GetPreferenceUnit(new Channel(scaled), true, true));
+        }
     }
 }
