@@ -35,6 +35,7 @@ namespace LORRIRIA
             if (!PrivateLabel.PrivateLabel.LabelingInformation.CloudInfo.CanDownloadData)
                 cloudDownloadMenu.Visibility = Visibility.Collapsed;
             Loaded += (sender, e) => ShowExplorer();
+            RealtimeAlarming.Sessions.CollectionChanged += Sessions_CollectionChanged;
         }
 
         /// <summary>
@@ -83,6 +84,9 @@ namespace LORRIRIA
 
         private void FolderItems_MouseDoubleClick(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
+            var datasets = _shownFolder as DSDirectoryViewModel;
+            if (datasets != null && datasets.OpenDatasetsCommand != null && datasets.OpenDatasetsCommand.Command.CanExecute(null))
+                datasets.OpenDatasetsCommand.Command.Execute(null);
             var folder = _shownFolder as RPTDirectoryViewModel;
             if (folder != null && folder.OpenReportsCommand != null && folder.OpenReportsCommand.Command.CanExecute(null))
                 folder.OpenReportsCommand.Command.Execute(null);
@@ -296,6 +300,95 @@ namespace LORRIRIA
             tabs.Items.Add(new TabItem { Header = "Display board", Content = new DevicePropertiesDisplayBoardW() });
             tabs.Items.Add(new TabItem { Header = "Engineering units", Content = new DevicePropertiesEngineeringUnitsStandard() });
             new Window { Owner = this, Title = device.ToDisplayString(), Width = 480, Height = 360, DataContext = device, Content = tabs }.Show();
+        }
+
+        /// <summary>
+        /// The report of the document window in front, or null.
+        /// </summary>
+        private MTReport ActiveReport
+        {
+            get { return dockSite.Content is DocumentWindow ? ((DocumentWindow)dockSite.Content).DataContext as MTReport : null; }
+        }
+
+        /// <summary>
+        /// A real-time session that ended leaves its readings in the database folder set for its
+        /// device, or in the datasets' top folder.
+        /// </summary>
+        private void Sessions_CollectionChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
+        {
+            foreach (RealtimeDataset session in e.OldItems ?? new RealtimeDataset[0])
+            {
+                Dataset dataset = session.Dataset;
+                Dispatcher.BeginInvoke(new Action(() =>
+                    MTDB.ImportDataset(dataset, MTDB.FindDSFolder(RealtimeAlarming.SaveFolderOf(dataset.Device)) ?? MTDB.DSRoot)));
+            }
+        }
+
+        private void Report_SubmenuOpened(object sender, RoutedEventArgs e)
+        {
+            MTReport report = ActiveReport;
+            ((MenuItem)sender).IsEnabled = report != null;
+            valueLinesMenu.IsEnabled = report is Reports.Graph.MTGraph;
+            statisticsMenu.IsEnabled = printReportMenu.IsEnabled = report is Reports.Statistics.MTStatisticsView;
+        }
+
+        private void SaveReport_Click(object sender, RoutedEventArgs e)
+        {
+            UIResponseHelpers.UISaveToDatabase(ActiveReport, this);
+        }
+
+        private void SaveReportToFile_Click(object sender, RoutedEventArgs e)
+        {
+            UIResponseHelpers.UISave(ActiveReport);
+        }
+
+        private void PrintReport_Click(object sender, RoutedEventArgs e)
+        {
+            var report = (Reports.Statistics.MTStatisticsView)ActiveReport;
+            Reports.PrintOptions options = new Printing.ReportPrintOptions().GetSettings(report.Type);
+            Printing.PrintHelper.PrintPreview(this, new Printing.MTStatisticsPaginator(report, Printing.PrintHelper.GetPrintSize(options.PrintTicket), options.Margin));
+        }
+
+        /// <summary>
+        /// The series of the report in front, shown again as a new grid or statistics report.
+        /// </summary>
+        private void GridView_Click(object sender, RoutedEventArgs e)
+        {
+            var grid = new Reports.Grid.MTGrid { Title = ActiveReport.Title };
+            grid.Children.AddMany(ActiveReport.Children.ToList());
+            CheckDisplayReport(grid);
+        }
+
+        private void StatisticsView_Click(object sender, RoutedEventArgs e)
+        {
+            var statistics = new Reports.Statistics.MTStatisticsView { Title = ActiveReport.Title };
+            statistics.Children.AddMany(ActiveReport.Children.ToList());
+            CheckDisplayReport(statistics);
+        }
+
+        private void AddCsvSeries_Click(object sender, RoutedEventArgs e)
+        {
+            ActiveReport.Children.Add(new CsvViewState());
+        }
+
+        private void MathChannels_Click(object sender, RoutedEventArgs e)
+        {
+            new Reports.DSViewStates.MathChannelProperties { Owner = this, DataContext = new Reports.DSViewStates.MathChannelPropertiesVM(ActiveReport) }.ShowDialog();
+        }
+
+        private void ValueLines_Click(object sender, RoutedEventArgs e)
+        {
+            new ItemManagementDialog { Owner = this, DataContext = new Reports.Graph.ValueLinePropertiesVM((Reports.Graph.MTGraph)ActiveReport) }.ShowDialog();
+        }
+
+        private void Statistics_Click(object sender, RoutedEventArgs e)
+        {
+            new ItemManagementDialog { Owner = this, DataContext = new Reports.Statistics.StatisticsManagementVM((Reports.Statistics.MTStatisticsView)ActiveReport) }.ShowDialog();
+        }
+
+        private void DefaultStatistics_Click(object sender, RoutedEventArgs e)
+        {
+            new ItemManagementDialog { Owner = this, DataContext = new Reports.Statistics.DefaultStatisticsManagementVM() }.ShowDialog();
         }
 
         private void Workflows_Click(object sender, RoutedEventArgs e)

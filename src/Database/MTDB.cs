@@ -80,6 +80,45 @@ namespace LORRIRIA
         }
 
         /// <summary>
+        /// Stores a dataset in a folder; returns its key.
+        /// </summary>
+        public static long ImportDataset(VelleNix.Dataset dataset, DSDirectory folder)
+        {
+            VelleNix.Device device = dataset.Device;
+            DateTime end = dataset.Readings.Count > 0 ? dataset.Time[dataset.Readings.Count - 1] : dataset.StartTime;
+            var row = Dataset.CreateDataset(0, TimeZoneInfo.Local.Id, dataset.Readings.Count, folder.DirectoryID,
+                dataset.StartTime.ToUniversalTime().ToBinary(), end.ToUniversalTime().ToBinary(), device.ModelInformation.Model.ToString(),
+                device.SerialNumber, device.ID, device.CalibrationDate.ToUniversalTime().ToBinary(), dataset.ReadingRate.Seconds,
+                device.TriggerCount, dataset.IsRealtime, 0);
+            row.DownloadTime = DateTime.UtcNow.ToBinary();
+            row.Data = Dataset_Data.CreateDataset_Data(0, SerializerHelper.SerializeToDB(dataset));
+            Db.Datasets.AddObject(row);
+            Db.SaveChanges();
+            dataset.DatabaseKey = row.DatasetID;
+            return row.DatasetID;
+        }
+
+        /// <summary>
+        /// The dataset folder with the given full path, or null.
+        /// </summary>
+        public static DSDirectory FindDSFolder(string path)
+        {
+            return Db.Directories.OfType<DSDirectory>().ToList().FirstOrDefault(d => d.GetFullDirectoryPath() == path);
+        }
+
+        /// <summary>
+        /// The readings of a stored dataset.
+        /// </summary>
+        public static VelleNix.Dataset GetDataset(Dataset row)
+        {
+            if (!row.DataReference.IsLoaded)
+                row.DataReference.Load();
+            var dataset = (VelleNix.Dataset)SerializerHelper.DeserializeFromDB(row.Data.Data);
+            dataset.DatabaseKey = row.DatasetID;
+            return dataset;
+        }
+
+        /// <summary>
         /// Loads a stored report's series rows.
         /// </summary>
         public static void LoadDatasetViewStates(Report row)

@@ -45,7 +45,24 @@ namespace LORRIRIA.DirectoryClasses
             var moveCmd = new CommandViewModel(new RelayCommand(val => MoveDatasets(SelectedSets.ToArray()), Move_CanExecute), Resources.MoveToFolder);
             moveCmd.BindLocalizedStringToObject(Base.WORD_REPORT_MOVE, Base.PLUGIN_STRING_KEY);
 
-            _childCommands = new CommandsViewModel(moveCmd, null, DeleteDatasetsCommand);
+            OpenDatasetsCommand = new CommandViewModel(new RelayCommand(val => OpenDatasets(SelectedSets.ToArray()), CanOpen), Resources.OpenDataset);
+
+            _childCommands = new CommandsViewModel(OpenDatasetsCommand, moveCmd, null, DeleteDatasetsCommand);
+        }
+
+        public CommandViewModel OpenDatasetsCommand { get; private set; }
+
+        /// <summary>
+        /// Shows each dataset as a graph of all its channels.
+        /// </summary>
+        private void OpenDatasets(IEnumerable<DatasetPreviewViewModel> models)
+        {
+            foreach (DatasetPreviewViewModel model in models)
+            {
+                VelleNix.Dataset dataset = MTDB.GetDataset(model.Dataset);
+                var views = Enumerable.Range(0, dataset.Device.Channels.Count).Select(i => new Reports.DSViewStates.DatasetViewState(dataset, i));
+                MainWindowRef.CheckDisplayReport(new Reports.Graph.MTGraph(model.Dataset.GetFullString(), views.ToList()));
+            }
         }
 
         private void MoveDatasets(IEnumerable<DatasetPreviewViewModel> models)

@@ -70,11 +70,7 @@ namespace LORRIRIA.Printing
 
                 doc.Close();
 
-                Window window = new Window
-                {
-                    Owner = owner,
-                    Content = new System.Windows.Controls.DocumentViewer { Document = fds },
-                };
+                Window window = new PrintPreviewWindow(new PrintPreviewViewModel(fds)) { Owner = owner };
 
                 window.ShowDialog();
 

@@ -47,12 +47,25 @@ namespace LORRIRIA
             return session;
         }
 
+        /// <summary>
+        /// Stops the device and ends its session; the program keeps the readings when the session
+        /// leaves Sessions.
+        /// </summary>
         public static void StopSession(RealtimeDataset session)
         {
             if (session.StopTimer != null)
                 session.StopTimer.Dispose();
             session.Dataset.Device.Stop();
             Sessions.Remove(session);
+        }
+
+        /// <summary>
+        /// The database folder set for a device's real-time readings, or null.
+        /// </summary>
+        public static string SaveFolderOf(Device device)
+        {
+            RealTimeDeviceSaveFolderPair location = InitialSaveLocations.FirstOrDefault(l => l.Device.Equals(device));
+            return location == null ? null : location.SaveFolder;
         }
 
         /// <summary>
