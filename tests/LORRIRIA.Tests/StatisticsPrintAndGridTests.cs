@@ -19,37 +19,15 @@ namespace LORRIRIA.Tests
     // under Mono; their rows, the layout rule and the unit choice are pure.
     public class StatisticsPrintAndGridTests
     {
-        private class Series : ViewStateBase
-        {
-            private List<DateTime> _time;
-
-            public static Series Of(string title, params DateTime[] time)
-            {
-                var s = (Series)FormatterServices.GetUninitializedObject(typeof(Series));
-                s._time = time.ToList();
-                s.Title = title;
-                return s;
-            }
-
-            public override IList<DateTime> Time => _time;
-            public override IList<ReadingStatus> Status => null;
-            public override IList<AlarmTypes> Alarms => null;
-            public override string ChannelHeaderText => null;
-            protected override void PrepareValues() { }
-            protected override bool ValidateUnit(Unit newUnit) => true;
-            protected override void OnUnitChanged() { }
-            protected override void GetAnnotations() { }
-        }
-
         [Fact]
         public void DatasetSummaryRow_GivesFirstAndLastReadingAndCount()
         {
             var t0 = new DateTime(2026, 5, 4, 10, 0, 0);
-            var row = new DatasetSummaryVM(Series.Of("oven", t0, t0.AddMinutes(1), t0.AddMinutes(2)));
+            var row = new DatasetSummaryVM(TestSeries.At("oven", t0, t0.AddMinutes(1), t0.AddMinutes(2)));
             Assert.Equal(new object[] { t0, t0.AddMinutes(2), 3 }, DatasetSummaryVM.Columns.Select(c => c.GetValue(row)));
             Assert.Equal("oven", DatasetSummaryVM.ReoccurringColumns.Single().GetValue(row));
 
-            var empty = new DatasetSummaryVM(Series.Of("empty"));
+            var empty = new DatasetSummaryVM(TestSeries.At("empty"));
             Assert.Null(empty.FirstReading);
             Assert.Equal(0, empty.Readings);
         }

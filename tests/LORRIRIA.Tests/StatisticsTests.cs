@@ -18,32 +18,6 @@ namespace LORRIRIA.Tests
     {
         private static readonly DateTime T0 = new DateTime(2026, 5, 4, 10, 0, 0, DateTimeKind.Utc);
 
-        // ViewStateBase's constructor reads the settings, which do not resolve here, so the series
-        // is made without running constructors.
-        private class Series : ViewStateBase
-        {
-            private List<DateTime> _time;
-
-            public static Series Of(Unit unit, int stepSeconds, params double[] values)
-            {
-                var s = (Series)FormatterServices.GetUninitializedObject(typeof(Series));
-                s._time = values.Select((v, i) => T0.AddSeconds(i * stepSeconds)).ToList();
-                s._values = new Collection<DBox>(values.Select(v => new DBox(v)).ToList());
-                s._currentUnit = s.ViewBaseUnit = unit;
-                s.Precision = 1;
-                return s;
-            }
-
-            public override IList<DateTime> Time => _time;
-            public override IList<ReadingStatus> Status => null;
-            public override IList<AlarmTypes> Alarms => null;
-            public override string ChannelHeaderText => null;
-            protected override void PrepareValues() { }
-            protected override bool ValidateUnit(Unit newUnit) => true;
-            protected override void OnUnitChanged() { }
-            protected override void GetAnnotations() { }
-        }
-
         private class Band : DoubleUnitDoubleStatistic
         {
             protected override string NameResource => "";
@@ -52,7 +26,7 @@ namespace LORRIRIA.Tests
             public override object GetResult(ClippedDatasetVM set, bool appendUnit) => null;
         }
 
-        private static ClippedDatasetVM Whole(Series series)
+        private static ClippedDatasetVM Whole(TestSeries series)
         {
             return new ClippedDatasetVM(series, new DateRangeViewModel());
         }
@@ -65,7 +39,7 @@ namespace LORRIRIA.Tests
         [Fact]
         public void AverageCountDeltaGainAndLoss()
         {
-            var set = Whole(Series.Of(TemperatureC.Instance, 60, 1, 4, 2, 5));
+            var set = Whole(TestSeries.Of(T0, TemperatureC.Instance, 60, 1, 4, 2, 5));
 
             Assert.Equal(3, Num(new AvgStatistic().GetResult(set, false)));
             Assert.Equal(4, new CountStatistic().GetResult(set, false));
@@ -79,7 +53,7 @@ namespace LORRIRIA.Tests
         public void DateRange_ClipsTheSeries_AndAnEmptyRangeGivesNoData()
         {
             // Times 10:00, 10:05, 10:10, 10:15 with range 10:03-10:10 keep the middle two.
-            var series = Series.Of(TemperatureC.Instance, 300, 1, 4, 2, 5);
+            var series = TestSeries.Of(T0, TemperatureC.Instance, 300, 1, 4, 2, 5);
             var range = new DateRangeViewModel { StartDate = T0.AddMinutes(3), EndDate = T0.AddMinutes(10) };
             var set = new ClippedDatasetVM(series, range);
             Assert.Equal(4, set.Values.Count);
@@ -104,7 +78,7 @@ namespace LORRIRIA.Tests
             // The first reading lies outside the range. The rest rise 0, 2, 2, 6 over 0, 60, 120,
             // 180 s: the end points give 6 per 3 minutes, the fit (mean x 90 s, mean y 2.5) gives
             // 540 / 18000 = 0.03 per second.
-            var series = Series.Of(TemperatureC.Instance, 60, 100, 0, 2, 2, 6);
+            var series = TestSeries.Of(T0, TemperatureC.Instance, 60, 100, 0, 2, 2, 6);
             var set = new ClippedDatasetVM(series, new DateRangeViewModel { StartDate = T0.AddSeconds(30), EndDate = T0.AddHours(1), Visible = true });
             var stat = new ChangeOverTimeStatistic { TimeDuration = Duration.Minute };
 
@@ -125,7 +99,7 @@ namespace LORRIRIA.Tests
             var range = new DateRangeViewModel { StartDate = T0.AddMinutes(3), EndDate = T0.AddMinutes(10) };
             var threshold = new AscendingTimeToThresholdStatistic { Threshold = 4 };
             var count = new CountStatistic();
-            var row = new StatisticsGridRow(Series.Of(TemperatureC.Instance, 300, 1, 4, 2, 5), range, new Statistic[] { count, threshold });
+            var row = new StatisticsGridRow(TestSeries.Of(T0, TemperatureC.Instance, 300, 1, 4, 2, 5), range, new Statistic[] { count, threshold });
 
             Assert.Equal(4, row.Stats[count.UniqueName].Result);
             Assert.Equal(TimeSpan.FromMinutes(5), row.Stats[threshold.UniqueName].Result);
@@ -138,8 +112,8 @@ namespace LORRIRIA.Tests
         [Fact]
         public void TimeToThreshold_RisingAndFalling_AndNeverReached()
         {
-            var rising = Whole(Series.Of(TemperatureC.Instance, 60, 1, 2, 3, 4));
-            var falling = Whole(Series.Of(TemperatureC.Instance, 60, 5, 4, 3, 2));
+            var rising = Whole(TestSeries.Of(T0, TemperatureC.Instance, 60, 1, 2, 3, 4));
+            var falling = Whole(TestSeries.Of(T0, TemperatureC.Instance, 60, 5, 4, 3, 2));
 
             Assert.Equal(TimeSpan.FromMinutes(2), new AscendingTimeToThresholdStatistic { Threshold = 3 }.GetResult(rising, false));
             Assert.Equal(TimeSpan.FromMinutes(3), new DescendingTimeToThresholdStatistic { Threshold = 2 }.GetResult(falling, false));
@@ -151,13 +125,13 @@ namespace LORRIRIA.Tests
         public void A0_SumsLethalityAboveTmin()
         {
             // Intervals of 60 s at 60 (below Tmin 65), 80 and 90 °C add 0 + 60 + 600.
-            var set = Whole(Series.Of(TemperatureC.Instance, 60, 60, 80, 90, 90));
+            var set = Whole(TestSeries.Of(T0, TemperatureC.Instance, 60, 60, 80, 90, 90));
             Assert.Equal(660, Num(new A0Statistic().GetResult(set, false)));
 
             // The same run read in °F gives the same lethality; a non-temperature series gives none.
-            var fahrenheit = Whole(Series.Of(TemperatureF.Instance, 60, 140, 176, 194, 194));
+            var fahrenheit = Whole(TestSeries.Of(T0, TemperatureF.Instance, 60, 140, 176, 194, 194));
             Assert.Equal(660, Num(new A0Statistic().GetResult(fahrenheit, false)));
-            Assert.Equal(Properties.StatisticsRes.NoDataFormat, new A0Statistic().GetResult(Whole(Series.Of(None.Instance, 60, 80, 90)), false));
+            Assert.Equal(Properties.StatisticsRes.NoDataFormat, new A0Statistic().GetResult(Whole(TestSeries.Of(T0, None.Instance, 60, 80, 90)), false));
         }
 
         [Fact]
@@ -170,7 +144,7 @@ namespace LORRIRIA.Tests
             Assert.Equal(212, band.UpperThreshold, 9);
 
             // Each interval is judged by the reading that ends it: 4 and 5 pass, 2 does not.
-            var set = Whole(Series.Of(TemperatureC.Instance, 60, 1, 4, 5, 2));
+            var set = Whole(TestSeries.Of(T0, TemperatureC.Instance, 60, 1, 4, 5, 2));
             Assert.Equal(TimeSpan.FromMinutes(2), new DurationCalculator(set).GetDuration(v => v > 3));
         }
     }

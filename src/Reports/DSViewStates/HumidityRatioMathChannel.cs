@@ -166,22 +166,7 @@ namespace LORRIRIA.Reports.DSViewStates
             return slots.Any(s => _Datasets[s] == null) ? 0 : slots.Min(s => _Datasets[s].Readings.Count);
         }
 
-        protected override void OnDataPointAdded(Dataset sender, DataPointsAddedEventArgs e)
-        {
-            int start = _values.Count;
-            Calculate(start);
-            OnViewPointsChanged(_values.Skip(start).ToArray());
-        }
-
-        protected override void ClearAndRecalculate()
-        {
-            _values.Clear();
-            times.Clear();
-            status.Clear();
-            Calculate(0);
-        }
-
-        private void Calculate(int startIndex)
+        protected override void Calculate(int startIndex)
         {
             for (int i = startIndex; i < GetSetLength(); i++)
             {

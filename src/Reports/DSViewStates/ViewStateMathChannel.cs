@@ -156,9 +156,27 @@ namespace LORRIRIA.Reports.DSViewStates
         /// </summary>
         protected abstract int GetSetLength();
 
-        protected abstract void OnDataPointAdded(Dataset sender, DataPointsAddedEventArgs e);
+        /// <summary>
+        /// Computes the points from the reading at startIndex on.
+        /// </summary>
+        protected virtual void Calculate(int startIndex)
+        {
+        }
 
-        protected abstract void ClearAndRecalculate();
+        protected virtual void OnDataPointAdded(Dataset sender, DataPointsAddedEventArgs e)
+        {
+            int start = _values.Count;
+            Calculate(start);
+            OnViewPointsChanged(_values.Skip(start).ToArray());
+        }
+
+        protected virtual void ClearAndRecalculate()
+        {
+            _values.Clear();
+            times.Clear();
+            status.Clear();
+            Calculate(0);
+        }
 
         /// <summary>
         /// Takes the sources' unit as the channel's; true when either unit changed.
@@ -230,22 +248,7 @@ namespace LORRIRIA.Reports.DSViewStates
             return _Datasets.Count == 0 ? 0 : _Datasets.Min(d => d.Readings.Count);
         }
 
-        protected override void OnDataPointAdded(Dataset sender, DataPointsAddedEventArgs e)
-        {
-            int start = _values.Count;
-            Calculate(start);
-            OnViewPointsChanged(_values.Skip(start).ToArray());
-        }
-
-        protected override void ClearAndRecalculate()
-        {
-            _values.Clear();
-            times.Clear();
-            status.Clear();
-            Calculate(0);
-        }
-
-        private void Calculate(int startIndex)
+        protected override void Calculate(int startIndex)
         {
             for (int i = startIndex; i < GetSetLength(); i++)
             {

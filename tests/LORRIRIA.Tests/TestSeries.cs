@@ -1,0 +1,52 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Runtime.Serialization;
+using LORRIRIA.Reports.Alarms;
+using LORRIRIA.Reports.DSViewStates;
+using VelleNix.Units;
+using static VelleNix.Device;
+
+namespace LORRIRIA.Tests
+{
+    // ViewStateBase's constructor reads the settings, which do not resolve here, so test series
+    // are made without running constructors.
+    internal class TestSeries : ViewStateBase
+    {
+        private List<DateTime> _time;
+
+        /// <summary>
+        /// Values one step apart from start, in the given unit.
+        /// </summary>
+        public static TestSeries Of(DateTime start, Unit unit, int stepSeconds, params double[] values)
+        {
+            var s = (TestSeries)FormatterServices.GetUninitializedObject(typeof(TestSeries));
+            s._time = values.Select((v, i) => start.AddSeconds(i * stepSeconds)).ToList();
+            s._values = new Collection<DBox>(values.Select(v => new DBox(v)).ToList());
+            s._currentUnit = s.ViewBaseUnit = unit;
+            s.Precision = 1;
+            return s;
+        }
+
+        /// <summary>
+        /// A titled series with reading times only.
+        /// </summary>
+        public static TestSeries At(string title, params DateTime[] time)
+        {
+            var s = (TestSeries)FormatterServices.GetUninitializedObject(typeof(TestSeries));
+            s._time = time.ToList();
+            s.Title = title;
+            return s;
+        }
+
+        public override IList<DateTime> Time => _time;
+        public override IList<ReadingStatus> Status => null;
+        public override IList<AlarmTypes> Alarms => null;
+        public override string ChannelHeaderText => null;
+        protected override void PrepareValues() { }
+        protected override bool ValidateUnit(Unit newUnit) => true;
+        protected override void OnUnitChanged() { }
+        protected override void GetAnnotations() { }
+    }
+}
