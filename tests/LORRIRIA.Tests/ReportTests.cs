@@ -36,6 +36,37 @@ namespace LORRIRIA.Tests
             Assert.Equal(ReportType.CollectionHeader, read.Type);
         }
 
+        [Serializable]
+        private class TestCollection : MTReportCollection
+        {
+            public TestCollection() { }
+
+            protected TestCollection(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+                : base(info, context) { }
+
+            // What AddReport does for a report of the database, for a report made here.
+            public void Add(MTReport report)
+            {
+                _helper.StoreObject(report);
+                Previews.Add(new ReportFileDB(this) { Title = report.Title, Type = report.Type, ReportID = Previews.Count });
+            }
+        }
+
+        [Fact]
+        public void ReportCollection_IsSavedAndReopened()
+        {
+            var collection = new TestCollection();
+            collection.Add(Report("Collection"));
+            collection.Add(Report("Oven run"));
+
+            MTReportCollection read = MTReportCollection.Deserialize(collection.Serialize());
+
+            Assert.Equal("Collection", read.Name);
+            Assert.Equal(new[] { "Collection", "Oven run" }, read.Previews.Select(p => p.Title));
+            Assert.Equal("Oven run", read.GetReport(read.Previews[1]).Title);
+            Assert.Equal("Oven run", read.Previews[1].GetReport().Title);
+        }
+
         [Fact]
         public void TimeMarkers_AreAddedAfterTheLatestAndRemovedDownToOne()
         {
