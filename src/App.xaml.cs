@@ -1,3 +1,4 @@
+using System;
 using System.Windows;
 using ActiproSoftware.Windows.Themes;
 using LORRIRIA.Helper_Classes;
@@ -5,6 +6,7 @@ using LORRIRIA.Security;
 using VelleNix;
 using LORRIRIA.Email;
 using LORRIRIA.Workflows;
+using LORRIRIA.UsageStatistics;
 
 namespace LORRIRIA
 {
@@ -24,7 +26,10 @@ namespace LORRIRIA
             DeviceRegistry.Devices.CollectionChanged += (sender, args) =>
             {
                 foreach (Device device in args.NewItems ?? new Device[0])
+                {
                     PrivateLabel.PrivateLabel.LabelingInformation.ApplyDeviceLabeling(device);
+                    StatisticsManager.UsageStats.AppendConnectionStatistics(device);
+                }
             };
 
             // With security on, the main window opens only after a log-in; closing the log-in
@@ -40,11 +45,25 @@ namespace LORRIRIA
             ShowPrimaryWindow();
         }
 
+        private readonly DateTime _started = DateTime.Now;
+
+        /// <summary>
+        /// The run's time is counted and the usage statistics kept for the next run.
+        /// </summary>
+        protected override void OnExit(ExitEventArgs e)
+        {
+            StatisticsManager.UsageStats.UpdateRunTime(_started);
+            StatisticsManager.UsageStats.Save();
+            base.OnExit(e);
+        }
+
         private void ShowPrimaryWindow()
         {
             PrimaryWindow = new MainWindow();
             MainWindow = PrimaryWindow;
             PrimaryWindow.Show();
+            // Usage statistics go out every 30 days when the user allows it.
+            StatisticsManager.CheckAndPost();
 
             // The saved workflows run from now on, and the test e-mail goes out if it is on.
             WorkflowScheduler.Start(Preferences.Workflows);

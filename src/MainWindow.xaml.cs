@@ -14,6 +14,7 @@ using LORRIRIA.Helper_Classes;
 using LORRIRIA.Realtime;
 using LORRIRIA.Reports;
 using LORRIRIA.Security;
+using LORRIRIA.UsageStatistics;
 using LORRIRIA.Workflows.UI;
 using LORRIRIA.Workflows.VMs;
 using VelleNix;
@@ -202,7 +203,11 @@ namespace LORRIRIA
         public void ProcessRealTimeDevices(IEnumerable<Device> devices, IEnumerable<AlarmRule> rules, DateTime endTime)
         {
             foreach (Device device in devices)
-                RealtimeAlarming.StartSession(device, rules, endTime);
+            {
+                Dataset dataset = RealtimeAlarming.StartSession(device, rules, endTime).Dataset;
+                dataset.DataPointsAdded += (sender, e) =>
+                    StatisticsManager.UsageStats.AppendRealTimeReadingStatistics(device, dataset.Readings.Skip(e.FirstIndex).Take(e.Count).ToList());
+            }
         }
 
         /// <summary>
@@ -319,6 +324,7 @@ namespace LORRIRIA
             foreach (RealtimeDataset session in e.OldItems ?? new RealtimeDataset[0])
             {
                 Dataset dataset = session.Dataset;
+                StatisticsManager.UsageStats.AppendStopStatistics(dataset.Device);
                 Dispatcher.BeginInvoke(new Action(() =>
                     MTDB.ImportDataset(dataset, MTDB.FindDSFolder(RealtimeAlarming.SaveFolderOf(dataset.Device)) ?? MTDB.DSRoot)));
             }

@@ -133,6 +133,7 @@ namespace LORRIRIA.Reports.Statistics
         {
             Report.Statistics.Add(item);
             Security.Secure.WriteToAuditTrail(String.Format(Properties.AuditTrailRes.AddedStatisticToReportFormat, item.Name, Report.Title));
+            UsageStatistics.StatisticsManager.UsageStats.AppendStatisticUse(item);
         }
 
         protected override void ProcessRemoveItem(StatTypes.Statistic item)
