@@ -202,7 +202,6 @@ namespace LORRIRIA.Workflows.WorkFlowActions
             // Stopping writes an audit entry but no usage statistics.
             d.Stop();
             Secure.WriteToAuditTrail(string.Format(string.Format(AuditTrailRes.WorkflowPerformedActionFormat, workflow.Name, AuditTrailRes.StoppedDeviceFormat), d.SerialNumber, d.ID));
-            StatisticsManager.UsageStats.AppendStopStatistics(d);
         }
 
         public override WorkFlowAction Clone()
