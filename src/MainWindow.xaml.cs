@@ -246,6 +246,11 @@ namespace LORRIRIA
             new PreferencesWindow(new InteropVM()) { Owner = this }.ShowDialog();
         }
 
+        private void EmailTestPrefs_Click(object sender, RoutedEventArgs e)
+        {
+            new EmailTestSettingsWindow { Owner = this }.ShowDialog();
+        }
+
         private void CloudDownload_Click(object sender, RoutedEventArgs e)
         {
             new CloudDownloadDialog { Owner = this }.ShowDialog();
