@@ -340,7 +340,7 @@ namespace LORRIRIA
             MTReport report = ActiveReport;
             ((MenuItem)sender).IsEnabled = report != null;
             valueLinesMenu.IsEnabled = report is Reports.Graph.MTGraph;
-            statisticsMenu.IsEnabled = printReportMenu.IsEnabled = report is Reports.Statistics.MTStatisticsView;
+            statisticsMenu.IsEnabled = report is Reports.Statistics.MTStatisticsView;
         }
 
         private void SaveReport_Click(object sender, RoutedEventArgs e)
@@ -353,11 +353,49 @@ namespace LORRIRIA
             UIResponseHelpers.UISave(ActiveReport);
         }
 
+        /// <summary>
+        /// Previews the report in front as its kind prints: statistics and grid reports page by
+        /// page, other reports on one page of the graph template.
+        /// </summary>
         private void PrintReport_Click(object sender, RoutedEventArgs e)
         {
-            var report = (Reports.Statistics.MTStatisticsView)ActiveReport;
+            MTReport report = ActiveReport;
             Reports.PrintOptions options = new Printing.ReportPrintOptions().GetSettings(report.Type);
-            Printing.PrintHelper.PrintPreview(this, new Printing.MTStatisticsPaginator(report, Printing.PrintHelper.GetPrintSize(options.PrintTicket), options.Margin));
+            Size size = Printing.PrintHelper.GetPrintSize(options.PrintTicket);
+            System.Windows.Documents.DocumentPaginator paginator;
+            if (report is Reports.Statistics.MTStatisticsView)
+                paginator = new Printing.MTStatisticsPaginator((Reports.Statistics.MTStatisticsView)report, size, options.Margin);
+            else if (report is Reports.Grid.MTGrid)
+                paginator = new Printing.GridPaginator<Reports.Grid.MelbeMexGridRow>(GridPrintSource((Reports.Grid.MTGrid)report), size, options.Margin);
+            else
+                paginator = OnePage(new Reports.PrintTemplates.GraphPrintTemplate { DataContext = report }, size);
+            Printing.PrintHelper.PrintPreview(this, paginator);
+        }
+
+        private static Printing.IGridPrintSource<Reports.Grid.MelbeMexGridRow> GridPrintSource(Reports.Grid.MTGrid grid)
+        {
+            var columns = grid.Children.Select((view, i) => new Printing.PropertyDescription("_" + i + "_", view.ChannelHeaderText,
+                row => ((Reports.Grid.MelbeMexGridRow)row).Values[i]?.Value)).ToList();
+            var time = new Printing.PropertyDescription("_time_", Properties.Resources.DateAndTime, row => ((Reports.Grid.MelbeMexGridRow)row).Time);
+            return new Printing.GridDataSource<Reports.Grid.MelbeMexGridRow>
+            {
+                Properties = columns.AsReadOnly(),
+                ReoccurringProperties = new[] { time }.ToList().AsReadOnly(),
+                DataObject = grid.Rows
+            };
+        }
+
+        private static System.Windows.Documents.DocumentPaginator OnePage(FrameworkElement content, Size size)
+        {
+            var page = new System.Windows.Documents.FixedPage { Width = size.Width, Height = size.Height };
+            content.Width = size.Width;
+            content.Height = size.Height;
+            page.Children.Add(content);
+            var pageContent = new System.Windows.Documents.PageContent();
+            ((System.Windows.Markup.IAddChild)pageContent).AddChild(page);
+            var document = new System.Windows.Documents.FixedDocument();
+            document.Pages.Add(pageContent);
+            return document.DocumentPaginator;
         }
 
         /// <summary>
