@@ -343,6 +343,26 @@ namespace LORRIRIA
             statisticsMenu.IsEnabled = report is Reports.Statistics.MTStatisticsView;
         }
 
+        /// <summary>
+        /// Closes the report in front once the user has had the chance to save its changes.
+        /// </summary>
+        private void CloseReport_Click(object sender, RoutedEventArgs e)
+        {
+            var window = (DocumentWindow)dockSite.Content;
+            if (!UIResponseHelpers.PromptSaveReport((MTReport)window.DataContext))
+                return;
+            dockSite.DocumentWindows.Remove(window);
+            dockSite.Content = dockSite.DocumentWindows.LastOrDefault();
+        }
+
+        /// <summary>
+        /// The program closes only when every open report may close.
+        /// </summary>
+        private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+        {
+            e.Cancel = !OpenReports.All(UIResponseHelpers.PromptSaveReport);
+        }
+
         private void SaveReport_Click(object sender, RoutedEventArgs e)
         {
             UIResponseHelpers.UISaveToDatabase(ActiveReport, this);

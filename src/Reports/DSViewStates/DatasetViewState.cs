@@ -88,7 +88,7 @@ namespace LORRIRIA.Reports.DSViewStates
 
         public override string ChannelHeaderText
         {
-            get { return Channel.Description; }
+            get { return Channel.ToHeadingFormat(_channelIndex + 1); }
         }
 
         protected override void PrepareValues()
