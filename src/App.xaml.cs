@@ -62,6 +62,7 @@ namespace LORRIRIA
             PrimaryWindow = new MainWindow();
             MainWindow = PrimaryWindow;
             PrimaryWindow.Show();
+            RealtimeAlarming.IgnoreNoReadings = LORRIRIA.Properties.Settings.Default.IgnoreNoReadingsAlarms;
             // Usage statistics go out every 30 days when the user allows it.
             StatisticsManager.CheckAndPost();
 

@@ -14,6 +14,15 @@ namespace LORRIRIA
         {
             InitializeComponent();
             DataContext = RealtimeAlarming.AlarmLog;
+            chkDismissNoReadings.IsChecked = Properties.Settings.Default.IgnoreNoReadingsAlarms;
+        }
+
+        /// <summary>
+        /// No-readings alarms are ignored from now on, and the choice is kept in the settings.
+        /// </summary>
+        private void chkDismissNoReadings_Click(object sender, RoutedEventArgs e)
+        {
+            Properties.Settings.Default.IgnoreNoReadingsAlarms = RealtimeAlarming.IgnoreNoReadings = chkDismissNoReadings.IsChecked == true;
         }
 
         private void CloseCommandHandler(object sender, ExecutedRoutedEventArgs e)

@@ -27,6 +27,11 @@ namespace LORRIRIA
         public static readonly ObservableCollection<AlarmLogDialogEntry> AlarmLog = new ObservableCollection<AlarmLogDialogEntry>();
 
         /// <summary>
+        /// Whether no-readings conditions are ignored (the alarm log's setting).
+        /// </summary>
+        public static bool IgnoreNoReadings { get; set; }
+
+        /// <summary>
         /// Raised, on the thread that added the readings, for a rule with a pop-up action.
         /// </summary>
         public static event EventHandler<AlarmLogDialogEntry> PopupRequested;
@@ -139,6 +144,8 @@ namespace LORRIRIA
             double seconds = condition.GetTimeThresholdInSeconds();
             if (condition.IsNoReadingsCheck)
             {
+                if (IgnoreNoReadings)
+                    return null;
                 DateTime lastTime = last >= 0 ? dataset.Readings[last].TimeStamp : dataset.StartTime;
                 return (now - lastTime.ToUniversalTime()).TotalSeconds >= seconds ? new NoReadingsMetAlarmCondition(dataset, last) : null;
             }

@@ -109,6 +109,16 @@ namespace LORRIRIA.Tests
 
             Assert.False(IsMet(rule, Start.AddMinutes(4)));
             Assert.True(IsMet(rule, Start.AddMinutes(5)));
+
+            RealtimeAlarming.IgnoreNoReadings = true;
+            try
+            {
+                Assert.False(IsMet(rule, Start.AddMinutes(6)));
+            }
+            finally
+            {
+                RealtimeAlarming.IgnoreNoReadings = false;
+            }
         }
 
         [Fact]
