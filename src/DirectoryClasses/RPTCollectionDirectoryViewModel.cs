@@ -39,7 +39,7 @@ namespace LORRIRIA.DirectoryClasses
             else
             {
                 _header = new PhantomReport(Resources.NewCollection);
-                MTDB.ImportReport(_header, ((RPTDirectory)_directory));
+                _header.DatabaseKey = MTDB.ImportReport(_header, ((RPTDirectory)_directory));
                 Secure.WriteToAuditTrail(string.Format(AuditTrailRes.SavedReportToDBFormat, _header.Title));
                 IsInEditMode = true;
                 IsSelected = true;

@@ -138,6 +138,8 @@ namespace LORRIRIA.Reports
         {
             SignedUser = signature;
             OnPropertyChanged("SignedUser");
+            if (DatabaseKey > 0)
+                global::MTReports.Report.Put(this);
         }
 
         public void RemoveSign()
@@ -146,6 +148,8 @@ namespace LORRIRIA.Reports
                 return;
             SignedUser = null;
             OnPropertyChanged("SignedUser");
+            if (DatabaseKey > 0)
+                global::MTReports.Report.Put(this);
         }
 
         /// <summary>
