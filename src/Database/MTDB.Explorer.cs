@@ -25,22 +25,20 @@ namespace LORRIRIA
         #region Store
 
         /// <summary>
-        /// Opens the context; on first start creates the empty store: its tables, then the
-        /// hidden roots with the top folders and recycle bins under them.
+        /// Makes a store of the program's data folder that has no tables yet: runs the statements
+        /// of the embedded script that creates them.
         /// </summary>
-        private static MTDBEntities OpenStore()
+        internal static void CreateTables(System.Data.Common.DbConnection store, string script)
         {
             System.IO.Directory.CreateDirectory(Methods.Enviroment.DataFolder);
-            var db = new MTDBEntities();
-            var store = ((EntityConnection)db.Connection).StoreConnection;
             store.Open();
             try
             {
                 using (var check = store.CreateCommand())
                 {
-                    check.CommandText = "SELECT count(*) FROM sqlite_master WHERE type='table' AND name='Directories'";
+                    check.CommandText = "SELECT count(*) FROM sqlite_master WHERE type='table'";
                     if (Convert.ToInt64(check.ExecuteScalar()) == 0)
-                        using (var reader = new StreamReader(typeof(MTDB).Assembly.GetManifestResourceStream("Database.MTDBModel.sql")))
+                        using (var reader = new StreamReader(typeof(MTDB).Assembly.GetManifestResourceStream(script)))
                             foreach (string statement in reader.ReadToEnd().Split(';').Where(s => s.Trim().Length > 0))
                                 using (var create = store.CreateCommand())
                                 {
@@ -53,6 +51,16 @@ namespace LORRIRIA
             {
                 store.Close();
             }
+        }
+
+        /// <summary>
+        /// Opens the context; on first start creates the empty store: its tables, then the
+        /// hidden roots with the top folders and recycle bins under them.
+        /// </summary>
+        private static MTDBEntities OpenStore()
+        {
+            var db = new MTDBEntities();
+            CreateTables(((EntityConnection)db.Connection).StoreConnection, "Database.MTDBModel.sql");
             if (!db.Directories.OfType<DSHiddenRoot>().Any())
             {
                 var hidden = DSHiddenRoot.CreateDSHiddenRoot(0, 0, "Datasets", 0, true);

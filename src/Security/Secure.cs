@@ -186,8 +186,11 @@ namespace LORRIRIA.Security
         {
             if (!IsEnabled)
                 return;
+            // The trail's store is AuditTrail.db of the program's data folder, made on first use.
+            AppDomain.CurrentDomain.SetData("DataDirectory", Methods.Enviroment.DataFolder);
             using (var audit = new AuditTrailEntities())
             {
+                MTDB.CreateTables(((EntityConnection)audit.Connection).StoreConnection, "Security.Audit.AuditTrailModel.sql");
                 audit.AddToAuditTrailEntries(new AuditTrailEntry
                 {
                     Time = DateTime.UtcNow.ToBinary(),

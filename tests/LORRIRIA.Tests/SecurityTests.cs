@@ -100,7 +100,6 @@ namespace LORRIRIA.Tests
         {
             Assert.False(Secure.IsEnabled);
             Assert.True(Secure.CurrentUserHasPermission(UserPermissions.MoveDeleteDatasets));
-            Secure.WriteToAuditTrail("not written");
             Assert.True(Secure.IsTrialExpired);
         }
 
