@@ -35,6 +35,11 @@ namespace LORRIRIA
             // Cloud downloads only where the label has a cloud service that allows them.
             if (!PrivateLabel.PrivateLabel.LabelingInformation.CloudInfo.CanDownloadData)
                 cloudDownloadMenu.Visibility = Visibility.Collapsed;
+            // Passwords and the inactivity lock only with security on.
+            if (Secure.IsEnabled)
+                LockWhenInactive();
+            else
+                changePasswordMenu.Visibility = Visibility.Collapsed;
             Loaded += (sender, e) => ShowExplorer();
             RealtimeAlarming.Sessions.CollectionChanged += Sessions_CollectionChanged;
         }
@@ -254,6 +259,42 @@ namespace LORRIRIA
         private void CloudDownload_Click(object sender, RoutedEventArgs e)
         {
             new CloudDownloadDialog { Owner = this }.ShowDialog();
+        }
+
+        /// <summary>
+        /// The current user's new password replaces the old once the old one is given.
+        /// </summary>
+        private void ChangePassword_Click(object sender, RoutedEventArgs e)
+        {
+            var dialog = new UserPasswordDialog { Owner = this };
+            if (dialog.ShowDialog() == true)
+                Secure.UpdateCurrentUserPassword(dialog.Password);
+        }
+
+        /// <summary>
+        /// With the policy's inactivity lock on, the current user's password is asked for after
+        /// its time without input; the program stays locked until it is given.
+        /// </summary>
+        private void LockWhenInactive()
+        {
+            if (!Secure.Settings.IsInactivityLockoutEnabled)
+                return;
+            var idle = new System.Windows.Threading.DispatcherTimer { Interval = Secure.Settings.InactivityDuration };
+            idle.Tick += (sender, e) =>
+            {
+                idle.Stop();
+                bool unlocked = false;
+                while (!unlocked)
+                {
+                    var check = new LoginWindow { IsPasswordCheck = true, Owner = this };
+                    check.LoginSuccessful += (s, args) => unlocked = true;
+                    check.ShowDialog();
+                }
+                idle.Start();
+            };
+            // Any input, in any of the program's windows, starts the time again.
+            System.Windows.Input.InputManager.Current.PreProcessInput += (sender, e) => { if (idle.IsEnabled) { idle.Stop(); idle.Start(); } };
+            idle.Start();
         }
 
         /// <summary>
