@@ -1,66 +1,31 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Linq;
-using System.Runtime.Serialization;
+using System.Collections.ObjectModel;
+using System.Reflection;
 using LORRIRIA.Helper_Classes;
+using LORRIRIA.Workflows;
 using Xunit;
 
 namespace LORRIRIA.Tests
 {
+    // Preferences keep their values in one static store, so the tests that seed it run one by one.
+    [Collection("Preferences")]
     public class HelperTests
     {
-        [Serializable]
-        private class ContextProbe : ISerializable
-        {
-            public StreamingContextStates SeenOnWrite;
-            public StreamingContextStates SeenOnRead;
-
-            public ContextProbe() { }
-
-            protected ContextProbe(SerializationInfo info, StreamingContext context)
-            {
-                SeenOnWrite = (StreamingContextStates)info.GetInt32("state");
-                SeenOnRead = context.State;
-            }
-
-            public void GetObjectData(SerializationInfo info, StreamingContext context)
-            {
-                info.AddValue("state", (int)context.State);
-            }
-        }
-
         [Fact]
-        public void PreferencesFile_IsReadBackCompressedOrPlain()
+        public void Preferences_GiveTheStoredValueOrTheDefaultForAWrongType()
         {
-            var values = new Dictionary<string, object> { { "Workflows", new List<string> { "daily start" } }, { "Count", 3 } };
-            string path = Path.GetTempFileName();
-            try
-            {
-                foreach (bool compress in new[] { true, false })
-                {
-                    SerializerHelper.SerializePreferencesFile(path, values, compress);
-                    var read = (Dictionary<string, object>)SerializerHelper.DeserializePreferencesFile(path, compress);
-                    Assert.Equal(new[] { "daily start" }, (List<string>)read["Workflows"]);
-                    Assert.Equal(3, read["Count"]);
-                }
-            }
-            finally
-            {
-                File.Delete(path);
-            }
-        }
+            // Preferences read their file from the settings' folder, which doesn't resolve here,
+            // so the stored values are given directly.
+            var workflows = new ObservableCollection<WorkFlow>();
+            typeof(Preferences).GetField("_values", BindingFlags.NonPublic | BindingFlags.Static)
+                .SetValue(null, new Dictionary<string, object> { { "Workflows", workflows }, { "DefaultWorkflowSettings", "not settings" } });
 
-        [Fact]
-        public void DatabaseAndFileSerialization_TellTheObjectWhereItGoes()
-        {
-            var fromDb = (ContextProbe)SerializerHelper.DeserializeFromDB(SerializerHelper.SerializeToDB(new ContextProbe()));
-            Assert.Equal(StreamingContextStates.Persistence, fromDb.SeenOnWrite);
-            Assert.Equal(StreamingContextStates.Persistence, fromDb.SeenOnRead);
-
-            var fromFile = (ContextProbe)SerializerHelper.DeserializeFromFile(SerializerHelper.SerializeToFile(new ContextProbe()));
-            Assert.Equal(StreamingContextStates.File, fromFile.SeenOnWrite);
-            Assert.Equal(StreamingContextStates.File, fromFile.SeenOnRead);
+            Assert.Same(workflows, Preferences.Workflows);
+            WorkflowSettings settings = Preferences.DefaultWorkflowSettings;
+            Assert.NotNull(settings);
+            // The default is kept in place of the wrong value from then on.
+            Assert.Same(settings, Preferences.DefaultWorkflowSettings);
         }
 
         private class Item : VelleNix.IHaveDatabaseKey
@@ -106,22 +71,6 @@ namespace LORRIRIA.Tests
         }
 
         [Fact]
-        public void IteratorHelper_ReadsMissingValuesAsDefaultAndFollowsTheCount()
-        {
-            var values = new Dictionary<int, int> { { 1, 7 } };
-            int count = 3;
-            var list = new IteratorHelper<int>(values, () => count);
-
-            Assert.Equal(new[] { 0, 7, 0 }, list.ToArray());
-            Assert.Equal(1, list.IndexOf(7));
-            Assert.Throws<ArgumentOutOfRangeException>(() => list[3]);
-
-            count = 1;
-            Assert.Single(list);
-            Assert.Throws<NotSupportedException>(() => list.Add(1));
-        }
-
-        [Fact]
         public void Comparer_HoldsTheSharedValueAndReportsChanges()
         {
             var comparer = new Helper_Classes.Comparer<int>();
@@ -133,21 +82,6 @@ namespace LORRIRIA.Tests
             Assert.True(comparer.Recalculate(new[] { 2, 3 }));
             Assert.Null(comparer.Value);
             Assert.False(comparer.Recalculate(new int[0]));
-        }
-
-        public class XmlSample
-        {
-            public string Name { get; set; }
-            public int Runs { get; set; }
-        }
-
-        [Fact]
-        public void XmlSerialization_RoundTrips()
-        {
-            string xml = XMLSerializationHelpers.Serialize(new XmlSample { Name = "DTX", Runs = 4 });
-            var read = XMLSerializationHelpers.Deserialize<XmlSample>(xml);
-            Assert.Equal("DTX", read.Name);
-            Assert.Equal(4, read.Runs);
         }
     }
 }

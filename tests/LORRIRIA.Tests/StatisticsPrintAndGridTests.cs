@@ -17,6 +17,7 @@ namespace LORRIRIA.Tests
     // The statistics paginator and its preview wrapper are WPF DocumentPaginators, and the print
     // view model, StatsGridPrintSource and CustomDataGrid need WPF too, so none of them loads
     // under Mono; their rows, the layout rule and the unit choice are pure.
+    [Collection("Preferences")]
     public class StatisticsPrintAndGridTests
     {
         [Fact]
