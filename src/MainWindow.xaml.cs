@@ -340,6 +340,7 @@ namespace LORRIRIA
             MTReport report = ActiveReport;
             ((MenuItem)sender).IsEnabled = report != null;
             valueLinesMenu.IsEnabled = report is Reports.Graph.MTGraph;
+            graphScaleMenu.IsEnabled = report is Reports.Graph.MTGraph;
             statisticsMenu.IsEnabled = report is Reports.Statistics.MTStatisticsView;
         }
 
@@ -374,13 +375,18 @@ namespace LORRIRIA
         }
 
         /// <summary>
-        /// Previews the report in front as its kind prints: statistics and grid reports page by
-        /// page, other reports on one page of the graph template.
+        /// Previews the report in front as its kind prints, within the margins the user confirms:
+        /// statistics and grid reports page by page, other reports on one page of the graph template.
         /// </summary>
         private void PrintReport_Click(object sender, RoutedEventArgs e)
         {
             MTReport report = ActiveReport;
-            Reports.PrintOptions options = new Printing.ReportPrintOptions().GetSettings(report.Type);
+            Reports.PrintOptions options = _printOptions.GetSettings(report.Type);
+            var margins = new Printing.PrintMarginInputDialog(options.Margin) { Owner = this };
+            if (margins.ShowDialog() != true)
+                return;
+            options.Margin = margins.MarginResult;
+            _printOptions.UpdateSettings(report.Type, options);
             Size size = Printing.PrintHelper.GetPrintSize(options.PrintTicket);
             System.Windows.Documents.DocumentPaginator paginator;
             if (report is Reports.Statistics.MTStatisticsView)
@@ -391,6 +397,8 @@ namespace LORRIRIA
                 paginator = OnePage(new Reports.PrintTemplates.GraphPrintTemplate { DataContext = report }, size);
             Printing.PrintHelper.PrintPreview(this, paginator);
         }
+
+        private readonly Printing.ReportPrintOptions _printOptions = new Printing.ReportPrintOptions();
 
         private static Printing.IGridPrintSource<Reports.Grid.MelbeMexGridRow> GridPrintSource(Reports.Grid.MTGrid grid)
         {
@@ -448,6 +456,11 @@ namespace LORRIRIA
         private void ValueLines_Click(object sender, RoutedEventArgs e)
         {
             new ItemManagementDialog { Owner = this, DataContext = new Reports.Graph.ValueLinePropertiesVM((Reports.Graph.MTGraph)ActiveReport) }.ShowDialog();
+        }
+
+        private void GraphScale_Click(object sender, RoutedEventArgs e)
+        {
+            new Reports.Graph.GraphScaleDialog((Reports.Graph.MTGraph)ActiveReport) { Owner = this }.ShowDialog();
         }
 
         private void Statistics_Click(object sender, RoutedEventArgs e)

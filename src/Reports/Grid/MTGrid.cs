@@ -44,7 +44,7 @@ namespace LORRIRIA.Reports.Grid
         /// <summary>
         /// The grid control that shows the report: the time, then one column per series.
         /// </summary>
-        public object Content
+        public override object View
         {
             get
             {
