@@ -225,7 +225,9 @@ namespace LORRIRIA
 
         private void AlarmCommentTemplates_Click(object sender, RoutedEventArgs e)
         {
-            new ItemManagementDialog { Owner = this, DataContext = new AlarmAcknowledgementCommentTemplateVM() }.ShowDialog();
+            var templates = new AlarmAcknowledgementCommentTemplateVM();
+            new ItemManagementDialog { Owner = this, DataContext = templates }.ShowDialog();
+            Preferences.AlarmCommentTemplates = templates.Items;
         }
 
         private void AlarmLog_Click(object sender, RoutedEventArgs e)
@@ -470,7 +472,9 @@ namespace LORRIRIA
 
         private void DefaultStatistics_Click(object sender, RoutedEventArgs e)
         {
-            new ItemManagementDialog { Owner = this, DataContext = new Reports.Statistics.DefaultStatisticsManagementVM() }.ShowDialog();
+            var defaults = new Reports.Statistics.DefaultStatisticsManagementVM();
+            new ItemManagementDialog { Owner = this, DataContext = defaults }.ShowDialog();
+            Preferences.DefaultStatistics = new Reports.Statistics.StatTypes.StatisticCollection(defaults.Items.Select(a => a.Item));
         }
 
         private void Workflows_Click(object sender, RoutedEventArgs e)

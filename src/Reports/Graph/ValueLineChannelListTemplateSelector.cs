@@ -11,7 +11,11 @@ namespace LORRIRIA.Reports.Graph
         /// </summary>
         protected override DataTemplate GetTemplate(FrameworkElement element, ValueLine line)
         {
-            if (line is SingleChannelCalculatedValueLine)
+            if (line is FixedValueLine)
+            {
+                return element.FindResource("FixedVL") as DataTemplate;
+            }
+            else if (line is SingleChannelCalculatedValueLine)
             {
                 return element.FindResource("SingleChannelVL") as DataTemplate;
             }

@@ -35,6 +35,14 @@ namespace LORRIRIA.Reports.Graph
             get { return this._positionDisplayOptions; }
         }
 
+        /// <summary>
+        /// The lines of the line's graph, which the value-line grid lists.
+        /// </summary>
+        public System.Collections.ObjectModel.ObservableCollection<ValueLine> ValueLines
+        {
+            get { return this.Item.Report.ValueLines; }
+        }
+
         #endregion
 
         #region Overrides

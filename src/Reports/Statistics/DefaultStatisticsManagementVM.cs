@@ -14,7 +14,7 @@ namespace LORRIRIA.Reports.Statistics
     /// </summary>
     public class DefaultStatisticsManagementVM : ItemManagementVM<Statistic>
     {
-        public DefaultStatisticsManagementVM() : base("DefaultStats", true)
+        public DefaultStatisticsManagementVM() : base("Item.Name", true)
         {
             Units = new ObservableCollection<Unit>(Preferences.Units.SelectMany(a => a.Subitems.OfType<Unit>()).Distinct());
 
