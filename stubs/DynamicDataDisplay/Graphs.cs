@@ -113,21 +113,14 @@ namespace Microsoft.Research.DynamicDataDisplay.Charts.Navigation
     {
         public delegate void CursorSelectionChangedEvent(object sender, CursorCoordinateEventArgs e);
 
-        public LineGraph SelectedGraph { get; private set; }
-
-        public int SelectedIndex { get; private set; } = -1;
-
         public void Select(int index, LineGraph graph)
         {
-            SelectedGraph = graph;
-            SelectedIndex = index;
             graph.OnCursorSelectionChanged(index);
         }
 
+        /// <summary>The cursor keeps no selection of its own, so there is nothing to clear.</summary>
         public void DeSelect()
         {
-            SelectedGraph = null;
-            SelectedIndex = -1;
         }
     }
 }

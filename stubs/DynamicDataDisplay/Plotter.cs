@@ -76,16 +76,13 @@ namespace Microsoft.Research.DynamicDataDisplay
         public ChartPlotter()
         {
             HorizontalAxis = new HorizontalAxis();
-            VerticalAxis = new VerticalAxis();
             MouseCursor = new CursorCoordinateGraph();
             Children.Add(HorizontalAxis);
-            Children.Add(VerticalAxis);
+            Children.Add(new VerticalAxis());
             Children.Add(MouseCursor);
         }
 
         public HorizontalAxis HorizontalAxis { get; private set; }
-
-        public VerticalAxis VerticalAxis { get; private set; }
 
         public CursorCoordinateGraph MouseCursor { get; private set; }
     }

@@ -1,13 +1,8 @@
 using System;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using System.Runtime.Serialization;
-using LORRIRIA.Reports.Alarms;
-using LORRIRIA.Reports.DSViewStates;
 using LORRIRIA.Reports.Graph;
 using VelleNix.Units;
 using Xunit;
-using static VelleNix.Device;
 
 namespace LORRIRIA.Tests
 {
@@ -16,36 +11,14 @@ namespace LORRIRIA.Tests
         // Graph lines, axes and the scale dialog's view models hold chart types, which need WPF
         // and do not load under Mono; they are followed through the code.
 
-        // A series with a set unit, range and resolution; made without its constructor, which
-        // reads the settings.
-        private class FakeView : ViewStateBase
-        {
-            public static FakeView Create(Unit unit, double min, double max, double resolution)
-            {
-                var view = (FakeView)FormatterServices.GetUninitializedObject(typeof(FakeView));
-                view._currentUnit = unit;
-                view._values = new Collection<DBox> { new DBox(min), new DBox(max) };
-                view._range = new MTCommon.Range(min, max);
-                view.Resolution = resolution;
-                return view;
-            }
-
-            public override IList<DateTime> Time { get { return new DateTime[0]; } }
-            public override IList<ReadingStatus> Status { get { return new ReadingStatus[0]; } }
-            public override IList<AlarmTypes> Alarms { get { return new AlarmTypes[0]; } }
-            public override string ChannelHeaderText { get { return string.Empty; } }
-            protected override void PrepareValues() { }
-            protected override bool ValidateUnit(Unit newUnit) { return true; }
-            protected override void OnUnitChanged() { }
-            protected override void GetAnnotations() { }
-        }
+        private static readonly DateTime T0 = new DateTime(2026, 3, 1, 8, 0, 0, DateTimeKind.Utc);
 
         [Fact]
         public void SeriesOfOneUnitFamilyShareOneScaleOverTheirJointRange()
         {
             var normaliser = new GraphDatasetNormaliser(null);
-            var first = new DatasetNormalisedView(FakeView.Create(TemperatureC.Instance, 0, 10, 0.1), normaliser);
-            var second = new DatasetNormalisedView(FakeView.Create(TemperatureC.Instance, 5, 30, 0.01), normaliser);
+            var first = new DatasetNormalisedView(TestSeries.Of(T0, TemperatureC.Instance, 60, 0, 10).WithResolution(0.1), normaliser);
+            var second = new DatasetNormalisedView(TestSeries.Of(T0, TemperatureC.Instance, 60, 5, 30).WithResolution(0.01), normaliser);
 
             Assert.Same(first.GainOffset, second.GainOffset);
             Assert.Equal(1.0 / 30, first.GainOffset.Gain, 12);
@@ -63,7 +36,7 @@ namespace LORRIRIA.Tests
         [Fact]
         public void AFlatSeriesGetsGainOne()
         {
-            var view = new DatasetNormalisedView(FakeView.Create(TemperatureC.Instance, 20, 20, 0.1), new GraphDatasetNormaliser(null));
+            var view = new DatasetNormalisedView(TestSeries.Of(T0, TemperatureC.Instance, 60, 20, 20).WithResolution(0.1), new GraphDatasetNormaliser(null));
 
             Assert.Equal(1, view.GainOffset.Gain);
             Assert.Equal(0, view.GainOffset.Normalise(20));

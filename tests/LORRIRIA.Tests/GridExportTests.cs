@@ -1,48 +1,14 @@
 using System;
-using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.IO;
-using System.Linq;
 using System.Reflection;
-using System.Runtime.Serialization;
 using LORRIRIA.Exporters;
-using LORRIRIA.Reports.Alarms;
-using LORRIRIA.Reports.DSViewStates;
 using LORRIRIA.Reports.Grid;
 using OfficeOpenXml;
-using VelleNix;
-using static VelleNix.Device;
 using VelleNix.Units;
 using Xunit;
 
 namespace LORRIRIA.Tests
 {
-    /// <summary>A series of fixed readings, made without the settings-reading base ctor.</summary>
-    internal class FixedSeries : ViewStateBase
-    {
-        private List<DateTime> _time;
-        private string _header;
-
-        public static FixedSeries Make(string header, Unit unit, DateTime[] times, double[] values)
-        {
-            var s = (FixedSeries)FormatterServices.GetUninitializedObject(typeof(FixedSeries));
-            s._header = header;
-            s._time = times.ToList();
-            s._values = new Collection<DBox>(values.Select(v => new DBox(v)).ToList());
-            s._currentUnit = unit;
-            return s;
-        }
-
-        public override IList<DateTime> Time => _time;
-        public override IList<ReadingStatus> Status => null;
-        public override IList<AlarmTypes> Alarms => null;
-        public override string ChannelHeaderText => _header;
-        protected override void PrepareValues() { }
-        protected override bool ValidateUnit(Unit newUnit) => true;
-        protected override void OnUnitChanged() { }
-        protected override void GetAnnotations() { }
-    }
-
     public class GridExportTests
     {
         [Fact]
@@ -50,8 +16,12 @@ namespace LORRIRIA.Tests
         {
             var t0 = new DateTime(2024, 3, 1, 8, 0, 0);
             var grid = new MTGrid { Title = "Oven run" };
-            grid.Children.Add(FixedSeries.Make("Probe A", TemperatureC.Instance, new[] { t0, t0.AddMinutes(1) }, new[] { 20.5, 21.0 }));
-            grid.Children.Add(FixedSeries.Make("Probe B", TemperatureC.Instance, new[] { t0.AddMinutes(1) }, new[] { 30.0 }));
+            var probeA = TestSeries.Of(t0, TemperatureC.Instance, 60, 20.5, 21.0);
+            var probeB = TestSeries.Of(t0.AddMinutes(1), TemperatureC.Instance, 60, 30.0);
+            probeA.Title = "Probe A";
+            probeB.Title = "Probe B";
+            grid.Children.Add(probeA);
+            grid.Children.Add(probeB);
             // The settings that give the time format do not load here, so the readings are laid
             // out into the exporter's workbook without the time formats and the chart.
             var exporter = new OpenXmlExporter(grid);

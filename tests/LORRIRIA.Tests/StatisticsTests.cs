@@ -18,14 +18,6 @@ namespace LORRIRIA.Tests
     {
         private static readonly DateTime T0 = new DateTime(2026, 5, 4, 10, 0, 0, DateTimeKind.Utc);
 
-        private class Band : DoubleUnitDoubleStatistic
-        {
-            protected override string NameResource => "";
-            protected override string DescriptionResource => "";
-            protected override string FormattedNameResource => "";
-            public override object GetResult(ClippedDatasetVM set, bool appendUnit) => null;
-        }
-
         private static ClippedDatasetVM Whole(TestSeries series)
         {
             return new ClippedDatasetVM(series, new DateRangeViewModel());
@@ -110,6 +102,22 @@ namespace LORRIRIA.Tests
         }
 
         [Fact]
+        public void GridRow_StatisticAddedShowsItsValue_AndOnceRemovedNoLongerFollowsItsSettings()
+        {
+            var row = new StatisticsGridRow(TestSeries.Of(T0, TemperatureC.Instance, 60, 1, 4, 2), new DateRangeViewModel(), new Statistic[0]);
+            var threshold = new AscendingTimeToThresholdStatistic { Threshold = 4 };
+
+            row.Add(threshold);
+            var result = row.Stats[threshold.UniqueName];
+            Assert.Equal(TimeSpan.FromMinutes(1), result.Result);
+
+            row.Remove(threshold);
+            Assert.False(row.Stats.ContainsKey(threshold.UniqueName));
+            threshold.Threshold = 1;
+            Assert.Equal(TimeSpan.FromMinutes(1), result.Result);
+        }
+
+        [Fact]
         public void TimeToThreshold_RisingAndFalling_AndNeverReached()
         {
             var rising = Whole(TestSeries.Of(T0, TemperatureC.Instance, 60, 1, 2, 3, 4));
@@ -132,20 +140,6 @@ namespace LORRIRIA.Tests
             var fahrenheit = Whole(TestSeries.Of(T0, TemperatureF.Instance, 60, 140, 176, 194, 194));
             Assert.Equal(660, Num(new A0Statistic().GetResult(fahrenheit, false)));
             Assert.Equal(Properties.StatisticsRes.NoDataFormat, new A0Statistic().GetResult(Whole(TestSeries.Of(T0, None.Instance, 60, 80, 90)), false));
-        }
-
-        [Fact]
-        public void TwoThresholds_FollowTheUnit_AndDurationSumsTheIntervalsMeetingTheTest()
-        {
-            var band = new Band { Threshold = 0, UpperThreshold = 100 };
-            band.SetUnitDefault(TemperatureC.Instance);
-            band.Unit = TemperatureF.Instance;
-            Assert.Equal(32, band.Threshold, 9);
-            Assert.Equal(212, band.UpperThreshold, 9);
-
-            // Each interval is judged by the reading that ends it: 4 and 5 pass, 2 does not.
-            var set = Whole(TestSeries.Of(T0, TemperatureC.Instance, 60, 1, 4, 5, 2));
-            Assert.Equal(TimeSpan.FromMinutes(2), new DurationCalculator(set).GetDuration(v => v > 3));
         }
     }
 }

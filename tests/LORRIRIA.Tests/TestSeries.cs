@@ -26,7 +26,17 @@ namespace LORRIRIA.Tests
             s._values = new Collection<DBox>(values.Select(v => new DBox(v)).ToList());
             s._currentUnit = s.ViewBaseUnit = unit;
             s.Precision = 1;
+            s.UpdateRange();
             return s;
+        }
+
+        /// <summary>
+        /// The series with the given resolution.
+        /// </summary>
+        public TestSeries WithResolution(double resolution)
+        {
+            Resolution = resolution;
+            return this;
         }
 
         /// <summary>
@@ -43,7 +53,7 @@ namespace LORRIRIA.Tests
         public override IList<DateTime> Time => _time;
         public override IList<ReadingStatus> Status => null;
         public override IList<AlarmTypes> Alarms => null;
-        public override string ChannelHeaderText => null;
+        public override string ChannelHeaderText => Title;
         protected override void PrepareValues() { }
         protected override bool ValidateUnit(Unit newUnit) => true;
         protected override void OnUnitChanged() { }
