@@ -396,7 +396,7 @@ namespace LORRIRIA
             else if (report is Reports.Grid.MTGrid)
                 paginator = new Printing.GridPaginator<Reports.Grid.MelbeMexGridRow>(GridPrintSource((Reports.Grid.MTGrid)report), size, options.Margin);
             else
-                paginator = OnePage(new Reports.PrintTemplates.GraphPrintTemplate { DataContext = report }, size);
+                paginator = OnePage(new Reports.PrintTemplates.GraphPrintTemplate { DataContext = report, Margin = options.Margin }, size);
             Printing.PrintHelper.PrintPreview(this, paginator);
         }
 
@@ -418,8 +418,8 @@ namespace LORRIRIA
         private static System.Windows.Documents.DocumentPaginator OnePage(FrameworkElement content, Size size)
         {
             var page = new System.Windows.Documents.FixedPage { Width = size.Width, Height = size.Height };
-            content.Width = size.Width;
-            content.Height = size.Height;
+            content.Width = size.Width - content.Margin.Left - content.Margin.Right;
+            content.Height = size.Height - content.Margin.Top - content.Margin.Bottom;
             page.Children.Add(content);
             var pageContent = new System.Windows.Documents.PageContent();
             ((System.Windows.Markup.IAddChild)pageContent).AddChild(page);

@@ -17,6 +17,10 @@ namespace LORRIRIA.Printing
         {
             InitializeComponent();
             UnitText = DisplayUnitConverter.UnitText;
+            TopBox.Label = Properties.Resources.Top + " (" + UnitText + ")";
+            LeftBox.Label = Properties.Resources.Left + " (" + UnitText + ")";
+            BottomBox.Label = Properties.Resources.Bottom + " (" + UnitText + ")";
+            RightBox.Label = Properties.Resources.Right + " (" + UnitText + ")";
             TopBox.Value = DisplayUnitConverter.Convert(margin.Top);
             LeftBox.Value = DisplayUnitConverter.Convert(margin.Left);
             BottomBox.Value = DisplayUnitConverter.Convert(margin.Bottom);
