@@ -230,7 +230,9 @@ namespace LORRIRIA
 
         private void AlarmCommentTemplates_Click(object sender, RoutedEventArgs e)
         {
-            new ItemManagementDialog { Owner = this, DataContext = new AlarmAcknowledgementCommentTemplateVM() }.ShowDialog();
+            var templates = new AlarmAcknowledgementCommentTemplateVM();
+            new ItemManagementDialog { Owner = this, DataContext = templates }.ShowDialog();
+            Preferences.AlarmCommentTemplates = templates.Items;
         }
 
         private void AlarmLog_Click(object sender, RoutedEventArgs e)
@@ -381,6 +383,7 @@ namespace LORRIRIA
             MTReport report = ActiveReport;
             ((MenuItem)sender).IsEnabled = report != null;
             valueLinesMenu.IsEnabled = report is Reports.Graph.MTGraph;
+            graphScaleMenu.IsEnabled = report is Reports.Graph.MTGraph;
             statisticsMenu.IsEnabled = report is Reports.Statistics.MTStatisticsView;
         }
 
@@ -415,13 +418,18 @@ namespace LORRIRIA
         }
 
         /// <summary>
-        /// Previews the report in front as its kind prints: statistics and grid reports page by
-        /// page, other reports on one page of the graph template.
+        /// Previews the report in front as its kind prints, within the margins the user confirms:
+        /// statistics and grid reports page by page, other reports on one page of the graph template.
         /// </summary>
         private void PrintReport_Click(object sender, RoutedEventArgs e)
         {
             MTReport report = ActiveReport;
-            Reports.PrintOptions options = new Printing.ReportPrintOptions().GetSettings(report.Type);
+            Reports.PrintOptions options = _printOptions.GetSettings(report.Type);
+            var margins = new Printing.PrintMarginInputDialog(options.Margin) { Owner = this };
+            if (margins.ShowDialog() != true)
+                return;
+            options.Margin = margins.MarginResult;
+            _printOptions.UpdateSettings(report.Type, options);
             Size size = Printing.PrintHelper.GetPrintSize(options.PrintTicket);
             System.Windows.Documents.DocumentPaginator paginator;
             if (report is Reports.Statistics.MTStatisticsView)
@@ -429,9 +437,11 @@ namespace LORRIRIA
             else if (report is Reports.Grid.MTGrid)
                 paginator = new Printing.GridPaginator<Reports.Grid.MelbeMexGridRow>(GridPrintSource((Reports.Grid.MTGrid)report), size, options.Margin);
             else
-                paginator = OnePage(new Reports.PrintTemplates.GraphPrintTemplate { DataContext = report }, size);
+                paginator = OnePage(new Reports.PrintTemplates.GraphPrintTemplate { DataContext = report, Margin = options.Margin }, size);
             Printing.PrintHelper.PrintPreview(this, paginator);
         }
+
+        private readonly Printing.ReportPrintOptions _printOptions = new Printing.ReportPrintOptions();
 
         private static Printing.IGridPrintSource<Reports.Grid.MelbeMexGridRow> GridPrintSource(Reports.Grid.MTGrid grid)
         {
@@ -449,8 +459,8 @@ namespace LORRIRIA
         private static System.Windows.Documents.DocumentPaginator OnePage(FrameworkElement content, Size size)
         {
             var page = new System.Windows.Documents.FixedPage { Width = size.Width, Height = size.Height };
-            content.Width = size.Width;
-            content.Height = size.Height;
+            content.Width = size.Width - content.Margin.Left - content.Margin.Right;
+            content.Height = size.Height - content.Margin.Top - content.Margin.Bottom;
             page.Children.Add(content);
             var pageContent = new System.Windows.Documents.PageContent();
             ((System.Windows.Markup.IAddChild)pageContent).AddChild(page);
@@ -491,6 +501,11 @@ namespace LORRIRIA
             new ItemManagementDialog { Owner = this, DataContext = new Reports.Graph.ValueLinePropertiesVM((Reports.Graph.MTGraph)ActiveReport) }.ShowDialog();
         }
 
+        private void GraphScale_Click(object sender, RoutedEventArgs e)
+        {
+            new Reports.Graph.GraphScaleDialog((Reports.Graph.MTGraph)ActiveReport) { Owner = this }.ShowDialog();
+        }
+
         private void Statistics_Click(object sender, RoutedEventArgs e)
         {
             new ItemManagementDialog { Owner = this, DataContext = new Reports.Statistics.StatisticsManagementVM((Reports.Statistics.MTStatisticsView)ActiveReport) }.ShowDialog();
@@ -498,7 +513,9 @@ namespace LORRIRIA
 
         private void DefaultStatistics_Click(object sender, RoutedEventArgs e)
         {
-            new ItemManagementDialog { Owner = this, DataContext = new Reports.Statistics.DefaultStatisticsManagementVM() }.ShowDialog();
+            var defaults = new Reports.Statistics.DefaultStatisticsManagementVM();
+            new ItemManagementDialog { Owner = this, DataContext = defaults }.ShowDialog();
+            Preferences.DefaultStatistics = new Reports.Statistics.StatTypes.StatisticCollection(defaults.Items.Select(a => a.Item));
         }
 
         private void Workflows_Click(object sender, RoutedEventArgs e)
