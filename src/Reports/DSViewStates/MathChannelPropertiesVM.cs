@@ -84,6 +84,7 @@ namespace LORRIRIA.Reports.DSViewStates
                     }
 
                     OnPropertyChanged("SelectedMathChannel");
+                    OnPropertyChanged("CanFeedback");
                 }
             }
         }
