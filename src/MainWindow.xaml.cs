@@ -445,6 +445,17 @@ namespace LORRIRIA
             new Reports.DSViewStates.MathChannelProperties { Owner = this, DataContext = new Reports.DSViewStates.MathChannelPropertiesVM(ActiveReport) }.ShowDialog();
         }
 
+        /// <summary>
+        /// The markers of the report's first marker collection, made when it has none.
+        /// </summary>
+        private void TimeMarkers_Click(object sender, RoutedEventArgs e)
+        {
+            MTReport report = ActiveReport;
+            if (report.TimeMarkers.Count == 0)
+                report.TimeMarkers.Add(new TimeMarkerCollection());
+            new TimeMarkerDialog { Owner = this, DataContext = new TimeMarkerCollectionVM(report.TimeMarkers[0], report) }.ShowDialog();
+        }
+
         private void ValueLines_Click(object sender, RoutedEventArgs e)
         {
             new ItemManagementDialog { Owner = this, DataContext = new Reports.Graph.ValueLinePropertiesVM((Reports.Graph.MTGraph)ActiveReport) }.ShowDialog();
