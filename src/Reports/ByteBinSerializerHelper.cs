@@ -37,6 +37,11 @@ namespace LORRIRIA.Reports
     public class ByteBinSerializerHelper : ISerializerDestination
     {
         private readonly List<byte[]> _bins = new List<byte[]>();
+        /// <summary>
+        /// The bins of the stored reports, in the order they were stored: a report's key is its
+        /// place here.
+        /// </summary>
+        private readonly List<long> _reports = new List<long>();
 
         [NonSerialized]
         private Dictionary<object, long> _stored;
@@ -112,20 +117,26 @@ namespace LORRIRIA.Reports
 
         public long StoreObject(IReportModifications report)
         {
-            return Store(report);
+            long id = Store(report);
+            if (!_reports.Contains(id))
+                _reports.Add(id);
+            return id;
         }
 
         /// <summary>
-        /// The stored report; saving it again stores it anew under its key and raises ReportSaved.
+        /// The report stored under the key, which it takes as its own; saving it again stores it
+        /// anew and raises ReportSaved.
         /// </summary>
         public MTReport FetchReportByKey(int key)
         {
-            var report = (MTReport)Fetch(key);
+            int id = (int)_reports[key];
+            var report = (MTReport)Fetch(id);
+            report.DatabaseKey = key;
             report.PropertyChanged += (sender, e) =>
             {
                 if (e.PropertyName != "Saved" || !report.Saved)
                     return;
-                _bins[key] = Serialize(report);
+                _bins[id] = Serialize(report);
                 ReportSaved?.Invoke(this, new ReportSavedEventArgs(report));
             };
             return report;
