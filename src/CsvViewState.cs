@@ -14,6 +14,7 @@ using System.Linq;
 /// Constructing this view state opens a file dialog. If the dialog is cancelled, no values are
 /// loaded and Time stays empty.
 /// </summary>
+[Serializable]
 internal sealed class CsvViewState : ViewStateBase
 {
     public CsvViewState() : base()
@@ -37,6 +38,20 @@ internal sealed class CsvViewState : ViewStateBase
             this._rawValues = time;
         }
         ValueStringFormat = "0.00";
+    }
+
+    private CsvViewState(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context)
+    {
+        this._values = new ObservableCollection<DBox>((DBox[])info.GetValue("Values", typeof(DBox[])));
+        this._rawValues = new List<DateTime>((DateTime[])info.GetValue("Time", typeof(DateTime[])));
+        ValueStringFormat = "0.00";
+    }
+
+    public override void GetObjectData(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+    {
+        base.GetObjectData(info, context);
+        info.AddValue("Values", this._values.ToArray());
+        info.AddValue("Time", this._rawValues.ToArray());
     }
     public override System.Collections.Generic.IList<DateTime> Time
     {

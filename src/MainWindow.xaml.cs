@@ -91,6 +91,8 @@ namespace LORRIRIA
             var folder = _shownFolder as RPTDirectoryViewModel;
             if (folder != null && folder.OpenReportsCommand != null && folder.OpenReportsCommand.Command.CanExecute(null))
                 folder.OpenReportsCommand.Command.Execute(null);
+            if (folderItems.SelectedItem is ReportFilePreviewViewModel)
+                CheckDisplayReport(((ReportFilePreviewViewModel)folderItems.SelectedItem).GetReport());
         }
 
         /// <summary>
@@ -115,7 +117,8 @@ namespace LORRIRIA
             var menu = ((FrameworkElement)sender).ContextMenu;
             menu.Items.Clear();
             foreach (CommandViewModel command in commands)
-                menu.Items.Add(command == null ? (object)new Separator() : new MenuItem { Header = command.Name, Command = command.Command, CommandParameter = command.Parameter });
+                menu.Items.Add(command == null ? (object)new Separator() : new MenuItem { Header = command.Name, Command = command.Command, CommandParameter = command.Parameter,
+                    ItemsSource = command.ChildCommands.Select(child => new MenuItem { Header = child.Name, Command = child.Command, CommandParameter = child.Parameter }).ToList() });
         }
 
         /// <summary>
@@ -338,9 +341,26 @@ namespace LORRIRIA
         private void Report_SubmenuOpened(object sender, RoutedEventArgs e)
         {
             MTReport report = ActiveReport;
-            ((MenuItem)sender).IsEnabled = report != null;
+            foreach (MenuItem item in ((MenuItem)sender).Items.OfType<MenuItem>())
+                item.IsEnabled = report != null || item == openReportFileMenu;
             valueLinesMenu.IsEnabled = report is Reports.Graph.MTGraph;
             statisticsMenu.IsEnabled = report is Reports.Statistics.MTStatisticsView;
+        }
+
+        /// <summary>
+        /// A report file opens in its own window, a collection file under the explorer's file
+        /// collections.
+        /// </summary>
+        private void OpenReportFile_Click(object sender, RoutedEventArgs e)
+        {
+            var dialog = new Microsoft.Win32.OpenFileDialog { Filter = FileFormat.VelleNixFileFormat.Filter };
+            if (dialog.ShowDialog(this) != true)
+                return;
+            FileFormat.VelleNixFileFormat file = FileFormat.VelleNixFileFormat.Load(dialog.FileName);
+            if (file is FileFormat.MTFFReport)
+                CheckDisplayReport(((FileFormat.MTFFReport)file).Report);
+            else
+                global::MTReports.OpenCollections.Add(((FileFormat.MTFFCollectionReport)file).Collection);
         }
 
         /// <summary>
@@ -437,7 +457,9 @@ namespace LORRIRIA
 
         private void AddCsvSeries_Click(object sender, RoutedEventArgs e)
         {
-            ActiveReport.Children.Add(new CsvViewState());
+            var series = new CsvViewState();
+            if (series.Time.Count > 0)
+                ActiveReport.Children.Add(series);
         }
 
         private void MathChannels_Click(object sender, RoutedEventArgs e)

@@ -106,6 +106,15 @@ namespace LORRIRIA
             Db.SaveChanges();
         }
 
+        /// <summary>
+        /// Adds a report collection under a report folder.
+        /// </summary>
+        public static void CreateCollection(RPTDirectory parent, string name)
+        {
+            parent.Children.Add(RPTCollectionDirectory.CreateRPTCollectionDirectory(0, parent.DirectoryID, name, 0, false));
+            Db.SaveChanges();
+        }
+
         public static void RenameFolder(Directory folder, string name)
         {
             folder.Name = name;

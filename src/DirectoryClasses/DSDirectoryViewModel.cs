@@ -47,7 +47,9 @@ namespace LORRIRIA.DirectoryClasses
 
             OpenDatasetsCommand = new CommandViewModel(new RelayCommand(val => OpenDatasets(SelectedSets.ToArray()), CanOpen), Resources.OpenDataset);
 
-            _childCommands = new CommandsViewModel(OpenDatasetsCommand, moveCmd, null, DeleteDatasetsCommand);
+            var addToReportCmd = new OpenReportsCommandViewModel(report => AddToReport((Reports.MTReport)report, SelectedSets.ToArray()));
+
+            _childCommands = new CommandsViewModel(OpenDatasetsCommand, addToReportCmd, moveCmd, null, DeleteDatasetsCommand);
         }
 
         public CommandViewModel OpenDatasetsCommand { get; private set; }
@@ -58,11 +60,22 @@ namespace LORRIRIA.DirectoryClasses
         private void OpenDatasets(IEnumerable<DatasetPreviewViewModel> models)
         {
             foreach (DatasetPreviewViewModel model in models)
-            {
-                VelleNix.Dataset dataset = MTDB.GetDataset(model.Dataset);
-                var views = Enumerable.Range(0, dataset.Device.Channels.Count).Select(i => new Reports.DSViewStates.DatasetViewState(dataset, i));
-                MainWindowRef.CheckDisplayReport(new Reports.Graph.MTGraph(model.Dataset.GetFullString(), views.ToList()));
-            }
+                MainWindowRef.CheckDisplayReport(new Reports.Graph.MTGraph(model.Dataset.GetFullString(), Series(model)));
+        }
+
+        /// <summary>
+        /// Adds all channels of each dataset to an open report.
+        /// </summary>
+        private static void AddToReport(Reports.MTReport report, IEnumerable<DatasetPreviewViewModel> models)
+        {
+            foreach (DatasetPreviewViewModel model in models)
+                report.Children.AddMany(Series(model));
+        }
+
+        private static List<Reports.DSViewStates.ViewStateBase> Series(DatasetPreviewViewModel model)
+        {
+            VelleNix.Dataset dataset = MTDB.GetDataset(model.Dataset);
+            return Enumerable.Range(0, dataset.Device.Channels.Count).Select(i => (Reports.DSViewStates.ViewStateBase)new Reports.DSViewStates.DatasetViewState(dataset, i)).ToList();
         }
 
         private void MoveDatasets(IEnumerable<DatasetPreviewViewModel> models)

@@ -72,6 +72,7 @@ namespace LORRIRIA.DirectoryClasses
 
             // ReSharper disable ConvertToLambdaExpression
             ///////////////////////////////////////------Setup Context Menu-----//////////////////////////////
+            _menuItems.Insert(1, new CommandViewModel(new RelayCommand(nullObj => { MTDB.CreateCollection(Directory, LORRIRIA.Properties.Resources.NewCollection); IsSelected = false; }, nullObj => CanAddFolder), LORRIRIA.Properties.Resources.NewCollection));
             _menuItems.Add(null);
             // Deleting a folder moves it to the recycle bin. The entry is enabled only when
             // CanDeleteFolder allows it, which adds the MoveDeleteReports permission to the base
@@ -113,6 +114,7 @@ namespace LORRIRIA.DirectoryClasses
                 renameCmd,
                 null,
                 saveToFileCmd,
+                ReportPropertiesCommand,
                 null,
                 DeleteReportsCommand
             );
