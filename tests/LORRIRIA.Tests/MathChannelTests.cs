@@ -17,11 +17,6 @@ namespace LORRIRIA.Tests
     {
         private static readonly DateTime Start = new DateTime(2026, 3, 1, 8, 0, 0, DateTimeKind.Utc);
 
-        // The base values are those of F0; no channel of the program keeps them.
-        private class F0Channel : SterilizationSingleMathChannel
-        {
-        }
-
         // ViewStateBase() reads a setting that does not resolve under the stand-in strings, so no
         // channel constructor can run here: a channel is made without one and given the state its
         // constructors set.
@@ -123,33 +118,40 @@ namespace LORRIRIA.Tests
         }
 
         [Fact]
-        public void F0_AddsTheLethalityOfEachIntervalAtItsLowerTemperature()
-        {
-            var channel = Create<F0Channel>();
-            Dataset dataset = Readings(TemperatureC.Instance, new[] { new[] { 90.0, 121.11, 121.11, 111.11 } });
-            channel.AddDataset(dataset, 0);
-            // 90 -> 121.11 rises through Tmin 100 at 90: 0. A minute at 121.11 (Tref 121.111, z 10):
-            // 10^(-0.0001) = 0.9997. A minute at 111.11, a z below: 0.1 more.
-            AssertValues(new[] { 0, 0.9997, 1.0997 }, Values(channel), 3);
-            Assert.Same(Lethality.Instance, channel.Unit);
-
-            // A reading added later: the rise from 111.11 counts at 111.11, another 0.1.
-            dataset.AddReadings(new[] { Reading(240, 121.11) });
-            AssertValues(new[] { 0, 0.9997, 1.0997, 1.1997 }, Values(channel), 3);
-        }
-
-        [Fact]
         public void FdAndFh_UseTheirOwnReferenceAndZ()
         {
             // Fd: Tref 250, z 46.4; 203.6 is one z below.
             var fd = Create<FdSterilizationSingleMathChannel>();
-            fd.AddDataset(Readings(TemperatureC.Instance, new[] { new[] { 250.0, 250, 203.6 } }), 0);
+            Dataset dataset = Readings(TemperatureC.Instance, new[] { new[] { 250.0, 250, 203.6 } });
+            fd.AddDataset(dataset, 0);
             AssertValues(new[] { 1, 1.1 }, Values(fd), 6);
+
+            // A reading added later: the rise from 203.6 counts at 203.6, another 0.1.
+            dataset.AddReadings(new[] { Reading(180, 250) });
+            AssertValues(new[] { 1, 1.1, 1.2 }, Values(fd), 6);
 
             // Fh: Tref 170, z 20; the second interval is half a minute.
             var fh = Create<FhSterilizationSingleMathChannel>();
             fh.AddDataset(Readings(TemperatureC.Instance, new[] { new[] { 170.0, 150, 150 } }, new[] { 0.0, 60, 90 }), 0);
             AssertValues(new[] { 0.1, 0.15 }, Values(fh), 6);
+        }
+
+        // The series of a dataset channel as opening a dataset makes it, shown in the channel's
+        // display unit.
+        [Fact]
+        public void DatasetSeries_ShowsTheReadingsInTheDisplayUnit()
+        {
+            Dataset dataset = Readings(TemperatureC.Instance, new[] { new[] { 20.0, 100 } });
+            dataset.Device.Channels[0].DisplayUnit = TemperatureF.Instance;
+            var series = (DatasetViewState)FormatterServices.GetUninitializedObject(typeof(DatasetViewState));
+            Set(series, "_dataset", dataset);
+            Set(series, "viewBaseUnit", TemperatureC.Instance);
+            Set(series, "_currentUnit", TemperatureF.Instance);
+            Call(series, "Initialize");
+            AssertValues(new[] { 68.0, 212 }, Values(series), 6);
+
+            dataset.AddReadings(new[] { Reading(120, 0) });
+            AssertValues(new[] { 68.0, 212, 32 }, Values(series), 6);
         }
 
         [Fact]

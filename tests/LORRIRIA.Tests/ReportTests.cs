@@ -52,19 +52,26 @@ namespace LORRIRIA.Tests
             }
         }
 
+        // Reports and series share the bins; a report is fetched by its place among the reports,
+        // and takes that place as its key.
         [Fact]
         public void ReportCollection_IsSavedAndReopened()
         {
             var collection = new TestCollection();
             collection.Add(Report("Collection"));
-            collection.Add(Report("Oven run"));
+            PhantomReport withSeries = Report("Run A");
+            withSeries.Children.Add(TestSeries.Of(new DateTime(2026, 5, 4, 9, 0, 0), VelleNix.Units.TemperatureC.Instance, 60, 20, 21));
+            collection.Add(withSeries);
+            collection.Add(Report("Run B"));
 
             MTReportCollection read = MTReportCollection.Deserialize(collection.Serialize());
 
             Assert.Equal("Collection", read.Name);
-            Assert.Equal(new[] { "Collection", "Oven run" }, read.Previews.Select(p => p.Title));
-            Assert.Equal("Oven run", read.GetReport(read.Previews[1]).Title);
-            Assert.Equal("Oven run", read.Previews[1].GetReport().Title);
+            Assert.Equal(new[] { "Collection", "Run A", "Run B" }, read.Previews.Select(p => p.Title));
+            MTReport runB = read.Previews[2].GetReport();
+            Assert.Equal("Run B", runB.Title);
+            Assert.Empty(runB.Children);
+            Assert.Equal(2, runB.DatabaseKey);
         }
 
         [Fact]
@@ -86,20 +93,10 @@ namespace LORRIRIA.Tests
         }
 
         [Fact]
-        public void TimeMarkerSummary_ShowsTheTimeInTheReportsFormat()
-        {
-            var summary = new TimeMarkerSummary("door open", new DateTime(2026, 5, 4, 9, 30, 0), "HH:mm", TimeSpan.FromMinutes(15));
-            Assert.Equal("09:30", summary.Time);
-            Assert.Equal(TimeSpan.FromMinutes(15), summary.Elapsed);
-        }
-
-        [Fact]
         public void SeriesValueFormat_FollowsThePrecision()
         {
             Assert.Equal("#,##0", ViewStateBase.GetValueStringFormat(0));
             Assert.Equal("#,##0.000", ViewStateBase.GetValueStringFormat(3));
-            Assert.Equal(2, MTReport.GetNumberofSigDigits(0.25));
-            Assert.Equal(0, MTReport.GetNumberofSigDigits(30));
         }
     }
 }

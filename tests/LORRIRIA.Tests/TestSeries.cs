@@ -12,6 +12,7 @@ namespace LORRIRIA.Tests
 {
     // ViewStateBase's constructor reads the settings, which do not resolve here, so test series
     // are made without running constructors.
+    [Serializable]
     internal class TestSeries : ViewStateBase
     {
         private List<DateTime> _time;
@@ -26,6 +27,7 @@ namespace LORRIRIA.Tests
             s._values = new Collection<DBox>(values.Select(v => new DBox(v)).ToList());
             s._currentUnit = s.ViewBaseUnit = unit;
             s.Precision = 1;
+            s.Annotations = new AnnotationDictionary();
             return s;
         }
 
