@@ -32,7 +32,7 @@ namespace LORRIRIA.Alarming
         /// </summary>
         private AlarmCondition(SerializationInfo info, StreamingContext context) : this()
         {
-            DeviceModel? model = null;
+            DeviceModel model = default(DeviceModel);
             string serial = string.Empty;
             bool engineeringUnit = false;
             Unit tempUnit = null;
@@ -77,9 +77,8 @@ namespace LORRIRIA.Alarming
 
             // Built after the loop because it needs both model and serial. Its setter resets an
             // out-of-range index to 0 and sets Unit to the channel's display unit, because _unit
-            // is still null at this point. A condition saved without a device stays without one.
-            if (model.HasValue)
-                ConditionDevice = new ConditionDevice(model.Value, serial);
+            // is still null at this point.
+            ConditionDevice = new ConditionDevice(model, serial);
             // Engineering and derived units were saved whole. Other units were saved only as their
             // base and are rebuilt from it. If the rebuilt unit is not among the channel's
             // conversions, UpdateUnits keeps the display unit.
@@ -404,8 +403,8 @@ namespace LORRIRIA.Alarming
 
         #region ISerializable
         /// <summary>
-        /// Only the model and serial of the ConditionDevice are stored, not the device, and neither
-        /// when there is no device yet. With no Unit, neither unit entry is written, and loading keeps
+        /// ConditionDevice must be set, since it is read unguarded. Only the model and serial are
+        /// stored, not the device. With no Unit, neither unit entry is written, and loading keeps
         /// the channel's display unit.
         /// </summary>
         public void GetObjectData(SerializationInfo info, StreamingContext context)
@@ -415,11 +414,8 @@ namespace LORRIRIA.Alarming
                 throw new ArgumentNullException("info");
             }
 
-            if (ConditionDevice != null)
-            {
-                info.AddValue("Model", ConditionDevice.Device.ModelInformation.Model);
-                info.AddValue("Serial", ConditionDevice.Serial);
-            }
+            info.AddValue("Model", ConditionDevice.Device.ModelInformation.Model);
+            info.AddValue("Serial", ConditionDevice.Serial);
             info.AddValue("ConditionIndex", ConditionIndex);
             info.AddValue("Threshold", Threshold);
             info.AddValue("Reading", Reading);

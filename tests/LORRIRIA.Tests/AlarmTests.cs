@@ -152,7 +152,7 @@ namespace LORRIRIA.Tests
         }
 
         [Fact]
-        public void Rule_IsClonedAndSavedWithAndWithoutADevice()
+        public void Rule_IsClonedAndSaved()
         {
             AlarmRule rule = Rule(AlarmRuleThreshold.Below, 2.5, 3);
             rule.Actions[0].ExecutablePath = "notify.exe";
@@ -163,16 +163,13 @@ namespace LORRIRIA.Tests
             Assert.Equal("notify.exe", clone.Actions[0].ExecutablePath);
 
             var formatter = new BinaryFormatter();
-            foreach (AlarmRule saved in new[] { rule, new AlarmRule() })
+            using (var stream = new MemoryStream())
             {
-                using (var stream = new MemoryStream())
-                {
-                    formatter.Serialize(stream, saved);
-                    stream.Position = 0;
-                    var loaded = (AlarmRule)formatter.Deserialize(stream);
-                    Assert.Equal(saved.AlarmConditions[0], loaded.AlarmConditions[0]);
-                    Assert.Equal(saved.Actions.Count, loaded.Actions.Count);
-                }
+                formatter.Serialize(stream, rule);
+                stream.Position = 0;
+                var loaded = (AlarmRule)formatter.Deserialize(stream);
+                Assert.Equal(rule.AlarmConditions[0], loaded.AlarmConditions[0]);
+                Assert.Equal(rule.Actions.Count, loaded.Actions.Count);
             }
         }
 
