@@ -26,5 +26,10 @@ namespace LORRIRIA.PreferenceUI
             _page.SaveChanges();
             DialogResult = true;
         }
+
+        private void Recipients_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
+        {
+            Workflows.UI.WorkflowManagementDialog.Sync(_page.EmailRecipientsVM.SelectedItems, e);
+        }
     }
 }

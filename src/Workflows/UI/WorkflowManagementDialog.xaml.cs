@@ -28,7 +28,7 @@ namespace LORRIRIA.Workflows.UI
 			Sync(vm.DefaultSettings.EmailRecipientsVM.SelectedItems, e);
 		}
 
-		private static void Sync(IList selected, SelectionChangedEventArgs e)
+		internal static void Sync(IList selected, SelectionChangedEventArgs e)
 		{
 			foreach (object item in e.RemovedItems)
 				selected.Remove(item);
