@@ -13,6 +13,7 @@ namespace LORRIRIA
         public RealtimeAlarmLogWindow()
         {
             InitializeComponent();
+            System.Windows.Data.BindingOperations.EnableCollectionSynchronization(RealtimeAlarming.AlarmLog, RealtimeAlarming.AlarmLog);
             DataContext = RealtimeAlarming.AlarmLog;
             chkDismissNoReadings.IsChecked = Properties.Settings.Default.IgnoreNoReadingsAlarms;
         }

@@ -56,5 +56,10 @@ namespace LORRIRIA
             // Replaces the reference only; an earlier timer is neither stopped nor disposed here.
             set { this.stopTimer = value; }
         }
+
+        /// <summary>
+        /// Gets and sets the timer that checks the alarm rules between readings
+        /// </summary>
+        public Timer CheckTimer { get; set; }
     }
 }

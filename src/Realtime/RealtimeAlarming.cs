@@ -45,6 +45,11 @@ namespace LORRIRIA
             var dataset = new Dataset(device, device.ReadingRate, new List<ReadingValue>(), true);
             var session = new RealtimeDataset(dataset, endTime);
             dataset.DataPointsAdded += (sender, e) => CheckRules(rules ?? Preferences.AlarmRules, DateTime.UtcNow);
+            device.RealtimeReadingsReceived += AddReadings;
+            // A device that has gone quiet adds nothing, so no-readings conditions are also checked
+            // at its reading rate.
+            TimeSpan rate = TimeSpan.FromSeconds(Math.Max(device.ReadingRate.Seconds, 1));
+            session.CheckTimer = new Timer(state => CheckRules((rules ?? Preferences.AlarmRules).Where(r => r.AlarmConditions.Any(c => c.IsNoReadingsCheck)), DateTime.UtcNow), null, rate, rate);
             TimeSpan untilEnd = endTime.ToUniversalTime() - DateTime.UtcNow;
             if (untilEnd > TimeSpan.Zero)
                 session.StopTimer = new Timer(state => StopSession(session), null, untilEnd, Timeout.InfiniteTimeSpan);
@@ -53,15 +58,34 @@ namespace LORRIRIA
         }
 
         /// <summary>
-        /// Stops the device and ends its session; the program keeps the readings when the session
-        /// leaves Sessions.
+        /// Stops the device and ends its session.
         /// </summary>
         public static void StopSession(RealtimeDataset session)
         {
-            if (session.StopTimer != null)
-                session.StopTimer.Dispose();
             session.Dataset.Device.Stop();
-            Sessions.Remove(session);
+            EndSessions(session.Dataset.Device);
+        }
+
+        /// <summary>
+        /// Ends the sessions of a device that has stopped; the program keeps the readings when a
+        /// session leaves Sessions.
+        /// </summary>
+        public static void EndSessions(Device device)
+        {
+            device.RealtimeReadingsReceived -= AddReadings;
+            foreach (RealtimeDataset session in Sessions.Where(s => s.Dataset.Device == device).ToArray())
+            {
+                if (session.StopTimer != null)
+                    session.StopTimer.Dispose();
+                session.CheckTimer.Dispose();
+                Sessions.Remove(session);
+            }
+        }
+
+        private static void AddReadings(object device, IList<ReadingValue> readings)
+        {
+            foreach (RealtimeDataset session in Sessions.Where(s => s.Dataset.Device == device).ToArray())
+                session.Dataset.AddReadings(readings);
         }
 
         /// <summary>
@@ -97,7 +121,10 @@ namespace LORRIRIA
                 var entry = new AlarmLogDialogEntry(rule, now, conditions.Where(c => c.IsMet).ToList());
                 foreach (AlarmConditionViewModel condition in entry.Conditions)
                     condition.AnnotateDataset(rule.Name);
-                AlarmLog.Add(entry);
+                // Readings and the rule timer check from their own threads; the log window shares
+                // this lock.
+                lock (AlarmLog)
+                    AlarmLog.Add(entry);
                 RunActions(rule, entry);
                 entries.Add(entry);
             }

@@ -1,6 +1,7 @@
 // Stand-in for the device library: a data logger as plain data. Its model information and
 // configuration round-trip through the byte blocks ModelInfo and Configuration (this stand-in's
-// own layout), and Start/Stop/StartRealtime only record what was asked: there is no hardware.
+// own layout). There is no hardware: Start/Stop/StartRealtime only switch its real-time mode, and
+// readings handed to it in that mode are raised as the readings it sends.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -154,7 +155,7 @@ namespace VelleNix
             public IList<ReadingData> ChannelValues { get; }
         }
 
-        private readonly List<string> _requests = new List<string>();
+        private bool _isRealtime;
 
         protected Device(byte[] modelInfo, byte[] configuration)
         {
@@ -213,11 +214,9 @@ namespace VelleNix
         /// <summary>Whether the device is attached through a port; a virtual device never is.</summary>
         public bool COMConnected { get; set; }
 
-        /// <summary>The commands asked of the device, oldest first.</summary>
-        public IList<string> Requests
-        {
-            get { return _requests.AsReadOnly(); }
-        }
+        /// <summary>Raised with the readings the device sends while it runs in real time.</summary>
+        [field: NonSerialized]
+        public event EventHandler<IList<ReadingValue>> RealtimeReadingsReceived;
 
         /// <summary>Model, revision, features and the sensor unit of each channel.</summary>
         public byte[] ModelInfo
@@ -299,17 +298,24 @@ namespace VelleNix
 
         public void Start()
         {
-            _requests.Add("Start");
+            _isRealtime = false;
         }
 
         public void Stop()
         {
-            _requests.Add("Stop");
+            _isRealtime = false;
         }
 
         public void StartRealtime(int intervalSeconds)
         {
-            _requests.Add("StartRealtime " + intervalSeconds);
+            _isRealtime = true;
+        }
+
+        /// <summary>Readings as the hardware sends them; only a device running in real time sends any.</summary>
+        public void ReceiveRealtimeReadings(IList<ReadingValue> readings)
+        {
+            if (_isRealtime)
+                RealtimeReadingsReceived?.Invoke(this, readings);
         }
 
         /// <summary>

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
 using LORRIRIA.Alarming;
+using LORRIRIA.Realtime;
 using VelleNix;
 using VelleNix.Units;
 using Xunit;
@@ -10,6 +11,7 @@ using static VelleNix.Device;
 
 namespace LORRIRIA.Tests
 {
+    [Collection("Real-time sessions")]
     public class AlarmTests : IDisposable
     {
         private static readonly DateTime Start = new DateTime(2026, 3, 1, 8, 0, 0, DateTimeKind.Utc);
@@ -122,6 +124,28 @@ namespace LORRIRIA.Tests
         }
 
         [Fact]
+        public void NoReadingsCheck_IsMadeWhileTheDeviceSendsNothing()
+        {
+            Device quiet = Device.CreateVirtualDevice(DeviceModel.DTXRHT);
+            quiet.ReadingRate = new ReadingRateInfo(1);
+            var rule = new AlarmRule { Name = "Quiet" };
+            rule.AlarmConditions[0].ConditionDevice = new ConditionDevice(quiet);
+            rule.AlarmConditions[0].ConditionIndex = quiet.Channels.Count;
+            RealtimeDataset session = RealtimeAlarming.StartSession(quiet, new[] { rule }, DateTime.MinValue);
+            Func<bool> logged = () => { lock (RealtimeAlarming.AlarmLog) return RealtimeAlarming.AlarmLog.Any(e => e.AlarmRule == rule); };
+            try
+            {
+                for (int i = 0; i < 60 && !logged(); i++)
+                    System.Threading.Thread.Sleep(50);
+                Assert.True(logged());
+            }
+            finally
+            {
+                RealtimeAlarming.StopSession(session);
+            }
+        }
+
+        [Fact]
         public void RuleActions_RunOnceUntilTheRuleIsNoLongerMet()
         {
             AlarmRule rule = Rule(AlarmRuleThreshold.Above, 8, 0);
@@ -134,6 +158,24 @@ namespace LORRIRIA.Tests
             Assert.False(IsMet(rule, Start.AddMinutes(2)));
             AddReadings(12);
             Assert.True(IsMet(rule, Start.AddMinutes(3)));
+        }
+
+        [Fact]
+        public void PopupAction_AsksForThePopUpWithTheLogEntry()
+        {
+            AlarmRule rule = Rule(AlarmRuleThreshold.Above, 8, 0);
+            AlarmLogDialogEntry shown = null;
+            EventHandler<AlarmLogDialogEntry> show = (sender, entry) => shown = entry;
+            RealtimeAlarming.PopupRequested += show;
+            try
+            {
+                AddReadings(9);
+                Assert.Same(RealtimeAlarming.CheckRules(new[] { rule }, Start).Single(), shown);
+            }
+            finally
+            {
+                RealtimeAlarming.PopupRequested -= show;
+            }
         }
 
         [Fact]

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
 using System.Threading;
+using LORRIRIA.Alarming;
 using LORRIRIA.Exceptions;
 using LORRIRIA.Helper_Classes;
 using LORRIRIA.UsageStatistics;
@@ -24,6 +25,7 @@ namespace LORRIRIA.Tests
     /// whose time format is read from the settings, which throw here. Their rules are reached
     /// through their fields.
     /// </summary>
+    [Collection("Real-time sessions")]
     public class WorkflowTests : IDisposable
     {
         private readonly Device _logger = Logger(DeviceModel.DTXRHT, "S1", "Freezer");
@@ -187,14 +189,44 @@ namespace LORRIRIA.Tests
             Assert.False(bySerial.ContainsConflictingDevices(Workflow(new DeviceIDWorkFlowTarget { DeviceID = "Freezer" })));
         }
 
-        [Fact]
-        public void Run_StopsTheTargetedDevices()
+        private static RealtimeDataset Session(Device device, params AlarmRule[] rules)
         {
-            var workflow = Workflow(new SerialWorkFlowTarget { Serial = "S1" }, new StopDeviceWorkFlowAction());
-            workflow.Run();
-            Assert.Equal(WorkflowStatus.Succeeded, workflow.Status);
-            Assert.Equal(new[] { "Stop" }, _logger.Requests);
-            Assert.Empty(_other.Requests);
+            return RealtimeAlarming.StartSession(device, rules, MTCommon.Extensions.DateTimeExtensions.MinValueUTC);
+        }
+
+        private static void Send(Device device, double value)
+        {
+            device.ReceiveRealtimeReadings(new[] { new ReadingValue(DateTime.UtcNow, new[] { new ReadingData(value, ReadingStatus.Normal) }) });
+        }
+
+        [Fact]
+        public void RealtimeSession_TakesTheDevicesReadingsUntilTheStopActionEndsIt()
+        {
+            var rule = new AlarmRule { Name = "Warm freezer", ActionFrequency = AlarmActionFrequency.EveryReading };
+            rule.AlarmConditions[0].ConditionDevice = new ConditionDevice(_logger);
+            rule.AlarmConditions[0].Reading = -10;
+            rule.AlarmConditions[0].Amount = 0;
+            RealtimeDataset session = Session(_logger, rule), other = Session(_other);
+            try
+            {
+                // As the real-time start action starts each device (its usage statistics need WPF).
+                _logger.StartRealtime(60);
+                Send(_logger, -2);
+                Assert.Equal(-2, session.Dataset.Readings.Single().ChannelValues[0].Value);
+                Assert.Contains(RealtimeAlarming.AlarmLog, e => e.AlarmRule == rule);
+
+                var workflow = Workflow(new SerialWorkFlowTarget { Serial = "S1" }, new StopDeviceWorkFlowAction());
+                workflow.Run();
+                Assert.Equal(WorkflowStatus.Succeeded, workflow.Status);
+                Assert.DoesNotContain(session, RealtimeAlarming.Sessions);
+                Assert.Contains(other, RealtimeAlarming.Sessions);
+                Send(_logger, -1);
+                Assert.Single(session.Dataset.Readings);
+            }
+            finally
+            {
+                RealtimeAlarming.StopSession(other);
+            }
         }
 
         private class FailingAction : MultipleDeviceWorkFlowAction
@@ -226,6 +258,7 @@ namespace LORRIRIA.Tests
             workflow.Settings.ActionRetryCount = 2;
             var recorder = new RecordingFailureAction();
             workflow.FailureActions.Add(recorder);
+            RealtimeDataset session = Session(_logger);
 
             workflow.Run();
 
@@ -234,7 +267,8 @@ namespace LORRIRIA.Tests
             Assert.Same(failing, workflow.LastFailedAction);
             Assert.Same(_logger, ((AggregateException)workflow.LastException).InnerExceptions.OfType<DeviceWorkflowException>().Single().Devices.Single());
             Assert.Equal(new[] { _logger.ToDisplayString() + " - No answer" }, recorder.Messages);
-            Assert.Empty(_logger.Requests);
+            Assert.Contains(session, RealtimeAlarming.Sessions);
+            RealtimeAlarming.StopSession(session);
         }
 
         [Fact]
@@ -243,17 +277,45 @@ namespace LORRIRIA.Tests
             var workflow = Workflow(new SerialWorkFlowTarget { Serial = "S3" }, new StopDeviceWorkFlowAction());
             WorkflowScheduler.Start(new ObservableCollection<WorkFlow> { workflow });
             Device arriving = Logger(DeviceModel.DTXRHT, "S3", "Door");
+            RealtimeDataset session = Session(arriving);
             try
             {
                 DeviceRegistry.Devices.Add(arriving);
-                for (int i = 0; i < 100 && !arriving.Requests.Any(); i++)
+                for (int i = 0; i < 100 && RealtimeAlarming.Sessions.Contains(session); i++)
                     Thread.Sleep(50);
-                Assert.Equal(new[] { "Stop" }, arriving.Requests);
+                Assert.DoesNotContain(session, RealtimeAlarming.Sessions);
             }
             finally
             {
                 workflow.Enabled = false;
                 DeviceRegistry.Devices.Remove(arriving);
+            }
+        }
+
+        [Fact]
+        public void Scheduler_RunsAWorkflowAtItsTriggerTime()
+        {
+            // The trigger tests the hour and minute it fires in, so its time stays inside one minute.
+            DateTime time = DateTime.Now.AddSeconds(2);
+            if (time.Second > 56)
+                time = time.AddSeconds(60 - time.Second);
+            var trigger = TimeTrigger(Recurrence.OneOff, time);
+            typeof(WorkFlowTrigger).GetField("_Target", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(trigger, new SerialWorkFlowTarget { Serial = "S1" });
+            var workflow = Workflow(new SerialWorkFlowTarget { Serial = "S1" }, new StopDeviceWorkFlowAction());
+            workflow.Triggers[0] = trigger;
+            trigger.IsEnabled = true;
+            RealtimeDataset session = Session(_logger);
+            WorkflowScheduler.Start(new ObservableCollection<WorkFlow> { workflow });
+            try
+            {
+                for (int i = 0; i < 200 && RealtimeAlarming.Sessions.Contains(session); i++)
+                    Thread.Sleep(50);
+                Assert.DoesNotContain(session, RealtimeAlarming.Sessions);
+            }
+            finally
+            {
+                workflow.Enabled = false;
+                RealtimeAlarming.StopSession(session);
             }
         }
 

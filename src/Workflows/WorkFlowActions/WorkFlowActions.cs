@@ -201,6 +201,7 @@ namespace LORRIRIA.Workflows.WorkFlowActions
             d.WaitUntilNotBusy();
             // Stopping writes an audit entry but no usage statistics.
             d.Stop();
+            RealtimeAlarming.EndSessions(d);
             Secure.WriteToAuditTrail(string.Format(string.Format(AuditTrailRes.WorkflowPerformedActionFormat, workflow.Name, AuditTrailRes.StoppedDeviceFormat), d.SerialNumber, d.ID));
         }
 

@@ -26,8 +26,6 @@ namespace VelleNix.Configuration
     /// <summary>The polynomial a pressure logger applies to linearise its sensor.</summary>
     public class Pressure140LinearisationConfigParameter
     {
-        public LinearisationCoefficients Coefficients { get; set; } = new LinearisationCoefficients(new double[0]);
-
         public sealed class LinearisationCoefficients : ReadOnlyCollection<double>
         {
             public LinearisationCoefficients(IList<double> coefficients)
