@@ -228,6 +228,23 @@ namespace LORRIRIA
             new ItemManagementDialog { Owner = this, DataContext = new AlarmAcknowledgementCommentTemplateVM() }.ShowDialog();
         }
 
+        /// <summary>
+        /// The rules and contacts are edited on a copy of their lists, stored when the dialog closes.
+        /// </summary>
+        private void AlarmRules_Click(object sender, RoutedEventArgs e)
+        {
+            var rules = new AlarmRulesVM();
+            new ItemManagementDialog { Owner = this, DataContext = rules }.ShowDialog();
+            Preferences.AlarmRules = rules.Items;
+        }
+
+        private void Contacts_Click(object sender, RoutedEventArgs e)
+        {
+            var contacts = new PreferenceListVM<Email.Contact>("Contacts", Preferences.Contacts, () => new Email.Contact { Name = "New contact" });
+            new ItemManagementDialog { Owner = this, DataContext = contacts }.ShowDialog();
+            Preferences.Contacts = contacts.Items;
+        }
+
         private void AlarmLog_Click(object sender, RoutedEventArgs e)
         {
             if (_alarmLogWindow == null)
