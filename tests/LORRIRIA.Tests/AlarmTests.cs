@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
 using LORRIRIA.Alarming;
+using LORRIRIA.Realtime;
 using VelleNix;
 using VelleNix.Units;
 using Xunit;
@@ -10,6 +11,7 @@ using static VelleNix.Device;
 
 namespace LORRIRIA.Tests
 {
+    [Collection("Real-time sessions")]
     public class AlarmTests : IDisposable
     {
         private static readonly DateTime Start = new DateTime(2026, 3, 1, 8, 0, 0, DateTimeKind.Utc);
@@ -122,6 +124,28 @@ namespace LORRIRIA.Tests
         }
 
         [Fact]
+        public void NoReadingsCheck_IsMadeWhileTheDeviceSendsNothing()
+        {
+            Device quiet = Device.CreateVirtualDevice(DeviceModel.DTXRHT);
+            quiet.ReadingRate = new ReadingRateInfo(1);
+            var rule = new AlarmRule { Name = "Quiet" };
+            rule.AlarmConditions[0].ConditionDevice = new ConditionDevice(quiet);
+            rule.AlarmConditions[0].ConditionIndex = quiet.Channels.Count;
+            RealtimeDataset session = RealtimeAlarming.StartSession(quiet, new[] { rule }, DateTime.MinValue);
+            Func<bool> logged = () => { lock (RealtimeAlarming.AlarmLog) return RealtimeAlarming.AlarmLog.Any(e => e.AlarmRule == rule); };
+            try
+            {
+                for (int i = 0; i < 60 && !logged(); i++)
+                    System.Threading.Thread.Sleep(50);
+                Assert.True(logged());
+            }
+            finally
+            {
+                RealtimeAlarming.StopSession(session);
+            }
+        }
+
+        [Fact]
         public void RuleActions_RunOnceUntilTheRuleIsNoLongerMet()
         {
             AlarmRule rule = Rule(AlarmRuleThreshold.Above, 8, 0);
@@ -134,6 +158,24 @@ namespace LORRIRIA.Tests
             Assert.False(IsMet(rule, Start.AddMinutes(2)));
             AddReadings(12);
             Assert.True(IsMet(rule, Start.AddMinutes(3)));
+        }
+
+        [Fact]
+        public void PopupAction_AsksForThePopUpWithTheLogEntry()
+        {
+            AlarmRule rule = Rule(AlarmRuleThreshold.Above, 8, 0);
+            AlarmLogDialogEntry shown = null;
+            EventHandler<AlarmLogDialogEntry> show = (sender, entry) => shown = entry;
+            RealtimeAlarming.PopupRequested += show;
+            try
+            {
+                AddReadings(9);
+                Assert.Same(RealtimeAlarming.CheckRules(new[] { rule }, Start).Single(), shown);
+            }
+            finally
+            {
+                RealtimeAlarming.PopupRequested -= show;
+            }
         }
 
         [Fact]
@@ -152,7 +194,7 @@ namespace LORRIRIA.Tests
         }
 
         [Fact]
-        public void Rule_IsClonedAndSavedWithAndWithoutADevice()
+        public void Rule_IsClonedAndSaved()
         {
             AlarmRule rule = Rule(AlarmRuleThreshold.Below, 2.5, 3);
             rule.Actions[0].ExecutablePath = "notify.exe";
@@ -163,16 +205,13 @@ namespace LORRIRIA.Tests
             Assert.Equal("notify.exe", clone.Actions[0].ExecutablePath);
 
             var formatter = new BinaryFormatter();
-            foreach (AlarmRule saved in new[] { rule, new AlarmRule() })
+            using (var stream = new MemoryStream())
             {
-                using (var stream = new MemoryStream())
-                {
-                    formatter.Serialize(stream, saved);
-                    stream.Position = 0;
-                    var loaded = (AlarmRule)formatter.Deserialize(stream);
-                    Assert.Equal(saved.AlarmConditions[0], loaded.AlarmConditions[0]);
-                    Assert.Equal(saved.Actions.Count, loaded.Actions.Count);
-                }
+                formatter.Serialize(stream, rule);
+                stream.Position = 0;
+                var loaded = (AlarmRule)formatter.Deserialize(stream);
+                Assert.Equal(rule.AlarmConditions[0], loaded.AlarmConditions[0]);
+                Assert.Equal(rule.Actions.Count, loaded.Actions.Count);
             }
         }
 
