@@ -35,7 +35,7 @@ namespace LORRIRIA
         public static long ImportReport(MTReport report, RPTDirectory folder)
         {
             var row = Report.CreateReport(0, 0, report.Comment, 0, 0, report.CreationUser, report.LastModifiedUser, report.Title, folder.DirectoryID, (long)report.Type, 0);
-            row.Data = Report_Data.CreateReport_Data(0, null);
+            row.Data = Report_Data.CreateReport_Data(0, new byte[0]);
             Db.Reports.AddObject(row);
             WriteReport(row, report);
             return row.ReportID;
