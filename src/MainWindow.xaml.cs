@@ -140,6 +140,10 @@ namespace LORRIRIA
             var target = source == null ? null : source.DataContext as DirectoryViewModel;
             if (target == null)
                 return;
+            // Files and folders dropped on a dataset folder are read in as datasets.
+            var paths = e.Data.GetData(DataFormats.FileDrop) as string[];
+            if (paths != null && target is DSDirectoryViewModel)
+                MTDB.ImportDatasetFiles(new ExplorerDragImportEventArgs(paths.Where(System.IO.File.Exists), paths.Where(System.IO.Directory.Exists), ((DSDirectoryViewModel)target).Directory.DirectoryID), lstLog.Items);
             var folder = e.Data.GetData(typeof(DirectoryViewModel)) as DirectoryViewModel;
             if (folder != null && target.CanCopyHere(folder))
                 target.CopyFolderHere(folder);

@@ -1,6 +1,9 @@
 using System;
+using System.Collections;
 using System.Linq;
 using LORRIRIA.Database;
+using LORRIRIA.DirectoryClasses;
+using LORRIRIA.Exporters;
 using LORRIRIA.Helper_Classes;
 using LORRIRIA.Reports;
 
@@ -96,6 +99,29 @@ namespace LORRIRIA
             Db.SaveChanges();
             dataset.DatabaseKey = row.DatasetID;
             return row.DatasetID;
+        }
+
+        /// <summary>
+        /// Stores the dataset files dropped on a dataset folder, and those in the dropped folders,
+        /// adding each file's result to the list and keeping its status as it is stored.
+        /// </summary>
+        public static void ImportDatasetFiles(ExplorerDragImportEventArgs e, IList results)
+        {
+            DSDirectory folder = Db.Directories.OfType<DSDirectory>().First(d => d.DirectoryID == e.DestinationFolderID);
+            foreach (string file in e.Files.Concat(e.Folders.SelectMany(f => System.IO.Directory.GetFiles(f, "*", System.IO.SearchOption.AllDirectories))))
+            {
+                var result = new ImportResult(file, string.Format(Properties.Resources.SavingFormat, file));
+                results.Add(result);
+                try
+                {
+                    ImportDataset(PocketPCXML.DeserializeToDataset(file), folder);
+                    result.Status = string.Format(Properties.Resources.SuccessfullySavedFormat, result.FileName);
+                }
+                catch (Exception ex)
+                {
+                    result.Status = string.Format(Properties.Resources.ErrorOccurredWhileSavingFormat, ex.GetInnerMessage());
+                }
+            }
         }
 
         /// <summary>

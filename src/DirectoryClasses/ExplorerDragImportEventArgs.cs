@@ -12,6 +12,13 @@ namespace LORRIRIA.DirectoryClasses
         IEnumerable<string> _files, _folders;
         long _destID;
 
+        public ExplorerDragImportEventArgs(IEnumerable<string> files, IEnumerable<string> folders, long destinationFolderID)
+        {
+            Files = files;
+            Folders = folders;
+            DestinationFolderID = destinationFolderID;
+        }
+
         public IEnumerable<string> Files { get { return _files; } private set { _files = value; } }
 
         public IEnumerable<string> Folders { get { return _folders; } private set { _folders = value; } }
