@@ -66,21 +66,46 @@ namespace LORRIRIA
 
         private object _shownFolder;
 
+        private DatasetGrid _datasetGrid;
+
+        /// <summary>
+        /// A dataset folder's datasets are shown in a dataset grid, made anew for each folder so
+        /// that it takes the saved column layout; the reports in the list below the trees.
+        /// </summary>
         private void ShowFolderItems(object folder)
         {
             _shownFolder = folder;
-            folderItems.DisplayMemberPath = folder is DSDirectoryViewModel ? "Device_Name" : "Title";
-            folderItems.ItemsSource = folder is DSDirectoryViewModel ? (System.Collections.IEnumerable)((DSDirectoryViewModel)folder).Datasets
-                : folder is RPTDirectoryViewModel ? ((RPTDirectoryViewModel)folder).Reports
+            if (_datasetGrid != null)
+                explorer.Children.Remove(_datasetGrid);
+            _datasetGrid = folder is DSDirectoryViewModel ? new DatasetGrid() : null;
+            if (_datasetGrid != null)
+            {
+                _datasetGrid.grid.ItemsSource = ((DSDirectoryViewModel)folder).Datasets;
+                _datasetGrid.grid.SelectionChanged += FolderItems_SelectionChanged;
+                _datasetGrid.grid.MouseDoubleClick += FolderItems_MouseDoubleClick;
+                Grid.SetRow(_datasetGrid, 2);
+                explorer.Children.Add(_datasetGrid);
+            }
+            folderItems.Visibility = _datasetGrid == null ? Visibility.Visible : Visibility.Collapsed;
+            folderItems.DisplayMemberPath = "Title";
+            folderItems.ItemsSource = folder is RPTDirectoryViewModel ? (System.Collections.IEnumerable)((RPTDirectoryViewModel)folder).Reports
                 : folder is ReportCollectionViewModel ? ((ReportCollectionViewModel)folder).Reports : null;
+        }
+
+        /// <summary>
+        /// The selected datasets of the dataset grid, or the selected reports of the list.
+        /// </summary>
+        private System.Collections.IList SelectedFolderItems
+        {
+            get { return _datasetGrid != null ? _datasetGrid.grid.SelectedItems : folderItems.SelectedItems; }
         }
 
         private void FolderItems_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             if (_shownFolder is DSDirectoryViewModel)
-                ((DSDirectoryViewModel)_shownFolder).SelectedSets = new System.Collections.ObjectModel.ObservableCollection<DatasetPreviewViewModel>(folderItems.SelectedItems.OfType<DatasetPreviewViewModel>());
+                ((DSDirectoryViewModel)_shownFolder).SelectedSets = new System.Collections.ObjectModel.ObservableCollection<DatasetPreviewViewModel>(SelectedFolderItems.OfType<DatasetPreviewViewModel>());
             else if (_shownFolder is RPTDirectoryViewModel)
-                ((RPTDirectoryViewModel)_shownFolder).SelectedSets = new System.Collections.ObjectModel.ObservableCollection<IReportPreview>(folderItems.SelectedItems.OfType<IReportPreview>());
+                ((RPTDirectoryViewModel)_shownFolder).SelectedSets = new System.Collections.ObjectModel.ObservableCollection<IReportPreview>(SelectedFolderItems.OfType<IReportPreview>());
         }
 
         private void FolderItems_MouseDoubleClick(object sender, System.Windows.Input.MouseButtonEventArgs e)
@@ -105,8 +130,8 @@ namespace LORRIRIA
                 commands = folder.MenuItems;
             else if (folderItems.SelectedItem is ReportDBPreviewViewModel)
                 commands = ((ReportDBPreviewViewModel)folderItems.SelectedItem).CommandsVM.CommandList;
-            else if (folderItems.SelectedItem is DatasetPreviewViewModel)
-                commands = ((DatasetPreviewViewModel)folderItems.SelectedItem).CommandsVM.CommandList;
+            else if (_datasetGrid != null && _datasetGrid.grid.SelectedItem is DatasetPreviewViewModel)
+                commands = ((DatasetPreviewViewModel)_datasetGrid.grid.SelectedItem).CommandsVM.CommandList;
             if (commands == null)
             {
                 e.Handled = true;
@@ -130,8 +155,8 @@ namespace LORRIRIA
                 return;
             if (source.DataContext is DirectoryViewModel)
                 DragDrop.DoDragDrop(source, new DataObject(typeof(DirectoryViewModel), source.DataContext), DragDropEffects.Move);
-            else if (folderItems.SelectedItems.Count > 0)
-                DragDrop.DoDragDrop(source, new DataObject(typeof(object[]), folderItems.SelectedItems.Cast<object>().ToArray()), DragDropEffects.Move);
+            else if (SelectedFolderItems.Count > 0)
+                DragDrop.DoDragDrop(source, new DataObject(typeof(object[]), SelectedFolderItems.Cast<object>().ToArray()), DragDropEffects.Move);
         }
 
         private void Explorer_Drop(object sender, DragEventArgs e)
