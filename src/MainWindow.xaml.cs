@@ -31,6 +31,7 @@ namespace LORRIRIA
         {
             InitializeComponent();
             _current = this;
+            Title = PrivateLabel.PrivateLabel.LabelingInformation.SoftwareTitle;
             RealtimeAlarming.PopupRequested += (sender, entry) => Dispatcher.BeginInvoke(new Action(() => ShowAlarm(entry)));
             // Cloud downloads only where the label has a cloud service that allows them.
             if (!PrivateLabel.PrivateLabel.LabelingInformation.CloudInfo.CanDownloadData)

@@ -21,6 +21,7 @@ namespace LORRIRIA.PreferenceUI
         private void OK_Click(object sender, RoutedEventArgs e)
         {
             _page.SaveChanges();
+            Properties.Settings.Default.Save();
             DialogResult = true;
         }
     }

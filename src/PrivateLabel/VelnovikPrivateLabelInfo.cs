@@ -20,7 +20,6 @@ namespace LORRIRIA.PrivateLabel
             CompanyName = "Velnovik";
             SoftwareTitle = "LORRIRIA";
             DirectoryRelativePath = @"Velnovik\LORRIRIA";
-            CompanyAddress = new Address("1 Logger Way", null, "Springfield", "IL", "USA", "62701");
             CanImportMtb = true;
         }
 
