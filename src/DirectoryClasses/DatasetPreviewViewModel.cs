@@ -120,7 +120,21 @@ namespace LORRIRIA.DirectoryClasses
 
         public DatasetRelativeDate RelativeDate
         {
-            get { return DatasetRelativeDates.Of(Start_Time); }
+            get
+            {
+                if (DateTime.Now.Year == Start_Time.Year && DateTime.Now.DayOfYear == Start_Time.DayOfYear)
+                    return DatasetRelativeDate.Today;
+                if (Start_Time.Date == DateTime.Now.Date.AddDays(-1))
+                    return DatasetRelativeDate.Yesterday;
+                // Today and Yesterday are tested first, so this branch only names earlier days of
+                // this week. The cast requires DatasetRelativeDate to number weekdays like
+                // DayOfWeek, with Sunday as 0.
+                if (Start_Time.IsDuringThisWeek())
+                    return (DatasetRelativeDate)Start_Time.DayOfWeek;
+                if (Start_Time.IsDuringLastWeek())
+                    return DatasetRelativeDate.LastWeek;
+                return DatasetRelativeDate.Older;
+            }
         }
 
         public bool IsRealTime

@@ -1,6 +1,4 @@
-using System;
 using System.Windows.Media;
-using MTCommon.Extensions;
 using LORRIRIA.Reports;
 using LORRIRIA.Security;
 
@@ -58,27 +56,5 @@ namespace LORRIRIA.DirectoryClasses
         Yesterday,
         LastWeek,
         Older
-    }
-
-    public static class DatasetRelativeDates
-    {
-        /// <summary>
-        /// When a dataset that started at the given time was recorded, relative to today.
-        /// </summary>
-        public static DatasetRelativeDate Of(DateTime Start_Time)
-        {
-            if (DateTime.Now.Year == Start_Time.Year && DateTime.Now.DayOfYear == Start_Time.DayOfYear)
-                return DatasetRelativeDate.Today;
-            if (Start_Time.Date == DateTime.Now.Date.AddDays(-1))
-                return DatasetRelativeDate.Yesterday;
-            // Today and Yesterday are tested first, so this branch only names earlier days of
-            // this week. The cast requires DatasetRelativeDate to number weekdays like
-            // DayOfWeek, with Sunday as 0.
-            if (Start_Time.IsDuringThisWeek())
-                return (DatasetRelativeDate)Start_Time.DayOfWeek;
-            if (Start_Time.IsDuringLastWeek())
-                return DatasetRelativeDate.LastWeek;
-            return DatasetRelativeDate.Older;
-        }
     }
 }

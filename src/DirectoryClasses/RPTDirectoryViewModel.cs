@@ -198,6 +198,7 @@ namespace LORRIRIA.DirectoryClasses
             if (Directory == null || Directory.Reports == null)
                 return;
             MTDB.RefreshObjects(Directory.Reports);
+            OnPropertyChanged("ReportCount");
             OnPropertyChanged("Reports");
         }
 
