@@ -2,9 +2,7 @@
 // programs register, each naming the resource dictionaries that style the built-in themes.
 using System;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 
 namespace ActiproSoftware.Windows
 {
@@ -54,12 +52,6 @@ namespace ActiproSoftware.Windows.Themes
     public static class ThemeManager
     {
         private static readonly List<ThemeCatalogBase> catalogs = new List<ThemeCatalogBase>();
-        private static readonly ConditionalWeakTable<object, string> themes = new ConditionalWeakTable<object, string>();
-
-        public static ReadOnlyCollection<ThemeCatalogBase> Catalogs
-        {
-            get { return catalogs.AsReadOnly(); }
-        }
 
         public static void RegisterThemeCatalog(ThemeCatalogBase catalog)
         {
@@ -67,11 +59,9 @@ namespace ActiproSoftware.Windows.Themes
                 catalogs.Add(catalog);
         }
 
-        /// <summary>Sets the theme an element is shown in, by its name.</summary>
+        /// <summary>Sets the theme an element is shown in, by its name; the stand-in draws no themes.</summary>
         public static void SetTheme(object element, string themeName)
         {
-            themes.Remove(element);
-            themes.Add(element, themeName);
         }
     }
 }

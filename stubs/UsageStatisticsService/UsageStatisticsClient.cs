@@ -8,12 +8,6 @@ namespace UsageStatisticsService
     {
         private static readonly List<string> _submitted = new List<string>();
 
-        /// <summary>The reports handed over, oldest first.</summary>
-        public static IList<string> Submitted
-        {
-            get { lock (_submitted) return _submitted.ToArray(); }
-        }
-
         public void Submit(string usageStatisticsXml)
         {
             lock (_submitted)
