@@ -432,7 +432,7 @@ namespace LORRIRIA
         {
             MTReport report = ActiveReport;
             foreach (MenuItem item in ((MenuItem)sender).Items.OfType<MenuItem>())
-                item.IsEnabled = report != null || item == openReportFileMenu;
+                item.IsEnabled = report != null || item == openReportFileMenu || item == defaultStatisticsMenu;
             valueLinesMenu.IsEnabled = report is Reports.Graph.MTGraph;
             graphScaleMenu.IsEnabled = report is Reports.Graph.MTGraph;
             statisticsMenu.IsEnabled = report is Reports.Statistics.MTStatisticsView;

@@ -78,6 +78,7 @@ namespace LORRIRIA
             Report row = Db.Reports.First(r => r.ReportID == key);
             var report = ((ByteBinSerializerHelper)SerializerHelper.DeserializeFromDB(row.Data.Data)).FetchReportByKey(0);
             report.DatabaseKey = key;
+            report.IsInCollectionFile = false;
             report.LastSaveDestination = SaveDestination.Database;
             return report;
         }

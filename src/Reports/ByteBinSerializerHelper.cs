@@ -132,6 +132,7 @@ namespace LORRIRIA.Reports
             int id = (int)_reports[key];
             var report = (MTReport)Fetch(id);
             report.DatabaseKey = key;
+            report.IsInCollectionFile = true;
             report.PropertyChanged += (sender, e) =>
             {
                 if (e.PropertyName != "Saved" || !report.Saved)

@@ -115,6 +115,12 @@ namespace LORRIRIA.Reports
         }
 
         public SaveDestination LastSaveDestination { get; set; }
+
+        /// <summary>
+        /// Set on a report fetched from a report collection file, whose place there is its key:
+        /// saving it stores it back into the collection, not in the database.
+        /// </summary>
+        internal bool IsInCollectionFile { get; set; }
         public string LastSaveLocation { get; set; }
         private bool _saved;
         public bool Saved
@@ -138,7 +144,7 @@ namespace LORRIRIA.Reports
         {
             SignedUser = signature;
             OnPropertyChanged("SignedUser");
-            if (DatabaseKey > 0)
+            if (DatabaseKey > 0 && !IsInCollectionFile)
                 global::MTReports.Report.Put(this);
         }
 
@@ -148,7 +154,7 @@ namespace LORRIRIA.Reports
                 return;
             SignedUser = null;
             OnPropertyChanged("SignedUser");
-            if (DatabaseKey > 0)
+            if (DatabaseKey > 0 && !IsInCollectionFile)
                 global::MTReports.Report.Put(this);
         }
 
@@ -185,11 +191,14 @@ namespace LORRIRIA.Reports
                 return;
             }
             Touch();
-            if (DatabaseKey > 0)
-                global::MTReports.Report.Put(this);
-            else
-                DatabaseKey = MTDB.ImportReport(this, folder ?? MTDB.RPTRoot);
-            LastSaveDestination = SaveDestination.Database;
+            if (!IsInCollectionFile)
+            {
+                if (DatabaseKey > 0)
+                    global::MTReports.Report.Put(this);
+                else
+                    DatabaseKey = MTDB.ImportReport(this, folder ?? MTDB.RPTRoot);
+                LastSaveDestination = SaveDestination.Database;
+            }
             Saved = true;
             Modified = false;
         }
