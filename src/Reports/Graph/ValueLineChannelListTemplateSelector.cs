@@ -11,17 +11,17 @@ namespace LORRIRIA.Reports.Graph
         /// </summary>
         protected override DataTemplate GetTemplate(FrameworkElement element, ValueLine line)
         {
-            if (line is FixedValueLine)
-            {
-                return element.FindResource("FixedVL") as DataTemplate;
-            }
-            else if (line is SingleChannelCalculatedValueLine)
+            if (line is SingleChannelCalculatedValueLine)
             {
                 return element.FindResource("SingleChannelVL") as DataTemplate;
             }
             else if (line is MultiChannelCalculatedValueLine)
             {
                 return element.FindResource("MultiChannelVL") as DataTemplate;
+            }
+            else if (line is FixedValueLine)
+            {
+                return element.FindResource("FixedVL") as DataTemplate;
             }
 
             return new DataTemplate();
