@@ -45,15 +45,19 @@ namespace LORRIRIA
             var dataset = new Dataset(device, device.ReadingRate, new List<ReadingValue>(), true);
             var session = new RealtimeDataset(dataset, endTime);
             dataset.DataPointsAdded += (sender, e) => CheckRules(rules ?? Preferences.AlarmRules, DateTime.UtcNow);
+            // One handler feeds all the device's sessions, so a second session does not add another.
+            device.RealtimeReadingsReceived -= AddReadings;
             device.RealtimeReadingsReceived += AddReadings;
             // A device that has gone quiet adds nothing, so no-readings conditions are also checked
-            // at its reading rate.
+            // at its reading rate. Readings, this timer and the stop come on their own threads, so
+            // each holds the sessions' lock.
             TimeSpan rate = TimeSpan.FromSeconds(Math.Max(device.ReadingRate.Seconds, 1));
-            session.CheckTimer = new Timer(state => CheckRules((rules ?? Preferences.AlarmRules).Where(r => r.AlarmConditions.Any(c => c.IsNoReadingsCheck)), DateTime.UtcNow), null, rate, rate);
+            session.CheckTimer = new Timer(state => { lock (Sessions) CheckRules((rules ?? Preferences.AlarmRules).Where(r => r.AlarmConditions.Any(c => c.IsNoReadingsCheck)), DateTime.UtcNow); }, null, rate, rate);
             TimeSpan untilEnd = endTime.ToUniversalTime() - DateTime.UtcNow;
             if (untilEnd > TimeSpan.Zero)
                 session.StopTimer = new Timer(state => StopSession(session), null, untilEnd, Timeout.InfiniteTimeSpan);
-            Sessions.Add(session);
+            lock (Sessions)
+                Sessions.Add(session);
             return session;
         }
 
@@ -73,19 +77,25 @@ namespace LORRIRIA
         public static void EndSessions(Device device)
         {
             device.RealtimeReadingsReceived -= AddReadings;
-            foreach (RealtimeDataset session in Sessions.Where(s => s.Dataset.Device == device).ToArray())
+            lock (Sessions)
             {
-                if (session.StopTimer != null)
-                    session.StopTimer.Dispose();
-                session.CheckTimer.Dispose();
-                Sessions.Remove(session);
+                foreach (RealtimeDataset session in Sessions.Where(s => s.Dataset.Device == device).ToArray())
+                {
+                    if (session.StopTimer != null)
+                        session.StopTimer.Dispose();
+                    session.CheckTimer.Dispose();
+                    Sessions.Remove(session);
+                }
             }
         }
 
         private static void AddReadings(object device, IList<ReadingValue> readings)
         {
-            foreach (RealtimeDataset session in Sessions.Where(s => s.Dataset.Device == device).ToArray())
-                session.Dataset.AddReadings(readings);
+            lock (Sessions)
+            {
+                foreach (RealtimeDataset session in Sessions.Where(s => s.Dataset.Device == device).ToArray())
+                    session.Dataset.AddReadings(readings);
+            }
         }
 
         /// <summary>
