@@ -148,6 +148,7 @@ namespace LORRIRIA.Alarming
                 _conditionIndex = value;
 #pragma warning disable WPF0041 // Set mutable dependency properties using SetCurrentValue.
                 OnPropertyChanged(propertyName: nameof(ConditionIndex));
+                OnPropertyChanged(propertyName: nameof(IsNoReadingsCheck));
 #pragma warning restore WPF0041 // Set mutable dependency properties using SetCurrentValue.
                 UpdateUnits(_unit);
             }
