@@ -32,11 +32,13 @@ namespace LORRIRIA.FileFormat
         }
 
         /// <summary>
-        /// The report read back from a file's serialized bins.
+        /// The report read back from a file's serialized bins; it is no collection's member, so
+        /// saving it to the database stores it there.
         /// </summary>
         public MTFFReport(ByteBinSerializerHelper bins, MTFFHeader header) : base(header)
         {
             Report = bins.FetchReportByKey(0);
+            Report.IsInCollectionFile = false;
         }
     }
 }

@@ -14,11 +14,15 @@ namespace LORRIRIA.Reports
         }
 
         /// <summary>
-        /// The summary grids are built again whenever a marker is added or removed.
+        /// The summary grids are built again whenever a marker is added or removed, while the
+        /// dialog is open.
         /// </summary>
         private void window_Loaded(object sender, RoutedEventArgs e)
         {
-            ((TimeMarkerCollectionVM)DataContext).Item.Markers.CollectionChanged += (s, args) => summary.Items.Refresh();
+            var markers = ((TimeMarkerCollectionVM)DataContext).Item.Markers;
+            System.Collections.Specialized.NotifyCollectionChangedEventHandler refresh = (s, args) => summary.Items.Refresh();
+            markers.CollectionChanged += refresh;
+            Closed += (s, args) => markers.CollectionChanged -= refresh;
         }
     }
 }
