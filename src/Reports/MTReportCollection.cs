@@ -115,6 +115,8 @@ namespace LORRIRIA.Reports
 		{
 			if (_directory != null)
 			{
+				// Fresh bins, or a report stored by an earlier save keeps the bin it had then.
+				_helper = new ByteBinSerializerHelper();
 				BuildReportFromDB();
 			}
 			info.AddValue("helper", _helper);
