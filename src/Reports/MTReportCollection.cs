@@ -117,6 +117,7 @@ namespace LORRIRIA.Reports
 			{
 				// Fresh bins, or a report stored by an earlier save keeps the bin it had then.
 				_helper = new ByteBinSerializerHelper();
+				_helper.ReportSaved += _helper_ReportSaved;
 				BuildReportFromDB();
 			}
 			info.AddValue("helper", _helper);
