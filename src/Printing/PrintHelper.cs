@@ -17,6 +17,8 @@ namespace LORRIRIA.Printing
         /// </summary>
         public static Size GetPrintSize(PrintTicket printTicket)
         {
+            if (printTicket.PageMediaSize == null)
+                printTicket.PageMediaSize = new System.Windows.Controls.PrintDialog().PrintTicket.PageMediaSize;
             if (printTicket.PageOrientation == PageOrientation.Portrait)
             {
                 return new Size(printTicket.PageMediaSize.Width ?? 0, printTicket.PageMediaSize.Height ?? 0);

@@ -47,6 +47,11 @@ namespace LORRIRIA.Reports
         private Dictionary<object, long> _stored;
         [NonSerialized]
         private Dictionary<long, object> _fetched;
+        /// <summary>
+        /// While a fetched report is saved again: the objects already written anew in that save.
+        /// </summary>
+        [NonSerialized]
+        private HashSet<object> _written;
 
         [field: NonSerialized]
         public event EventHandler<ReportSavedEventArgs> ReportSaved;
@@ -73,12 +78,17 @@ namespace LORRIRIA.Reports
         private long Store(object item)
         {
             long id;
-            if (Stored.TryGetValue(item, out id))
+            bool held = Stored.TryGetValue(item, out id);
+            if (held && (_written == null || !_written.Add(item)))
                 return id;
-            id = _bins.Count;
-            _bins.Add(null);
-            Stored[item] = id;
-            Fetched[id] = item;
+            if (!held)
+            {
+                id = _bins.Count;
+                _bins.Add(null);
+                Stored[item] = id;
+                Fetched[id] = item;
+                _written?.Add(item);
+            }
             _bins[(int)id] = Serialize(item);
             return id;
         }
@@ -137,7 +147,9 @@ namespace LORRIRIA.Reports
             {
                 if (e.PropertyName != "Saved" || !report.Saved)
                     return;
-                _bins[id] = Serialize(report);
+                _written = new HashSet<object> { report };
+                try { _bins[id] = Serialize(report); }
+                finally { _written = null; }
                 ReportSaved?.Invoke(this, new ReportSavedEventArgs(report));
             };
             return report;

@@ -72,6 +72,17 @@ namespace LORRIRIA.Tests
             Assert.Equal("Run B", runB.Title);
             Assert.Empty(runB.Children);
             Assert.Equal(2, runB.DatabaseKey);
+
+            // A fetched member's series are written anew when it is saved; the collection then
+            // writes its file, which has no name here (and needs WPF).
+            MTReport runA = read.Previews[1].GetReport();
+            runA.Children[0].Title = "probe 1b";
+            TestSeries probe2 = TestSeries.Of(new DateTime(2026, 5, 4, 9, 0, 0), VelleNix.Units.TemperatureC.Instance, 60, 22);
+            probe2.Title = "probe 2";
+            runA.Children.Add(probe2);
+            Assert.ThrowsAny<Exception>(() => runA.Saved = true);
+            MTReport reopened = MTReportCollection.Deserialize(read.Serialize()).Previews[1].GetReport();
+            Assert.Equal(new[] { "probe 1b", "probe 2" }, reopened.Children.Select(c => c.Title));
         }
 
         [Fact]

@@ -49,7 +49,25 @@ namespace LORRIRIA.Tests
             var s = (TestSeries)FormatterServices.GetUninitializedObject(typeof(TestSeries));
             s._time = time.ToList();
             s.Title = title;
+            s.Annotations = new AnnotationDictionary();
             return s;
+        }
+
+        // The base's deserializing constructor reads the settings too, so a stored test series is
+        // read back through a reference that makes it anew with its title.
+        public override void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.SetType(typeof(Stored));
+        }
+
+        [Serializable]
+        private sealed class Stored : ISerializable, IObjectReference
+        {
+            private readonly string _title;
+            private Stored(SerializationInfo info, StreamingContext context) { _title = info.GetString("Title"); }
+            public void GetObjectData(SerializationInfo info, StreamingContext context) => throw new NotSupportedException();
+            public object GetRealObject(StreamingContext context) => At(_title);
         }
 
         public override IList<DateTime> Time => _time;
