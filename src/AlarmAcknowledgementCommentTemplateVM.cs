@@ -17,11 +17,10 @@ namespace LORRIRIA
 
         public AlarmAcknowledgementCommentTemplateVM()
         {
-            // The collection is a copy of the preference list; each add or remove here is written
-            // back to Preferences.AlarmCommentTemplates. The template objects themselves are
+            // The collection is a copy of the preference list, so adding or removing here leaves
+            // Preferences.AlarmCommentTemplates unchanged. The template objects themselves are
             // shared.
             _items = new ObservableCollection<AlarmAcknowledgementCommentTemplate>(Preferences.AlarmCommentTemplates);
-            _items.CollectionChanged += (sender, e) => Preferences.AlarmCommentTemplates = _items;
             // Null when there are no templates, which disables delete and editing.
             this.SelectedItem = _items.FirstOrDefault();
 

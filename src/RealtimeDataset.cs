@@ -30,6 +30,11 @@ namespace LORRIRIA
         public Dataset Dataset { get; }
 
         /// <summary>
+        /// When the session opened, in UTC: no-readings checks count from it until the first reading.
+        /// </summary>
+        public DateTime OpenedUtc { get; } = DateTime.UtcNow;
+
+        /// <summary>
         /// Gets the scheduled end time
         /// </summary>
         public DateTime ScheduledEndTime

@@ -44,7 +44,8 @@ namespace LORRIRIA
         {
             var dataset = new Dataset(device, device.ReadingRate, new List<ReadingValue>(), true);
             var session = new RealtimeDataset(dataset, endTime);
-            dataset.DataPointsAdded += (sender, e) => CheckRules(rules ?? Preferences.AlarmRules, DateTime.UtcNow);
+            // Each session checks only the rules with a condition on its own device.
+            dataset.DataPointsAdded += (sender, e) => CheckRules((rules ?? Preferences.AlarmRules).Where(r => r.AlarmConditions.Any(c => c.ConditionDevice != null && c.ConditionDevice.Equals(device))), DateTime.UtcNow);
             // One handler feeds all the device's sessions, so a second session does not add another.
             device.RealtimeReadingsReceived -= AddReadings;
             device.RealtimeReadingsReceived += AddReadings;
@@ -52,7 +53,7 @@ namespace LORRIRIA
             // at its reading rate. Readings, this timer and the stop come on their own threads, so
             // each holds the sessions' lock.
             TimeSpan rate = TimeSpan.FromSeconds(Math.Max(device.ReadingRate.Seconds, 1));
-            session.CheckTimer = new Timer(state => { lock (Sessions) CheckRules((rules ?? Preferences.AlarmRules).Where(r => r.AlarmConditions.Any(c => c.IsNoReadingsCheck)), DateTime.UtcNow); }, null, rate, rate);
+            session.CheckTimer = new Timer(state => { lock (Sessions) CheckRules((rules ?? Preferences.AlarmRules).Where(r => r.AlarmConditions.Any(c => c.IsNoReadingsCheck && c.ConditionDevice.Equals(device))), DateTime.UtcNow); }, null, rate, rate);
             TimeSpan untilEnd = endTime.ToUniversalTime() - DateTime.UtcNow;
             if (untilEnd > TimeSpan.Zero)
                 session.StopTimer = new Timer(state => StopSession(session), null, untilEnd, Timeout.InfiniteTimeSpan);
@@ -162,7 +163,7 @@ namespace LORRIRIA
             {
                 foreach (RealtimeDataset session in Sessions.Where(s => condition.ConditionDevice.Equals(s.Dataset.Device)))
                 {
-                    MetAlarmCondition result = Check(condition, session.Dataset, now);
+                    MetAlarmCondition result = Check(condition, session.Dataset, now, session.OpenedUtc);
                     if (result != null)
                         results.Add(result);
                 }
@@ -171,11 +172,12 @@ namespace LORRIRIA
         }
 
         /// <summary>
-        /// A no-readings check is met when no reading came for the condition's time; "changes by"
+        /// A no-readings check is met when no reading came for the condition's time since the last
+        /// reading or, before the first, since the session opened; "changes by"
         /// when the last two readings differ by the condition's value or more; above and below
         /// when the readings have stayed beyond the value for the condition's time.
         /// </summary>
-        private static MetAlarmCondition Check(AlarmCondition condition, Dataset dataset, DateTime now)
+        private static MetAlarmCondition Check(AlarmCondition condition, Dataset dataset, DateTime now, DateTime openedUtc)
         {
             int last = dataset.Readings.Count - 1;
             double seconds = condition.GetTimeThresholdInSeconds();
@@ -183,7 +185,7 @@ namespace LORRIRIA
             {
                 if (IgnoreNoReadings)
                     return null;
-                DateTime lastTime = last >= 0 ? dataset.Readings[last].TimeStamp : dataset.StartTime;
+                DateTime lastTime = last >= 0 ? dataset.Readings[last].TimeStamp : openedUtc;
                 return (now - lastTime.ToUniversalTime()).TotalSeconds >= seconds ? new NoReadingsMetAlarmCondition(dataset, last) : null;
             }
             if (last < 0)
@@ -226,6 +228,23 @@ namespace LORRIRIA
             });
         }
 
+        /// <summary>
+        /// Starts the program; one that cannot be started is shown in the status line.
+        /// </summary>
+        private static void RunProgram(string path)
+        {
+            try
+            {
+                Process.Start(path);
+            }
+            catch (Exception e)
+            {
+                if (Utils.IsCriticalException(e))
+                    throw;
+                MainWindow.WriteStatus(e.GetInnerMessage());
+            }
+        }
+
         private static void RunActions(AlarmRule rule, AlarmLogDialogEntry entry)
         {
             foreach (AlarmAction action in rule.Actions)
@@ -241,7 +260,7 @@ namespace LORRIRIA
                         break;
                     case AlarmRuleAction.RunProgram:
                         if (!string.IsNullOrWhiteSpace(action.ExecutablePath))
-                            Process.Start(action.ExecutablePath);
+                            RunProgram(action.ExecutablePath);
                         break;
                 }
             }

@@ -131,13 +131,19 @@ namespace LORRIRIA.Tests
             var rule = new AlarmRule { Name = "Quiet" };
             rule.AlarmConditions[0].ConditionDevice = new ConditionDevice(quiet);
             rule.AlarmConditions[0].ConditionIndex = quiet.Channels.Count;
+            // Counted from the session's opening, an hour without readings has not passed yet.
+            rule.AlarmConditions[0].Amount = 1;
+            rule.AlarmConditions[0].Interval = AlarmRuleThresholdInterval.Hours;
+            // A check that finds the rule not met clears this.
+            rule.HasTriggered = true;
             RealtimeDataset session = RealtimeAlarming.StartSession(quiet, new[] { rule }, DateTime.MinValue);
-            Func<bool> logged = () => { lock (RealtimeAlarming.AlarmLog) return RealtimeAlarming.AlarmLog.Any(e => e.AlarmRule == rule); };
             try
             {
-                for (int i = 0; i < 60 && !logged(); i++)
+                for (int i = 0; i < 60 && rule.HasTriggered; i++)
                     System.Threading.Thread.Sleep(50);
-                Assert.True(logged());
+                Assert.False(rule.HasTriggered);
+                lock (RealtimeAlarming.AlarmLog)
+                    Assert.DoesNotContain(RealtimeAlarming.AlarmLog, e => e.AlarmRule == rule);
             }
             finally
             {

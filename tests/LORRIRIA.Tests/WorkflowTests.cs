@@ -229,6 +229,29 @@ namespace LORRIRIA.Tests
             }
         }
 
+        [Fact]
+        public void RealtimeSessions_CheckOnlyTheRulesOnTheirOwnDevice()
+        {
+            var rule = new AlarmRule { Name = "Hot", ActionFrequency = AlarmActionFrequency.EveryReading };
+            rule.AlarmConditions[0].ConditionDevice = new ConditionDevice(_logger);
+            rule.AlarmConditions[0].Reading = 8;
+            rule.AlarmConditions[0].Amount = 0;
+            RealtimeDataset first = Session(_logger, rule), second = Session(_other, rule);
+            try
+            {
+                _logger.StartRealtime(60);
+                _other.StartRealtime(60);
+                Send(_logger, 9);
+                Send(_other, 5);
+                Assert.Single(RealtimeAlarming.AlarmLog, e => e.AlarmRule == rule);
+            }
+            finally
+            {
+                RealtimeAlarming.StopSession(first);
+                RealtimeAlarming.StopSession(second);
+            }
+        }
+
         private class FailingAction : MultipleDeviceWorkFlowAction
         {
             public int Attempts;

@@ -34,7 +34,8 @@ namespace VelleNix.Channels
 
         public bool HasThermocouple { get; }
 
-        public AlarmSettings AlarmSettings { get; set; }
+        /// <summary>A logger channel carries alarm settings, off until set.</summary>
+        public AlarmSettings AlarmSettings { get; set; } = new AlarmSettings();
 
         public bool HasAlarmSettings
         {
