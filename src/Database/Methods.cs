@@ -11,11 +11,11 @@ namespace LORRIRIA
         public static class Enviroment
         {
             /// <summary>
-            /// The program's folder in the user's data folder.
+            /// The label's folder in the user's data folder.
             /// </summary>
             public static string DataFolder
             {
-                get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "LORRIRIA"); }
+                get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), PrivateLabel.PrivateLabel.LabelingInformation.DirectoryRelativePath); }
             }
 
             public static string CurrentDatabaseLog

@@ -31,7 +31,7 @@ namespace LORRIRIA
             {
                 string dir = Settings.Default.PrefDir;
                 return string.IsNullOrEmpty(dir)
-                    ? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "LORRIRIA")
+                    ? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), PrivateLabel.PrivateLabel.LabelingInformation.DirectoryRelativePath)
                     : dir;
             }
         }

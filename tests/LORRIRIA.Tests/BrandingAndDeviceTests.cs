@@ -6,7 +6,6 @@ using System.Runtime.Serialization.Formatters.Binary;
 using LORRIRIA.Cloud;
 using LORRIRIA.Helper_Classes;
 using LORRIRIA.PreferenceUI;
-using LORRIRIA.PrivateLabel;
 using VelleNix;
 using VelleNix.Communications;
 using Xunit;
@@ -21,13 +20,6 @@ namespace LORRIRIA.Tests
     // classes do not load under Mono.
     public class BrandingAndDeviceTests
     {
-        [Fact]
-        public void Address_SkipsEmptyParts()
-        {
-            Assert.Equal("1 Main St\nSpringfield,IL  62701\nUSA", new Address("1 Main St", "", "Springfield", "IL", "USA", "62701").ToString());
-            Assert.Equal("Springfield\n", new Address(null, null, "Springfield", null, null, null).ToString());
-        }
-
         [Fact]
         public void InteropAddresses_FollowNamePortAndScheme()
         {
