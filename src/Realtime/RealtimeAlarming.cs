@@ -213,29 +213,17 @@ namespace LORRIRIA
         private static void SendEmail(Email.Contact contact, AlarmRule rule, AlarmLogDialogEntry entry)
         {
             string body = string.Join(Environment.NewLine, entry.Conditions.SelectMany(c => c.Results).Select(r => r.ToString()));
-            System.Threading.Tasks.Task.Factory.StartNew(() =>
-            {
-                try
-                {
-                    Email.EmailHelper.Send(contact.Email, rule.Name, body, false);
-                }
-                catch (Exception e)
-                {
-                    if (Utils.IsCriticalException(e))
-                        throw;
-                    MainWindow.WriteStatus(e.GetInnerMessage());
-                }
-            });
+            System.Threading.Tasks.Task.Factory.StartNew(() => ShowFailureInStatus(() => Email.EmailHelper.Send(contact.Email, rule.Name, body, false)));
         }
 
         /// <summary>
-        /// Starts the program; one that cannot be started is shown in the status line.
+        /// Runs an action; one that fails is shown in the status line.
         /// </summary>
-        private static void RunProgram(string path)
+        private static void ShowFailureInStatus(Action action)
         {
             try
             {
-                Process.Start(path);
+                action();
             }
             catch (Exception e)
             {
@@ -260,7 +248,7 @@ namespace LORRIRIA
                         break;
                     case AlarmRuleAction.RunProgram:
                         if (!string.IsNullOrWhiteSpace(action.ExecutablePath))
-                            RunProgram(action.ExecutablePath);
+                            ShowFailureInStatus(() => Process.Start(action.ExecutablePath));
                         break;
                 }
             }
