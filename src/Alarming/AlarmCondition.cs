@@ -347,8 +347,9 @@ namespace LORRIRIA.Alarming
             if (compare.ConditionIndex != ConditionIndex)
                 return false;
 
-            // With no device, or at the no-readings index, only Amount and Interval matter.
-            if (ConditionDevice == null || ConditionIndex == this.ConditionDevice.Device.Channels.Count)
+            // With no device or Device object, or at the no-readings index, only Amount and
+            // Interval matter.
+            if (ConditionDevice?.Device == null || ConditionIndex == this.ConditionDevice.Device.Channels.Count)
             {
                 return Amount == compare.Amount && Interval == compare.Interval;
             }
@@ -366,7 +367,8 @@ namespace LORRIRIA.Alarming
         /// <returns>Hash code of the object</returns>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            // Only from what Equals always compares, so equal conditions hash alike.
+            return (ConditionDevice?.GetHashCode() ?? 0) ^ ConditionIndex;
         }
 
         /// <summary>

@@ -105,11 +105,12 @@ namespace LORRIRIA.Alarming
         /// <returns>True if equal, False if otherwise</returns>
         public override bool Equals(object obj)
         {
-            // Two ConditionDevices match on model and serial. The ID is not compared.
+            // Two ConditionDevices match on model and serial; two without a Device on serial. The
+            // ID is not compared.
             if (obj is ConditionDevice)
             {
                 ConditionDevice compare = obj as ConditionDevice;
-                if (device.ModelInformation.Model != compare.device.ModelInformation.Model)
+                if (device?.ModelInformation.Model != compare.device?.ModelInformation.Model)
                     return false;
                 return compare.Serial.Equals(Serial);
             }
@@ -135,7 +136,8 @@ namespace LORRIRIA.Alarming
         /// <returns>hashcode int</returns>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            // From the serial alone, which Equals compares and which never changes.
+            return Serial?.GetHashCode() ?? 0;
         }
 
         /// <summary>

@@ -166,6 +166,9 @@ namespace LORRIRIA.Tests
             Assert.False(TestDate(everyOtherYear, new DateTime(2015, 3, 15, 16, 45, 0)));
 
             Assert.False(TimeTrigger(Recurrence.Weekly, time).IsValid());
+            Action<Dictionary<string, object>> february(int day) => f => { f["_MonthOfYear"] = RecurrenceMonthOfYear.February; f["_DayInterval"] = day; };
+            Assert.False(TimeTrigger(Recurrence.Yearly, time, february(30)).IsValid());
+            Assert.True(TimeTrigger(Recurrence.Yearly, time, february(29)).IsValid());
         }
 
         [Fact]
@@ -187,6 +190,9 @@ namespace LORRIRIA.Tests
             Assert.True(bySerial.ContainsConflictingDevices(Workflow(new SerialWorkFlowTarget { Serial = "s1" })));
             Assert.False(bySerial.ContainsConflictingDevices(Workflow(new SerialWorkFlowTarget { Serial = "S2" })));
             Assert.False(bySerial.ContainsConflictingDevices(Workflow(new DeviceIDWorkFlowTarget { DeviceID = "Freezer" })));
+            // A target whose serial or ID is not set yet.
+            Assert.False(bySerial.ContainsConflictingDevices(Workflow(new SerialWorkFlowTarget())));
+            Assert.False(Workflow(new DeviceIDWorkFlowTarget { DeviceID = "Lab" }).ContainsConflictingDevices(Workflow(new DeviceIDWorkFlowTarget())));
         }
 
         private static RealtimeDataset Session(Device device, params AlarmRule[] rules)
@@ -352,7 +358,7 @@ namespace LORRIRIA.Tests
 
             Assert.Equal("S1" + separator + "S2", sub("<Device Serial Number>"));
             Assert.Equal("Freezer" + separator + "Lab", sub("<Device ID>"));
-            Assert.Equal(trigger.Name + ", " + separator + trigger.Name, sub("<Trigger Name>"));
+            Assert.Equal(trigger.Name + separator + trigger.Name, sub("<Trigger Name>"));
         }
 
         [Fact]

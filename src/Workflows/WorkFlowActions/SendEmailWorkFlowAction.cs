@@ -5,6 +5,7 @@ namespace LORRIRIA.Workflows.WorkFlowActions
     using System.Collections.Generic;
     using System.Linq;
     using System.Runtime.Serialization;
+    using System.Security;
     using System.Windows;
     using System.Windows.Documents;
     using System.Windows.Markup;
@@ -153,8 +154,8 @@ namespace LORRIRIA.Workflows.WorkFlowActions
         public override void Execute(WorkFlowExecutionResult results)
         {
             // EmailText is XAML, and tokens are replaced in the raw markup before parsing, so
-            // substituted values become part of the XAML that is parsed.
-            object obj = XamlReader.Parse(PerformSubstitutions(EmailText, results.Triggers));
+            // substituted values are escaped first and are parsed as text, not as markup.
+            object obj = XamlReader.Parse(PerformSubstitutions(EmailText, results.Triggers, true));
             var doc = new FlowDocument();
             // The parsed root is used as a Section; the body must be saved with a Section root.
             doc.Blocks.Add(obj as Section); //converting xaml to section, and adding to a document
@@ -183,12 +184,13 @@ namespace LORRIRIA.Workflows.WorkFlowActions
         /// <summary>
         /// Tokens are applied in list order and String.Replace is ordinal and case-sensitive, so
         /// "&lt;device name&gt;" stays as typed. A value containing a later token, such as a device
-        /// name holding "&lt;Time&gt;", is replaced again. A null string throws.
+        /// name holding "&lt;Time&gt;", is replaced again unless escaped: escape writes the values
+        /// as XML text for a markup body. A null string throws.
         /// </summary>
-        public string PerformSubstitutions(string s, IList<TriggerExecutionResult> triggers)
+        public string PerformSubstitutions(string s, IList<TriggerExecutionResult> triggers, bool escape = false)
         {
             foreach (var replacement in Replacements)
-                s = s.Replace(replacement.Name, replacement.GetSub(triggers));
+                s = s.Replace(replacement.Name, escape ? SecurityElement.Escape(replacement.GetSub(triggers)) : replacement.GetSub(triggers));
 
             return s;
         }
@@ -233,7 +235,7 @@ namespace LORRIRIA.Workflows.WorkFlowActions
 
         public override string GetSub(IList<TriggerExecutionResult> results)
         {
-            var sep = string.Format(", {0} ", WPFLocalizeExtension.Engine.LocalizeDictionary.Instance.Culture.TextInfo.ListSeparator);
+            var sep = string.Format("{0} ", WPFLocalizeExtension.Engine.LocalizeDictionary.Instance.Culture.TextInfo.ListSeparator);
             return string.Join(sep, results.Select(val => _selector(val.Trigger)));
         }
 

@@ -49,9 +49,9 @@ namespace LORRIRIA.Workflows.WorkFlowActions
             StatisticsManager.UsageStats.AppendStartStatistics(d, UsageStatistics.StartType.QuickStart);
 
             // The inner Format places the workflow name and the action's format string; the result
-            // is formatted again with serial number and ID. Braces in the workflow name therefore
-            // reach the second Format, and unbalanced ones make it throw FormatException.
-            Secure.WriteToAuditTrail(string.Format(string.Format(AuditTrailRes.WorkflowPerformedActionFormat, workflow.Name, AuditTrailRes.StartedDeviceFormat), d.SerialNumber, d.ID));
+            // is formatted again with serial number and ID, so braces in the workflow name are
+            // doubled to reach the text as typed.
+            Secure.WriteToAuditTrail(string.Format(string.Format(AuditTrailRes.WorkflowPerformedActionFormat, workflow.Name.Replace("{", "{{").Replace("}", "}}"), AuditTrailRes.StartedDeviceFormat), d.SerialNumber, d.ID));
         }
 
         public override WorkFlowAction Clone()
@@ -157,7 +157,7 @@ namespace LORRIRIA.Workflows.WorkFlowActions
             device.StartRealtime(rate);
             DateTime time = DateTime.Now;
             Secure.WriteToAuditTrail(string.Format(
-                string.Format(AuditTrailRes.WorkflowPerformedActionFormat, workflow.Name, AuditTrailRes.StartedDeviceInRealTimeFormat),
+                string.Format(AuditTrailRes.WorkflowPerformedActionFormat, workflow.Name.Replace("{", "{{").Replace("}", "}}"), AuditTrailRes.StartedDeviceInRealTimeFormat),
                 device.SerialNumber, device.ID, time.ToString()));
             StatisticsManager.UsageStats.AppendStartStatistics(device, UsageStatistics.StartType.RealTimeStart);
         }
@@ -202,7 +202,7 @@ namespace LORRIRIA.Workflows.WorkFlowActions
             // Stopping writes an audit entry but no usage statistics.
             d.Stop();
             RealtimeAlarming.EndSessions(d);
-            Secure.WriteToAuditTrail(string.Format(string.Format(AuditTrailRes.WorkflowPerformedActionFormat, workflow.Name, AuditTrailRes.StoppedDeviceFormat), d.SerialNumber, d.ID));
+            Secure.WriteToAuditTrail(string.Format(string.Format(AuditTrailRes.WorkflowPerformedActionFormat, workflow.Name.Replace("{", "{{").Replace("}", "}}"), AuditTrailRes.StoppedDeviceFormat), d.SerialNumber, d.ID));
         }
 
         public override WorkFlowAction Clone()

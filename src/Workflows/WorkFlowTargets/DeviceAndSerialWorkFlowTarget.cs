@@ -230,7 +230,7 @@ namespace LORRIRIA.Workflows.WorkFlowTargets
       {
         DeviceAndSerialWorkFlowTarget wt = target as DeviceAndSerialWorkFlowTarget;
 
-        if (wt.Serial.Equals(Serial, StringComparison.OrdinalIgnoreCase))
+        if (String.Equals(wt.Serial, Serial, StringComparison.OrdinalIgnoreCase))
         {
           if (wt.Model == Model)
           {
@@ -247,7 +247,7 @@ namespace LORRIRIA.Workflows.WorkFlowTargets
       }
       else if (target is SerialWorkFlowTarget)
       {
-        if ((target as SerialWorkFlowTarget).Serial.Equals(Serial, StringComparison.OrdinalIgnoreCase))
+        if (String.Equals((target as SerialWorkFlowTarget).Serial, Serial, StringComparison.OrdinalIgnoreCase))
         {
           return true;
         }

@@ -136,7 +136,7 @@ namespace LORRIRIA.Workflows.WorkFlowTargets
 
       if (wt != null)
       {
-        if (wt.DeviceID.Equals(DeviceID, StringComparison.OrdinalIgnoreCase)) //We're done. This is the same device.
+        if (String.Equals(wt.DeviceID, DeviceID, StringComparison.OrdinalIgnoreCase)) //We're done. This is the same device.
         {
           return true;
         }

@@ -193,7 +193,9 @@ namespace LORRIRIA.Workflows.WorkFlowTargets
     /// <param name="context">The context.</param>
     public override void GetObjectData(SerializationInfo info, StreamingContext context)
     {
-      // Only the model is stored; the display name is rebuilt by the setter on load.
+      // Base data first, as the constructor passes info to the base. Only the model is stored
+      // here; the display name is rebuilt by the setter on load.
+      base.GetObjectData(info, context);
       info.AddValue(DeviceModelPropertyString, DeviceModel);
     }
 

@@ -133,13 +133,13 @@ namespace LORRIRIA.Workflows.WorkFlowTargets
             }
             if (target is DeviceAndSerialWorkFlowTarget)
             {
-                if ((target as DeviceAndSerialWorkFlowTarget).Serial.Equals(Serial, StringComparison.OrdinalIgnoreCase))
+                if (string.Equals((target as DeviceAndSerialWorkFlowTarget).Serial, Serial, StringComparison.OrdinalIgnoreCase))
                 {
                     return true;
                 }
             }
             // Two serial targets overlap when their serials differ only in case.
-            if (target is SerialWorkFlowTarget && (target as SerialWorkFlowTarget).Serial.Equals(this.Serial, StringComparison.OrdinalIgnoreCase))
+            if (target is SerialWorkFlowTarget && string.Equals((target as SerialWorkFlowTarget).Serial, this.Serial, StringComparison.OrdinalIgnoreCase))
             {
                 return true;
             }

@@ -589,7 +589,10 @@ namespace LORRIRIA.Workflows.WorkFlowTriggers
                     var value = YearInterval > 0;
                     if (ByPattern) { return value; }
                     
-                    if (value && DayInterval > 0)
+                    // A day the month has in no year, not even a leap year such as 2000 (30
+                    // February), is rejected here: the search for its next firing would run on
+                    // through every year to the last and throw.
+                    if (value && DayInterval > 0 && DayInterval <= DateTime.DaysInMonth(2000, (int)MonthOfYear))
                     {
                         var day = DayInterval;
                         var firstTrigger = GetNextTriggerTime();
