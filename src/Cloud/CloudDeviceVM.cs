@@ -78,7 +78,8 @@ namespace LORRIRIA.Cloud
             // SerialNumber and ID read from this field, so they return the new device's values on
             // their next read.
             _device = device;
-            OnPropertyChanged("Device");
+            OnPropertyChanged("SerialNumber");
+            OnPropertyChanged("ID");
         }
 
         /// <summary>

@@ -17,6 +17,8 @@ namespace LORRIRIA.Controls
         public LocalizationControl()
         {
             InitializeComponent();
+            // Each instance gets its own list; the registered default would be shared by all.
+            SetValue(ControlsProperty, new ObservableCollection<FrameworkElement>());
         }
 
         #region Depdendency Properties
@@ -93,7 +95,7 @@ namespace LORRIRIA.Controls
             {
                 string label = string.Empty;
 
-                var index = Regex.Match(remainder, @"{1:}");
+                var index = Regex.Match(remainder, @"\{\d\}");
 
                 if (index.Success)
                 {

@@ -136,9 +136,12 @@ namespace LORRIRIA.DirectoryClasses
             }
             else if (e.Action == CollectionChangeAction.Remove)
             {
-                var model = _sets.FirstOrDefault(a => a.Dataset == dataset);
-                if (model != null)
-                    Application.Current.Dispatcher.BeginInvoke(new Action(() => { _sets.Remove(model); OnPropertyChanged("Datasets"); }));
+                // Looked up on the UI thread, after any add queued before it.
+                Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                {
+                    var model = _sets.FirstOrDefault(a => a.Dataset == dataset);
+                    if (model != null) { _sets.Remove(model); OnPropertyChanged("Datasets"); }
+                }));
             }
         }
 

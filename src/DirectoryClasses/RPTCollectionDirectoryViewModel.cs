@@ -129,17 +129,18 @@ namespace LORRIRIA.DirectoryClasses
                             break;
                         case CollectionChangeAction.Remove:
                             // If no wrapper matches the removed report, nothing changes and the
-                            // signature is kept.
-                            var model = _sets.FirstOrDefault(a => a.Report == e.Element as Report);
-                            if (model != null)
-                            {
-                                Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                            // signature is kept. The lookup is queued with the removal, so it runs
+                            // after any add queued before it.
+                            Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                                {
+                                    var model = _sets.FirstOrDefault(a => a.Report == e.Element as Report);
+                                    if (model != null)
                                     {
                                         bool result = _sets.Remove(model);//Must occur on ui thread    
                                         OnPropertyChanged(REPORTS);
-                                    }));
-                                _header.RemoveSign();
-                            }
+                                        _header.RemoveSign();
+                                    }
+                                }));
                             
                             break;
                     }

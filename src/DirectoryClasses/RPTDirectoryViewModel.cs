@@ -310,12 +310,14 @@ namespace LORRIRIA.DirectoryClasses
                     } break;
                 case System.ComponentModel.CollectionChangeAction.Remove:
                     {
-                        // The lookup runs right away on the calling thread; only the removal
-                        // itself is queued to the dispatcher.
-                        var model = _sets.FirstOrDefault(a => a.Report == e.Element as Report);
-                        if (model != null)
-                            System.Windows.Application.Current.Dispatcher.BeginInvoke(
-                                (System.Threading.ThreadStart)delegate { _sets.Remove(model); OnPropertyChanged("Reports"); });
+                        // The lookup is queued to the dispatcher with the removal, so it runs on
+                        // the UI thread after any add queued before it.
+                        System.Windows.Application.Current.Dispatcher.BeginInvoke(
+                            (System.Threading.ThreadStart)delegate
+                            {
+                                var model = _sets.FirstOrDefault(a => a.Report == e.Element as Report);
+                                if (model != null) { _sets.Remove(model); OnPropertyChanged("Reports"); }
+                            });
                     } break;
             }
         }

@@ -71,9 +71,10 @@ namespace LORRIRIA.DirectoryClasses
                         _sets.Add(new ReportFilePreviewViewModel(report));
                     break;
                 case NotifyCollectionChangedAction.Remove:
-                    foreach(ReportFileDB report in e.OldItems)
+                    // Header entries were never listed, so they are skipped here as well.
+                    foreach(ReportFileDB report in e.OldItems.Cast<ReportFileDB>().Where(a => a.Type != ReportType.CollectionHeader))
                     {
-                        // Every removed report must have a matching view model, or First throws.
+                        // Every removed member report must have a matching view model, or First throws.
                         var set = _sets.First(a => a.Report == report);
                         _sets.Remove(set);
                     }

@@ -23,7 +23,7 @@ namespace LORRIRIA.Helper_Classes
 
         public IEnumerable<T> LoadedItems
         {
-            get { return from item in cache.Values where item.IsAlive select (T)item.Target; }
+            get { return from item in cache.Values let target = item.Target where target != null select (T)target; }
         }
 
 
@@ -72,10 +72,11 @@ namespace LORRIRIA.Helper_Classes
         {
             DebugOut.WriteLine("In Fetch1: ", string.Format("Fetching type: {0} Key: {1}", typeof(T), a));
             // A reference whose target was collected counts as a miss and is overwritten below.
-            if (cache.ContainsKey(a) && cache[a].IsAlive)
+            object target = cache.ContainsKey(a) ? cache[a].Target : null;
+            if (target != null)
             {
                 DebugOut.WriteLine("In Fetch1: ", string.Format("Found in cache: {0}", a));
-                return (T)cache[a].Target;
+                return (T)target;
             }
             else
             {

@@ -29,8 +29,14 @@ namespace LORRIRIA.Helper_Classes
             // Copies the current selection at once, then again on every later selection change.
             ReSetSelectedItems(grid);
 
-            // add handler for selection changed
-            grid.SelectionChanged += (a, b) => ReSetSelectedItems(grid);
+            // add handler for selection changed, once per grid however often the list changes
+            grid.SelectionChanged -= Grid_SelectionChanged;
+            grid.SelectionChanged += Grid_SelectionChanged;
+        }
+
+        private static void Grid_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            ReSetSelectedItems((DataGrid)sender);
         }
 
         /// <summary>

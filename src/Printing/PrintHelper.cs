@@ -42,41 +42,46 @@ namespace LORRIRIA.Printing
                 Uri packageUri = new Uri(packageUriString);
                 // The XPS document resolves its parts through PackageStore under this URI;
                 // registering a URI that is already registered throws, so it is removed again
-                // after the viewer closes.
+                // after the viewer closes, or when writing or showing the preview fails.
                 PackageStore.AddPackage(packageUri, package);
 
-                XpsDocument doc = new XpsDocument(package, CompressionOption.Maximum, packageUriString);
-
-                XpsDocumentWriter writer = XpsDocument.CreateXpsDocumentWriter(doc);
-                PrintTicket pt = new PrintTicket();
-                pt.PageMediaSize = new PageMediaSize(data.PageSize.Width, data.PageSize.Height);
-
-                // Grid paginators are wrapped in GridDocumentPaginator and statistics paginators in
-                // MTStatisticsPreviewPaginator before writing; all others are written as given.
-                if (data is GridPaginator<MelbeMexGridRow>)
+                try
                 {
-                    writer.Write(new GridDocumentPaginator<MelbeMexGridRow>(data as GridPaginator<MelbeMexGridRow>), pt);
+                    XpsDocument doc = new XpsDocument(package, CompressionOption.Maximum, packageUriString);
+
+                    XpsDocumentWriter writer = XpsDocument.CreateXpsDocumentWriter(doc);
+                    PrintTicket pt = new PrintTicket();
+                    pt.PageMediaSize = new PageMediaSize(data.PageSize.Width, data.PageSize.Height);
+
+                    // Grid paginators are wrapped in GridDocumentPaginator and statistics paginators in
+                    // MTStatisticsPreviewPaginator before writing; all others are written as given.
+                    if (data is GridPaginator<MelbeMexGridRow>)
+                    {
+                        writer.Write(new GridDocumentPaginator<MelbeMexGridRow>(data as GridPaginator<MelbeMexGridRow>), pt);
+                    }
+                    else if (data is MTStatisticsPaginator)
+                    {
+                        writer.Write(new MTStatisticsPreviewPaginator(data as MTStatisticsPaginator), pt);
+                    }
+                    else
+                    {
+                        writer.Write(data, pt);
+                    }
+
+                    // Taken before Close; the stream and package stay open until the using block ends,
+                    // which is after the modal viewer has closed.
+                    FixedDocumentSequence fds = doc.GetFixedDocumentSequence();
+
+                    doc.Close();
+
+                    Window window = new PrintPreviewWindow(new PrintPreviewViewModel(fds)) { Owner = owner };
+
+                    window.ShowDialog();
                 }
-                else if (data is MTStatisticsPaginator)
+                finally
                 {
-                    writer.Write(new MTStatisticsPreviewPaginator(data as MTStatisticsPaginator), pt);
+                    PackageStore.RemovePackage(packageUri);
                 }
-                else
-                {
-                    writer.Write(data, pt);
-                }
-
-                // Taken before Close; the stream and package stay open until the using block ends,
-                // which is after the modal viewer has closed.
-                FixedDocumentSequence fds = doc.GetFixedDocumentSequence();
-
-                doc.Close();
-
-                Window window = new PrintPreviewWindow(new PrintPreviewViewModel(fds)) { Owner = owner };
-
-                window.ShowDialog();
-
-                PackageStore.RemovePackage(packageUri);
             }
         }
     }

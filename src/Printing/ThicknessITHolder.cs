@@ -15,14 +15,13 @@ namespace LORRIRIA.Printing
         public Thickness Thickness
         {
             get { return _Thickness; }
-            // Only a real change raises a notification, and it is raised under the name "Value",
-            // not "Thickness".
+            // Only a real change raises a notification.
             set
             {
                 if (value != _Thickness)
                 {
                     _Thickness = value;
-                    this.OnPropertyChanged("Value");
+                    this.OnPropertyChanged("Thickness");
                 }
             }
         }

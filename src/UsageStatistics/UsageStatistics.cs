@@ -528,11 +528,12 @@ namespace LORRIRIA.UsageStatistics
                 // to 20 bytes and Base64-encoded to 28 characters, so the raw address is not
                 // stored. On any failure, Ids keeps its previous value.
                 var validNetworkTypes = new[] { System.Net.NetworkInformation.NetworkInterfaceType.Ethernet, System.Net.NetworkInformation.NetworkInterfaceType.Wireless80211 };
-                var hasher = new SHA1CryptoServiceProvider();
-
-                Ids = System.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces()
-                    .Where(a => validNetworkTypes.Contains(a.NetworkInterfaceType))
-                    .Select(a => Convert.ToBase64String(hasher.ComputeHash(a.GetPhysicalAddress().GetAddressBytes()))).ToArray();
+                using (var hasher = new SHA1CryptoServiceProvider())
+                {
+                    Ids = System.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces()
+                        .Where(a => validNetworkTypes.Contains(a.NetworkInterfaceType))
+                        .Select(a => Convert.ToBase64String(hasher.ComputeHash(a.GetPhysicalAddress().GetAddressBytes()))).ToArray();
+                }
             }
             catch { }
 
