@@ -104,8 +104,8 @@ namespace LORRIRIA.Reports
             List<TItem> items = new List<TItem>();
             Window parentWindow = null;
 
-            // Offers a choice only when more than one kind exists; otherwise a plain TItem is
-            // created.
+            // Offers a choice only when more than one kind exists; otherwise the only kind, TItem or
+            // its one concrete subclass, is created.
             if (_allAvailableItems.Count() > 1)
             {
                 // obj is the window that ran the command; the dialog passes itself on load, and
@@ -123,8 +123,8 @@ namespace LORRIRIA.Reports
             }
             else
             {
-                // we don't have any types other than TItem - just add one automatically
-                items.Add(Activator.CreateInstance(typeof(TItem)) as TItem);
+                // only one kind can be added - just add one automatically
+                items.Add(_allAvailableItems.FirstOrDefault() ?? Activator.CreateInstance(typeof(TItem)) as TItem);
             }
 
             // deal with the items the user wants to add

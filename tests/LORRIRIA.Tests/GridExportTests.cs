@@ -49,5 +49,20 @@ namespace LORRIRIA.Tests
                 }
             }
         }
+
+        [Fact]
+        public void TimeDelta_SignsTimesBeforeAndAfterTheEpoch()
+        {
+            var sync = new TimeDeltaSyncObject
+            {
+                Epoch = new DateTime(2024, 3, 1, 10, 0, 0, DateTimeKind.Utc),
+                StartTime = new DateTime(2024, 3, 1, 9, 30, 0, DateTimeKind.Utc),
+                EndTime = new DateTime(2024, 3, 1, 12, 15, 0, DateTimeKind.Utc),
+                MinTimeDeltaSeconds = 1
+            };
+            Assert.Equal("-00:30:00", sync.GetTimeSpanString(sync.StartTime));
+            Assert.Equal("+02:15:00", sync.GetTimeSpanString(sync.EndTime));
+            Assert.Equal("00:00:00", sync.GetTimeSpanString(sync.Epoch));
+        }
     }
 }

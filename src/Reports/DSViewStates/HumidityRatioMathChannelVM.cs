@@ -44,7 +44,7 @@ namespace LORRIRIA.Reports.DSViewStates
                 return unitTypesAllowed.Contains((a as DatasetViewState)?.ViewBaseUnit.Type ?? 0);
             };
 
-            LCSDevices = ReportChannels.Select(a => a.Dataset).Distinct().Select(a => a.Device).Where(a => a.ModelInformation.Model == DeviceType.MODEL_47402).ToList();
+            LCSDevices = ReportChannels.Select(a => a.Dataset.Device).Distinct().Where(a => a.ModelInformation.Model == DeviceType.MODEL_47402).ToList();
 
             PressureUnitsView = CollectionViewSource.GetDefaultView(Unit.AllUnits.Where(a => a.Type == UnitType.BarometricPressure || a.ConversionTypes.Contains(UnitType.BarometricPressure)).ToList());
             PressureUnitsView.GroupDescriptions.Add(new PropertyGroupDescription(nameof(Unit.Type)));

@@ -82,8 +82,7 @@ namespace LORRIRIA.Reports.DSViewStates
             {
                 if (value == this._Z) return;
                 this._Z = value;
-                // Notifies under the name "Z", the same key used for serialization.
-                base.OnPropertyChanged("Z");
+                base.OnPropertyChanged("ZValue");
                 this.Recalculate();
                 this.Modified = true;
             }

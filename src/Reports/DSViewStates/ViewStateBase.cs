@@ -326,9 +326,8 @@ namespace LORRIRIA.Reports.DSViewStates
             Title = info.GetString("Title");
             Visible = info.GetBoolean("Visible");
             IsSelected = info.GetBoolean("IsSelected");
-            // The index starts at -1. Restoring any other index sets IsSelected to true,
-            // overriding the flag read just above.
-            SelectedIndex = info.GetInt32("SelectedIndex");
+            // The field is set directly so that IsSelected keeps the flag read just above.
+            _selectedIndex = info.GetInt32("SelectedIndex");
             HeaderMode = (ViewStateHeaderMode)info.GetValue("HeaderMode", typeof(ViewStateHeaderMode));
             // Unit is restored last, through its setter. Because _currentUnit is already None,
             // ValidateUnit can reject the saved unit, and then None stays.

@@ -431,6 +431,8 @@ namespace LORRIRIA.Reports.Graph
                 RemoveAnnotation(Annotations, viewModel.DGPAnnotation.VSAnnotation.Index);
             foreach (DGPAnnotationViewModel viewModel in DatasetAnnotations.ToArray())
                 RemoveAnnotation(DatasetAnnotations, viewModel.DGPAnnotation.VSAnnotation.Index);
+            foreach (DGPAnnotationViewModel viewModel in CoolingFlags.ToArray())
+                RemoveAnnotation(CoolingFlags, viewModel.DGPAnnotation.VSAnnotation.Index);
 
             NormalisedReadings.Dispose();
 
@@ -714,6 +716,10 @@ namespace LORRIRIA.Reports.Graph
                         if (NormalisedReadings.UnitView.Status[(int)count] == ReadingStatus.NoSensor)
                         {
                             _childSets.Remove(toSplit);
+                            // A single-point marker of the replaced segment goes with it.
+                            var oldMarker = _markers.FirstOrDefault(a => a.DataSource == toSplit);
+                            if (oldMarker != null && _markers.Remove(oldMarker))
+                                Plotter.Children.Remove(oldMarker);
 
                             // This relies on _graphs and _childSets staying in the same order, so
                             // the last line graph belongs to the last source being replaced.

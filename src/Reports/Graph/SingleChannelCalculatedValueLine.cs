@@ -17,9 +17,9 @@ namespace LORRIRIA.Reports.Graph
         protected SingleChannelCalculatedValueLine(SerializationInfo info, StreamingContext context)
             : base(info, context)
         {
-            // This key must match the one written in GetObjectData.
+            // This key must match the one written in GetObjectData; -1 stands for no channel.
             var id = info.GetInt64(Super.MethodName(4));
-            _tempChannel = (context.Context as ISerializerDestination).FetchDSVS(id);
+            _tempChannel = id < 0 ? null : (context.Context as ISerializerDestination).FetchDSVS(id);
         }
 
         public DataGraphProvider Channel
@@ -40,8 +40,8 @@ namespace LORRIRIA.Reports.Graph
                     this._channel.View.PropertyChanged -= this.channel_PropertyChanged;
                 }
                 this._channel = value;
-                // A null channel only unhooks. Unit, Plotter and DefaultBrush keep their last
-                // values.
+                // A null channel unhooks and clears CanBeVisible. Unit, Plotter and DefaultBrush
+                // keep their last values.
                 if (this._channel != null)
                 {
                     this._channel.PropertyChanged += this.provider_PropertyChanged;
@@ -54,6 +54,8 @@ namespace LORRIRIA.Reports.Graph
                     this.UpdatePrecisionResolution();
                     this.OnCalculationChanged();
                 }
+                else
+                    this.UpdateCanBeVisible();
             }
         }
 
@@ -96,8 +98,8 @@ namespace LORRIRIA.Reports.Graph
         {
             base.GetObjectData(info, context);
 
-            // Channel must be set when saving. The stored id is what FetchDSVS resolves on load.
-            var id = (context.Context as ISerializerDestination).StoreObject(Channel.View);
+            // The stored id is what FetchDSVS resolves on load; a line without a channel stores -1.
+            var id = Channel == null ? -1 : (context.Context as ISerializerDestination).StoreObject(Channel.View);
             info.AddValue(Super.MethodName(4), id);
         }
     }

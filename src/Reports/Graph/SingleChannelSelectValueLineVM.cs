@@ -29,7 +29,7 @@ namespace LORRIRIA.Reports.Graph
                 this._selectedChannel = value;
 
                 var datasetSensorVariable = (this.Item as SingleChannelCalculatedValueLine);
-                datasetSensorVariable.Channel = this._selectedChannel.Item;
+                datasetSensorVariable.Channel = this._selectedChannel?.Item;
                 base.OnPropertyChanged("SelectedChannel");
             }
         }

@@ -94,8 +94,9 @@ namespace LORRIRIA.Reports.Grid
                      epoch = Epoch.ToUniversalTime();
             var res = now - epoch;
             TimeSpan result = res;
-            // Only positive spans get a "+"; zero has no sign.
-            return  (result.TotalMilliseconds > 0? "+" : "") + String.Format(TimeFormatString, result);
+            // Positive spans get a "+" and negative ones a "-", which the custom format drops;
+            // zero has no sign.
+            return  (result.TotalMilliseconds > 0? "+" : result.TotalMilliseconds < 0? "-" : "") + String.Format(TimeFormatString, result);
         }
     }
 
