@@ -39,7 +39,7 @@ namespace LORRIRIA.Printing
             private set { _marginResult = value; }
         }
 
-        private void Button_Click(object sender, RoutedEventArgs e)
+        private void OkButton_Click(object sender, RoutedEventArgs e)
         {
             // An empty box counts as 0, and each value is converted back from display units.
             double t = DisplayUnitConverter.ConvertBack((TopBox.Value ?? 0));
@@ -54,7 +54,7 @@ namespace LORRIRIA.Printing
             DialogResult = true;
         }
 
-        private void Button_Click_1(object sender, RoutedEventArgs e)
+        private void CancelButton_Click(object sender, RoutedEventArgs e)
         {
             DialogResult = false;
             // Cancel leaves a zero margin, so callers need DialogResult to tell it apart from a
