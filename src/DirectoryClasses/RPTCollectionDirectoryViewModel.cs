@@ -286,7 +286,7 @@ namespace LORRIRIA.DirectoryClasses
             {
                 // The report is signed only when the dialog returns true.
                 var dialog = new ElectronicSignatureDialog();
-                if (((Window)dialog).ShowDialog().Value)
+                if (dialog.ShowDialog().Value)
                     _report.Sign(dialog.Signature);
             }
         }

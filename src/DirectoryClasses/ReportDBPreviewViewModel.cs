@@ -127,7 +127,7 @@ namespace LORRIRIA.DirectoryClasses
 
         public string Type
         {
-            get { return ((LORRIRIA.Reports.ReportType)(int)_report.Type).GetDescription(); }
+            get { return ((LORRIRIA.Reports.ReportType)_report.Type).GetDescription(); }
         }
 
         public bool IsSigned

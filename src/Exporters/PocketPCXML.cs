@@ -137,7 +137,7 @@ namespace LORRIRIA.Exporters
                 // makes byte.Parse throw.
                 if (!string.IsNullOrEmpty(s))
                 {
-                    retVal.Add((byte)byte.Parse(s));
+                    retVal.Add(byte.Parse(s));
                 }
 
             }

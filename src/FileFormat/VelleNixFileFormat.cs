@@ -268,11 +268,11 @@ namespace LORRIRIA.FileFormat
 
         public static Version VersionFromBytes(byte[] bytes, int offset)
         {
-            int MajorVerison = BitConverter.ToInt32(bytes, offset);
+            int majorVersion = BitConverter.ToInt32(bytes, offset);
             int minorVersion = BitConverter.ToInt32(bytes, offset + 4);
             int buildVersion = BitConverter.ToInt32(bytes, offset + 8);
             int revisionVersion = BitConverter.ToInt32(bytes, offset + 12);
-            return new Version(MajorVerison, minorVersion, buildVersion, revisionVersion);
+            return new Version(majorVersion, minorVersion, buildVersion, revisionVersion);
         }
     }
 
