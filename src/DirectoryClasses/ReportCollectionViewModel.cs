@@ -126,7 +126,7 @@ namespace LORRIRIA.DirectoryClasses
         {
             get
             {
-                return 6;
+                return ICON_OFFSET;
             }
         }
 

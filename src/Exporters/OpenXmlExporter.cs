@@ -123,7 +123,7 @@ namespace LORRIRIA.Exporters {
         protected override void FreezeDescriptionRows() {
             // Freezing at cell (8, 1) keeps rows 1 to 7 in view and freezes no columns. The chart
             // code also treats row 7 as the series header row and row 8 as the first data row.
-            currentWorksheet.View.FreezePanes(8, 1);
+            currentWorksheet.View.FreezePanes(FirstDataRow, 1);
         }
 
         protected override void SetFontStyleSelectedCells(FontStyles style) {
@@ -232,8 +232,8 @@ namespace LORRIRIA.Exporters {
             // same rows.
             for (int i = 0; i < grid.Children.Count; ++i) {
                 seriesColumnIndex += 1;
-                ExcelChartSerie serie = chart.Series.Add(currentWorksheet.Cells[8, seriesColumnIndex, currentWorksheet.Dimension.Rows, seriesColumnIndex], currentWorksheet.Cells[8, 2, currentWorksheet.Dimension.Rows, 2]);
-                serie.Header = grid.Children[i].ChannelHeaderText + " (" + currentWorksheet.Cells[7, seriesColumnIndex].Value + ")";
+                ExcelChartSerie serie = chart.Series.Add(currentWorksheet.Cells[FirstDataRow, seriesColumnIndex, currentWorksheet.Dimension.Rows, seriesColumnIndex], currentWorksheet.Cells[FirstDataRow, 2, currentWorksheet.Dimension.Rows, 2]);
+                serie.Header = grid.Children[i].ChannelHeaderText + " (" + currentWorksheet.Cells[UnitRow, seriesColumnIndex].Value + ")";
             }
 
             // Legend Set
