@@ -136,7 +136,7 @@ namespace LORRIRIA.DirectoryClasses
                                     var model = _sets.FirstOrDefault(a => a.Report == e.Element as Report);
                                     if (model != null)
                                     {
-                                        bool result = _sets.Remove(model);//Must occur on ui thread    
+                                        _sets.Remove(model);//Must occur on ui thread    
                                         OnPropertyChanged(REPORTS);
                                         _header.RemoveSign();
                                     }
@@ -184,7 +184,7 @@ namespace LORRIRIA.DirectoryClasses
 
         private void SaveCollection()
         {
-            var result = UIResponseHelpers.UISave(_collection);
+            UIResponseHelpers.UISave(_collection);
         }
 
         public override bool CanCopyHere(DirectoryViewModel folder)

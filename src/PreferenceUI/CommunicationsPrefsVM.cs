@@ -84,14 +84,11 @@ namespace LORRIRIA.PreferenceUI
         /// </summary>
         private void _sourceChanged_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            DeviceProviderBase item;
-
             if (e.NewItems != null)
             {
                 foreach (DeviceProviderBase provider in e.NewItems.OfType<DeviceProviderBase>())
                 {
-                    item = provider;
-                    Providers.Add(DeviceProviderVMFactory.GetVM(item));
+                    Providers.Add(DeviceProviderVMFactory.GetVM(provider));
                 }
             }
 
@@ -99,10 +96,9 @@ namespace LORRIRIA.PreferenceUI
             {
                 foreach (DeviceProviderBase provider in e.OldItems.OfType<DeviceProviderBase>())
                 {
-                    item = provider;
                     // Matches by the wrapped provider. First throws InvalidOperationException if
                     // no view model wraps the removed provider.
-                    Providers.Remove(Providers.First(a => a.Provider == item));
+                    Providers.Remove(Providers.First(a => a.Provider == provider));
                 }
             }
         }

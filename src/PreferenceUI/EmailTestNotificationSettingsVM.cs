@@ -102,7 +102,6 @@ namespace LORRIRIA.PreferenceUI
             // Offers only contacts not already in Recipients, so adding through the dialog creates
             // no duplicates.
             ListSelectionDialog listDialog = new ListSelectionDialog(Preferences.Contacts.Except(Recipients), Resources.AddContacts, false);
-            ViewService selectDialogService = new ViewService(listDialog);
             if (ViewService.ShowDialog(listDialog) == true)
             {
                 foreach (Contact contact in listDialog.SelectedItems)
