@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Linq;
 using LORRIRIA.Database;
 using LORRIRIA.Security;
 using LORRIRIA.Helper_Classes;
