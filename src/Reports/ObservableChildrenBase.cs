@@ -28,46 +28,46 @@ namespace LORRIRIA.Reports
         {
             _children = children;
             _children.CollectionChanged += Children_CollectionChanged;
-            ((INotifyPropertyChanged)_children).PropertyChanged += Children_pPropertyChanged;
+            ((INotifyPropertyChanged)_children).PropertyChanged += Children_PropertyChanged;
             foreach (var item in _children)
                 item.PropertyChanged += View_PropertyChanged;
         }
 
-        void Children_pPropertyChanged(object sender, PropertyChangedEventArgs e)
+        void Children_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             OnChildrenPropertyChanged(sender, e);
         }
 
         void Children_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            List<ViewStateBase> addedViews;
+            List<ViewStateBase> views;
             if (e.NewItems != null)
             {
-                addedViews = e.NewItems.Cast<ViewStateBase>().ToList();
+                views = e.NewItems.Cast<ViewStateBase>().ToList();
 
-                foreach (var item in addedViews)
+                foreach (var item in views)
                 {
                     item.PropertyChanged += View_PropertyChanged;
                 }
 
-                if (addedViews.Count > 0)
+                if (views.Count > 0)
                 {
-                    OnViewStateAdded(addedViews);
+                    OnViewStateAdded(views);
                 }
             }
 
             if (e.OldItems != null)
             {
-                addedViews = e.OldItems.Cast<ViewStateBase>().ToList();
+                views = e.OldItems.Cast<ViewStateBase>().ToList();
 
-                foreach (var item in addedViews)
+                foreach (var item in views)
                 {
                     item.PropertyChanged -= View_PropertyChanged;
                 }
 
-                if (addedViews.Count > 0)
+                if (views.Count > 0)
                 {
-                    OnViewStateRemoved(addedViews);
+                    OnViewStateRemoved(views);
                 }
             }
         }
