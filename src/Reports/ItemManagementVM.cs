@@ -48,14 +48,14 @@ namespace LORRIRIA.Reports
             // One prototype per non-abstract type that is TItem or derives from it, from TItem's
             // assembly only. Each type needs a public parameterless constructor, or CreateInstance
             // throws.
-            List<TItem> l = new List<TItem>(Assembly.GetAssembly(typeof(TItem)).GetTypes().Where(
+            List<TItem> prototypes = new List<TItem>(Assembly.GetAssembly(typeof(TItem)).GetTypes().Where(
                 a => (a == typeof(TItem) || a.IsSubclassOf(typeof(TItem))) && !a.IsAbstract).Select(a =>
                     Activator.CreateInstance(a, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance, null, null,
                             System.Threading.Thread.CurrentThread.CurrentCulture) as TItem));
             // Sorted by TItem's IComparable order, which is the order offered in the selection
             // dialog.
-            l.Sort();
-            _allAvailableItems = l;
+            prototypes.Sort();
+            _allAvailableItems = prototypes;
             _displayMemberPath = displayMemberPath;
             _canRearrange = canRearrange;
 

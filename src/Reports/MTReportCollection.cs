@@ -133,9 +133,9 @@ namespace LORRIRIA.Reports
 
         private void BuildReportFromDB()
 		{
-			foreach (var key in _directory.Reports.Select(a => global::MTReports.Report.Fetch(a.ReportID)))
+			foreach (var report in _directory.Reports.Select(a => global::MTReports.Report.Fetch(a.ReportID)))
 			{
-				_helper.StoreObject(key);
+				_helper.StoreObject(report);
 			}
 
 			var i = 0;

@@ -159,7 +159,7 @@ namespace LORRIRIA.Reports
 		/// </summary>
 		public static ReportFileDB Construct(LORRIRIA.Database.Report report, MTReportCollection parent, int key)
 		{
-			ReportFileDB item = new ReportFileDB(parent)
+			return new ReportFileDB(parent)
 				{
 
 					Comment = report.Comment,
@@ -173,7 +173,6 @@ namespace LORRIRIA.Reports
 					SeriesCount = report.Collection.DatasetViewStates.Count,
 					SignedUser = Signature.Deserialize(report.Signatures)
 				};
-			return item;
 		}
 
 		#endregion

@@ -73,13 +73,10 @@ namespace LORRIRIA.Reports
             // Is there any item in the report to display?
             if (currentItems != null)
             {
-                TItem itemToDisplay = default(TItem);
-
                 // Yes.
                 foreach (var item in currentItems)
                 {
-                    itemToDisplay = item;
-                    var itemVM = GetItemVM(itemToDisplay);
+                    var itemVM = GetItemVM(item);
                     this.Items.Add(itemVM);
                 }
             }

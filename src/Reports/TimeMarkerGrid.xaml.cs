@@ -27,20 +27,20 @@ namespace LORRIRIA.Reports
         /// </summary>
         private void UserControl_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
-            var ds = DataContext as TimeMarkerCollection;
-            if (ds != null && ds.Markers.Count > 0)
+            var collection = DataContext as TimeMarkerCollection;
+            if (collection != null && collection.Markers.Count > 0)
             {
                 Visibility = Visibility.Visible;
                 // The date format comes from the enclosing ItemsControl's MTReport. Without one,
                 // the control stays visible but the grid keeps its previous rows.
-                var report = Helpers.FindParent<ItemsControl>(this);
-                if(report == null)
+                var itemsControl = Helpers.FindParent<ItemsControl>(this);
+                if(itemsControl == null)
                 {
                     return;
                 }
 
-                MTReport rep = report.DataContext as MTReport;
-                if(rep == null)
+                MTReport report = itemsControl.DataContext as MTReport;
+                if(report == null)
                 {
                     return;
                 }
@@ -49,13 +49,13 @@ namespace LORRIRIA.Reports
                 string label;
                 DateTime time;
                 TimeSpan diff;
-                string format = rep.Children.DateFormat;
+                string format = report.Children.DateFormat;
                 TimeMarker previousMarker = null;
 
                 // Each row's Elapsed is the gap to the previous marker in time order, and the
                 // first row shows zero. Markers at 10:00, 10:05 and 10:20 give 0, 5 and 15
                 // minutes.
-                foreach(var marker in ds.Markers.OrderBy(a=>a.Time.ToUniversalTime()))
+                foreach(var marker in collection.Markers.OrderBy(a=>a.Time.ToUniversalTime()))
                 {
                     label = marker.Label;
                     time = marker.Time.ToUniversalTime();
