@@ -152,11 +152,11 @@ namespace LORRIRIA.Reports.DSViewStates
                 }
             }
 
-            List<ViewStateMathChannel> availableMathChannels = _report.Children.OfType<ViewStateMathChannel>().ToList();
+            List<ViewStateMathChannel> reportMathChannels = _report.Children.OfType<ViewStateMathChannel>().ToList();
 
             foreach (var item in AvailableMathChannels.ToList())
             {
-                if (!availableMathChannels.Contains(item))
+                if (!reportMathChannels.Contains(item))
                 {
                     AvailableMathChannels.Remove(item);
                 }

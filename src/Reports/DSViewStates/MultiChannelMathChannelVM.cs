@@ -106,10 +106,10 @@ namespace LORRIRIA.Reports.DSViewStates
                     // The revert is made under the flag so the handler does not call RemoveDataset
                     // for a dataset that was never added. The prior flag value is restored rather
                     // than cleared.
-                    bool a = _isUpdating;
+                    bool wasUpdating = _isUpdating;
                     _isUpdating = true;
                     e.Item.IsSelected = false;
-                    _isUpdating = a;
+                    _isUpdating = wasUpdating;
                 }
             }
             else

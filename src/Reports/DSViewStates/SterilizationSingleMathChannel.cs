@@ -153,15 +153,14 @@ namespace LORRIRIA.Reports.DSViewStates
         {
             // The requested units are ignored. Both units are forced to GetUnit(), and the method
             // reports a change only when either one differed.
-            var oldUnit = this.GetUnit();
-            var newUnit = oldUnit;
+            var unit = this.GetUnit();
 
-            bool changed = ViewBaseUnit != oldUnit || Unit != newUnit;
+            bool changed = ViewBaseUnit != unit || Unit != unit;
 
             if (changed)
             {
-                this.ViewBaseUnit = newUnit;
-                this.Unit = newUnit;
+                this.ViewBaseUnit = unit;
+                this.Unit = unit;
             }
 
             return changed;
@@ -187,7 +186,7 @@ namespace LORRIRIA.Reports.DSViewStates
 
             TimeSpan diff;
             // trefSeconds must be above zero, because every interval is divided by it.
-            var trefSeconds = new System.TimeSpan(0, 0, this.trefSeconds );
+            var trefTime = new System.TimeSpan(0, 0, this.trefSeconds );
 
             double curTemp;
             double r = this.Dataset.Device.Channels[this.ChannelIndex].Resolution;
@@ -215,7 +214,7 @@ namespace LORRIRIA.Reports.DSViewStates
 
                 // Example with Tref 121.11, Z 10 and trefSeconds 60: a 30 s interval at 111.11 °C
                 // adds 0.1 × 0.5 = 0.05.
-                lastLethality += GetLethality(curTemp) * (diff.TotalMinutes / trefSeconds.TotalMinutes);
+                lastLethality += GetLethality(curTemp) * (diff.TotalMinutes / trefTime.TotalMinutes);
                 // Value k belongs to reading k + 1. The first reading never gets a value.
                 this.AddPoint(lastLethality, curValue.Status, dataset.Time[i], i - 1);
             }

@@ -435,8 +435,8 @@ namespace LORRIRIA.Reports.DSViewStates
                 // One digit coarser than the channel resolution. For example, precision 3 gives b
                 // = 0.01.
                 var b = Math.Pow(10, (-(channel.Resolution.GetPrecision() - 1)));
-                var diffInF = b * VelleNix.Units.TemperatureC.Instance.GetRelativeGain(unit, b);
-                return new PrecisionResolution(diffInF);
+                var resolution = b * VelleNix.Units.TemperatureC.Instance.GetRelativeGain(unit, b);
+                return new PrecisionResolution(resolution);
             }
 
             // The fallback takes the unit's own rounding digits.
