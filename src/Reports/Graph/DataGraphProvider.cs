@@ -350,7 +350,7 @@ namespace LORRIRIA.Reports.Graph
 
                     foreach (var graph in _markers)
                     {
-                        ((graph.Marker as CircleElementPointMarker) as ShapeElementPointMarker).Size = Math.Ceiling(this.LineThickness) * 2;
+                        (graph.Marker as CircleElementPointMarker).Size = Math.Ceiling(this.LineThickness) * 2;
                         graph.InvalidateVisual();
                     }
 
@@ -559,11 +559,9 @@ namespace LORRIRIA.Reports.Graph
 
         private void ClearSources()
         {
-            DatasetDataSource localSource;
             foreach (DatasetDataSource ds in _childSets)
             {
-                localSource = ds;
-                var graph = Plotter.Children.OfType<ElementMarkerPointsGraph>().FirstOrDefault(a => a.DataSource == localSource);
+                var graph = Plotter.Children.OfType<ElementMarkerPointsGraph>().FirstOrDefault(a => a.DataSource == ds);
                 if (graph == null)
                     continue;
 
@@ -690,7 +688,7 @@ namespace LORRIRIA.Reports.Graph
 
         private void _normalisedReadings_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
-            double count;
+            int count;
 
             switch (e.Action)
             {
@@ -713,7 +711,7 @@ namespace LORRIRIA.Reports.Graph
                     // at itself.
                     while (toSplit != null && count < NormalisedReadings.Count)
                     {
-                        if (NormalisedReadings.UnitView.Status[(int)count] == ReadingStatus.NoSensor)
+                        if (NormalisedReadings.UnitView.Status[count] == ReadingStatus.NoSensor)
                         {
                             _childSets.Remove(toSplit);
                             // A single-point marker of the replaced segment goes with it.
@@ -727,11 +725,11 @@ namespace LORRIRIA.Reports.Graph
                             if(selectedGraph != null)
                                 RemoveLineGraph(selectedGraph);
 
-                            toSplit = new SplitDatasetDataSource(NormalisedReadings, NormalisedReadings.UnitView.Time, toSplit.StartPoint, (int)count - 1);
+                            toSplit = new SplitDatasetDataSource(NormalisedReadings, NormalisedReadings.UnitView.Time, toSplit.StartPoint, count - 1);
                             _childSets.Add(toSplit);
                             AddLineGraph(toSplit);
 
-                            toSplit = new SplitDatasetDataSource(NormalisedReadings, NormalisedReadings.UnitView.Time, (int)count);
+                            toSplit = new SplitDatasetDataSource(NormalisedReadings, NormalisedReadings.UnitView.Time, count);
                             _childSets.Add(toSplit);
                             AddLineGraph(toSplit);
                         }

@@ -28,8 +28,7 @@ namespace LORRIRIA.Reports.Graph
                 // triggers recalculation.
                 this._selectedChannel = value;
 
-                var datasetSensorVariable = (this.Item as SingleChannelCalculatedValueLine);
-                datasetSensorVariable.Channel = this._selectedChannel?.Item;
+                (this.Item as SingleChannelCalculatedValueLine).Channel = this._selectedChannel?.Item;
                 base.OnPropertyChanged("SelectedChannel");
             }
         }

@@ -194,11 +194,9 @@ namespace LORRIRIA.Reports.Graph
         private DateTime RoundToSecondsPrecision(DateTime time, RoundingMethod roundingMethod)
         {
             // Calculate the sensor reading rate in ticks
-            const int ticksInSecond = 10000000;
-
             // The grid step in ticks, e.g. precision 0 gives 10,000,000 ticks (1 s) and precision
             // 1 gives 1,000,000 ticks (0.1 s).
-            var readingRate = (decimal)Math.Pow(10, -_secondsPrecision) * ticksInSecond;
+            var readingRate = (decimal)Math.Pow(10, -_secondsPrecision) * TimeSpan.TicksPerSecond;
             var count = time.ToUniversalTime().Ticks / readingRate;
 
             decimal br;

@@ -279,8 +279,7 @@ namespace LORRIRIA.Reports.Graph
         /// </summary>
         protected virtual double GetResolution(double precision)
         {
-            double baseVal = 10;
-            return Math.Pow(baseVal, -precision);
+            return Math.Pow(10, -precision);
         }
 
         protected override void ProcessReportAttached()

@@ -52,8 +52,8 @@ namespace LORRIRIA.Reports.Grid
 
 
             //Assign our readonly lists in one go:
-            _properties = new ReadOnlyCollection<PropertyDescription>(columns as IList<PropertyDescription>);
-            _reProperties = new ReadOnlyCollection<PropertyDescription>(reproperties as IList<PropertyDescription>);
+            _properties = new ReadOnlyCollection<PropertyDescription>(columns);
+            _reProperties = new ReadOnlyCollection<PropertyDescription>(reproperties);
         }
 
         public ReadOnlyCollection<PropertyDescription> Properties => _properties;

@@ -19,7 +19,7 @@ namespace LORRIRIA.Reports.Grid
         }
 
         public static readonly DependencyProperty TimeSyncProperty =
-            DependencyProperty.Register("TimeSync", typeof(TimeDeltaSyncObject), typeof(TimeDeltaColumn), new PropertyMetadata((PropertyChangedCallback)null));
+            DependencyProperty.Register("TimeSync", typeof(TimeDeltaSyncObject), typeof(TimeDeltaColumn), new PropertyMetadata(null));
 
         /// <summary>
         /// The sync object is changed in place, so the property value itself never changes; this
@@ -92,8 +92,7 @@ namespace LORRIRIA.Reports.Grid
             // kinds are treated as local.
             DateTime now = current.ToUniversalTime(),
                      epoch = Epoch.ToUniversalTime();
-            var res = now - epoch;
-            TimeSpan result = res;
+            TimeSpan result = now - epoch;
             // Positive spans get a "+" and negative ones a "-", which the custom format drops;
             // zero has no sign.
             return  (result.TotalMilliseconds > 0? "+" : result.TotalMilliseconds < 0? "-" : "") + String.Format(TimeFormatString, result);

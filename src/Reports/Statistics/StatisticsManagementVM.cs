@@ -120,8 +120,7 @@ namespace LORRIRIA.Reports.Statistics
         {
             // Only visible datasets count, and each unit appears once.
             var units = Report.Children.OfType<DatasetViewState>().Where(a => a.Visible).Select(a => a.Unit);
-            var unit = new List<Unit>(units.Distinct());
-            Units = new ObservableCollection<Unit>(unit);
+            Units = new ObservableCollection<Unit>(units.Distinct());
         }
 
         protected override IEnumerable<StatTypes.Statistic> GetCurrentReportItems()

@@ -27,9 +27,7 @@ namespace LORRIRIA.Reports.Statistics.StatTypes
             if (set.Values.Count == 0)
                 return Properties.StatisticsRes.NoDataFormat;
 
-            var viewState = set.ViewState;
-            var values = set.Values;
-            return FormatDouble(viewState, values.Average(a => a.Value), appendUnit); 
+            return FormatDouble(set.ViewState, set.Values.Average(a => a.Value), appendUnit); 
         }
     }
 }
