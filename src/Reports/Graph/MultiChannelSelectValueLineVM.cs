@@ -24,10 +24,10 @@ namespace LORRIRIA.Reports.Graph
             // Select any datasetSensors that are a part of the selected varible
             foreach (DataGraphProvider channel in item.Channels)
             {
-                var temp = ChannelsVM.Items.FirstOrDefault(x => x.Item == channel);
-                if (temp != null)
+                var channelItem = ChannelsVM.Items.FirstOrDefault(x => x.Item == channel);
+                if (channelItem != null)
                 {
-                    temp.IsSelected = true;
+                    channelItem.IsSelected = true;
                 }
             }
             // Subscribed only after the initial selection, so preselecting the line's existing
@@ -50,14 +50,14 @@ namespace LORRIRIA.Reports.Graph
         {
             // Item is the MultiChannelCalculatedValueLine passed to the constructor, so this cast
             // holds.
-            var sensorVariable = Item as MultiChannelCalculatedValueLine;
+            var line = Item as MultiChannelCalculatedValueLine;
             if (e.Item.IsSelected)
             {
-                sensorVariable.Channels.Add(e.Item.Item);
+                line.Channels.Add(e.Item.Item);
             }
             else
             {
-                sensorVariable.Channels.Remove(e.Item.Item);
+                line.Channels.Remove(e.Item.Item);
             }
 
             this.UpdateEnabled();

@@ -199,23 +199,23 @@ namespace LORRIRIA.Reports.Graph
             var readingRate = (decimal)Math.Pow(10, -_secondsPrecision) * TimeSpan.TicksPerSecond;
             var count = time.ToUniversalTime().Ticks / readingRate;
 
-            decimal br;
+            decimal roundedCount;
             switch (roundingMethod)
             {
                 case RoundingMethod.Up:
-                    br = Math.Ceiling(count);
+                    roundedCount = Math.Ceiling(count);
                     break;
                 case RoundingMethod.Down:
-                    br = Math.Floor(count);
+                    roundedCount = Math.Floor(count);
                     break;
                 default:
                     // decimal Math.Round rounds exact halves to the even multiple.
-                    br = Math.Round(count);
+                    roundedCount = Math.Round(count);
                     break;
             }
 
             // The grid is aligned in UTC ticks, then returned as local time.
-            var convertedTime = new DateTime(Convert.ToInt64(br * readingRate), DateTimeKind.Utc);
+            var convertedTime = new DateTime(Convert.ToInt64(roundedCount * readingRate), DateTimeKind.Utc);
             return convertedTime.ToLocalTime();
         }
 

@@ -43,7 +43,7 @@ namespace LORRIRIA.Reports.Grid
                 // cell instead of throwing.
                 PropertyDescription item = new PropertyDescription('_' + _source.Statistics[index].UniqueName + '_',
                      _source.Statistics[index].Name
-                     , avv => (avv as StatisticsGridRow).Stats[_source.Statistics[index].UniqueName]?.Result);
+                     , row => (row as StatisticsGridRow).Stats[_source.Statistics[index].UniqueName]?.Result);
                 columns.Add(item);
             }
 

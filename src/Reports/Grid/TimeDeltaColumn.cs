@@ -38,11 +38,11 @@ namespace LORRIRIA.Reports.Grid
         /// <summary>
         /// Each setter rebuilds TimeFormatString, but only when the value really changes.
         /// </summary>
-        public DateTime Epoch { get { return _epoch; } set { if (_epoch != value) { _epoch = value; UpdateTSS(); } } }
-        public DateTime StartTime { get { return _startTime; } set { if (_startTime != value) { _startTime = value; UpdateTSS(); } } }
-        public DateTime EndTime { get { return _endTime; } set { if (_endTime != value) { _endTime = value; UpdateTSS(); } } }
+        public DateTime Epoch { get { return _epoch; } set { if (_epoch != value) { _epoch = value; UpdateTimeFormatString(); } } }
+        public DateTime StartTime { get { return _startTime; } set { if (_startTime != value) { _startTime = value; UpdateTimeFormatString(); } } }
+        public DateTime EndTime { get { return _endTime; } set { if (_endTime != value) { _endTime = value; UpdateTimeFormatString(); } } }
         public TimeSpan TimeRange { get { return EndTime - StartTime; } }
-        public double MinTimeDeltaSeconds { get { return _timeDelta; } set { if (_timeDelta != value) { _timeDelta = value; UpdateTSS(); } } }
+        public double MinTimeDeltaSeconds { get { return _timeDelta; } set { if (_timeDelta != value) { _timeDelta = value; UpdateTimeFormatString(); } } }
         /// <summary>
         /// Larger of the spans before and after the epoch. Epoch 10:00, start 09:30 and end 12:15
         /// give 02:15:00.
@@ -61,7 +61,7 @@ namespace LORRIRIA.Reports.Grid
         /// GetTimeSpanString.
         /// </summary>
         public String TimeFormatString { get; private set; }
-        private void UpdateTSS()
+        private void UpdateTimeFormatString()
         {
             TimeSpan maximum = MaxFromEpoch;
             StringBuilder formatString = new StringBuilder("{0:");

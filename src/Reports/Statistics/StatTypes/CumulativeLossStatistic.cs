@@ -29,18 +29,18 @@ namespace LORRIRIA.Reports.Statistics.StatTypes
             // Starting from the first reading makes the first step add 0, so a single reading
             // gives 0.
             double prevVal = set.Values[0].Value;
-            double gain = 0;
+            double loss = 0;
             foreach (double val in set.Values.Select(a => a.Value))
             {
                 // Only falls add up, so the result is zero or negative: readings 5, 2, 4, 1 give
                 // −3 + −3 = −6.
                 if ((val - prevVal) < 0)
-                    gain += (val - prevVal);
+                    loss += (val - prevVal);
 
                 prevVal = val;
             }
 
-            return FormatDouble(set.ViewState, gain, appendUnit);
+            return FormatDouble(set.ViewState, loss, appendUnit);
         }
     }
 }
