@@ -194,30 +194,28 @@ namespace LORRIRIA.Reports.Graph
         private DateTime RoundToSecondsPrecision(DateTime time, RoundingMethod roundingMethod)
         {
             // Calculate the sensor reading rate in ticks
-            const int ticksInSecond = 10000000;
-
             // The grid step in ticks, e.g. precision 0 gives 10,000,000 ticks (1 s) and precision
             // 1 gives 1,000,000 ticks (0.1 s).
-            var readingRate = (decimal)Math.Pow(10, -_secondsPrecision) * ticksInSecond;
+            var readingRate = (decimal)Math.Pow(10, -_secondsPrecision) * TimeSpan.TicksPerSecond;
             var count = time.ToUniversalTime().Ticks / readingRate;
 
-            decimal br;
+            decimal roundedCount;
             switch (roundingMethod)
             {
                 case RoundingMethod.Up:
-                    br = Math.Ceiling(count);
+                    roundedCount = Math.Ceiling(count);
                     break;
                 case RoundingMethod.Down:
-                    br = Math.Floor(count);
+                    roundedCount = Math.Floor(count);
                     break;
                 default:
                     // decimal Math.Round rounds exact halves to the even multiple.
-                    br = Math.Round(count);
+                    roundedCount = Math.Round(count);
                     break;
             }
 
             // The grid is aligned in UTC ticks, then returned as local time.
-            var convertedTime = new DateTime(Convert.ToInt64(br * readingRate), DateTimeKind.Utc);
+            var convertedTime = new DateTime(Convert.ToInt64(roundedCount * readingRate), DateTimeKind.Utc);
             return convertedTime.ToLocalTime();
         }
 

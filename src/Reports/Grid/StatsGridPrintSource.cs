@@ -43,7 +43,7 @@ namespace LORRIRIA.Reports.Grid
                 // cell instead of throwing.
                 PropertyDescription item = new PropertyDescription('_' + _source.Statistics[index].UniqueName + '_',
                      _source.Statistics[index].Name
-                     , avv => (avv as StatisticsGridRow).Stats[_source.Statistics[index].UniqueName]?.Result);
+                     , row => (row as StatisticsGridRow).Stats[_source.Statistics[index].UniqueName]?.Result);
                 columns.Add(item);
             }
 
@@ -52,8 +52,8 @@ namespace LORRIRIA.Reports.Grid
 
 
             //Assign our readonly lists in one go:
-            _properties = new ReadOnlyCollection<PropertyDescription>(columns as IList<PropertyDescription>);
-            _reProperties = new ReadOnlyCollection<PropertyDescription>(reproperties as IList<PropertyDescription>);
+            _properties = new ReadOnlyCollection<PropertyDescription>(columns);
+            _reProperties = new ReadOnlyCollection<PropertyDescription>(reproperties);
         }
 
         public ReadOnlyCollection<PropertyDescription> Properties => _properties;

@@ -19,7 +19,7 @@ namespace LORRIRIA.Reports.Grid
         }
 
         public static readonly DependencyProperty TimeSyncProperty =
-            DependencyProperty.Register("TimeSync", typeof(TimeDeltaSyncObject), typeof(TimeDeltaColumn), new PropertyMetadata((PropertyChangedCallback)null));
+            DependencyProperty.Register("TimeSync", typeof(TimeDeltaSyncObject), typeof(TimeDeltaColumn), new PropertyMetadata(null));
 
         /// <summary>
         /// The sync object is changed in place, so the property value itself never changes; this
@@ -38,11 +38,11 @@ namespace LORRIRIA.Reports.Grid
         /// <summary>
         /// Each setter rebuilds TimeFormatString, but only when the value really changes.
         /// </summary>
-        public DateTime Epoch { get { return _epoch; } set { if (_epoch != value) { _epoch = value; UpdateTSS(); } } }
-        public DateTime StartTime { get { return _startTime; } set { if (_startTime != value) { _startTime = value; UpdateTSS(); } } }
-        public DateTime EndTime { get { return _endTime; } set { if (_endTime != value) { _endTime = value; UpdateTSS(); } } }
+        public DateTime Epoch { get { return _epoch; } set { if (_epoch != value) { _epoch = value; UpdateTimeFormatString(); } } }
+        public DateTime StartTime { get { return _startTime; } set { if (_startTime != value) { _startTime = value; UpdateTimeFormatString(); } } }
+        public DateTime EndTime { get { return _endTime; } set { if (_endTime != value) { _endTime = value; UpdateTimeFormatString(); } } }
         public TimeSpan TimeRange { get { return EndTime - StartTime; } }
-        public double MinTimeDeltaSeconds { get { return _timeDelta; } set { if (_timeDelta != value) { _timeDelta = value; UpdateTSS(); } } }
+        public double MinTimeDeltaSeconds { get { return _timeDelta; } set { if (_timeDelta != value) { _timeDelta = value; UpdateTimeFormatString(); } } }
         /// <summary>
         /// Larger of the spans before and after the epoch. Epoch 10:00, start 09:30 and end 12:15
         /// give 02:15:00.
@@ -61,7 +61,7 @@ namespace LORRIRIA.Reports.Grid
         /// GetTimeSpanString.
         /// </summary>
         public String TimeFormatString { get; private set; }
-        private void UpdateTSS()
+        private void UpdateTimeFormatString()
         {
             TimeSpan maximum = MaxFromEpoch;
             StringBuilder formatString = new StringBuilder("{0:");
@@ -92,8 +92,7 @@ namespace LORRIRIA.Reports.Grid
             // kinds are treated as local.
             DateTime now = current.ToUniversalTime(),
                      epoch = Epoch.ToUniversalTime();
-            var res = now - epoch;
-            TimeSpan result = res;
+            TimeSpan result = now - epoch;
             // Positive spans get a "+" and negative ones a "-", which the custom format drops;
             // zero has no sign.
             return  (result.TotalMilliseconds > 0? "+" : result.TotalMilliseconds < 0? "-" : "") + String.Format(TimeFormatString, result);
