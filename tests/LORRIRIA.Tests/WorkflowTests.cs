@@ -86,7 +86,7 @@ namespace LORRIRIA.Tests
             var time = new DateTime(2031, 3, 5, 10, 0, 0); // a Wednesday
             Assert.Equal(time, TimeTrigger(Recurrence.OneOff, time).GetNextTriggerTime());
             Assert.Equal(time, TimeTrigger(Recurrence.Daily, time).GetNextTriggerTime());
-            Assert.Equal(new DateTime(2031, 3, 7, 10, 0, 0), TimeTrigger(Recurrence.Weekly, time, f => f["_DayOfWeekF"] = RecurrenceDayOfWeek.Friday).GetNextTriggerTime());
+            Assert.Equal(new DateTime(2031, 3, 7, 10, 0, 0), TimeTrigger(Recurrence.Weekly, time, f => f["_DayOfWeekFlagged"] = RecurrenceDayOfWeek.Friday).GetNextTriggerTime());
             Assert.Equal(new DateTime(2031, 3, 31, 10, 0, 0), TimeTrigger(Recurrence.Monthly, time, f => f["_DayInterval"] = 31).GetNextTriggerTime());
             Assert.Equal(new DateTime(2031, 4, 2, 10, 0, 0), TimeTrigger(Recurrence.Monthly, time, f => f["_DayInterval"] = 2).GetNextTriggerTime());
             Assert.Equal(new DateTime(2032, 2, 15, 10, 0, 0), TimeTrigger(Recurrence.Yearly, time, f => { f["_MonthOfYear"] = RecurrenceMonthOfYear.February; f["_DayInterval"] = 15; }).GetNextTriggerTime());
@@ -137,7 +137,7 @@ namespace LORRIRIA.Tests
             Assert.False(TestDate(daily, new DateTime(2014, 7, 17, 16, 46, 0)));
             Assert.False(TestDate(daily, new DateTime(2014, 7, 16, 16, 45, 0)));
 
-            var weekly = TimeTrigger(Recurrence.Weekly, new DateTime(2014, 7, 11, 16, 45, 0), f => { f["_WeekInterval"] = 2; f["_DayOfWeekF"] = RecurrenceDayOfWeek.Tuesday | RecurrenceDayOfWeek.Friday; });
+            var weekly = TimeTrigger(Recurrence.Weekly, new DateTime(2014, 7, 11, 16, 45, 0), f => { f["_WeekInterval"] = 2; f["_DayOfWeekFlagged"] = RecurrenceDayOfWeek.Tuesday | RecurrenceDayOfWeek.Friday; });
             Assert.True(TestDate(weekly, new DateTime(2014, 7, 25, 16, 45, 0)));
             Assert.False(TestDate(weekly, new DateTime(2014, 7, 18, 16, 45, 0)));
             Assert.False(TestDate(weekly, new DateTime(2014, 7, 24, 16, 45, 0)));

@@ -221,14 +221,14 @@ namespace LORRIRIA.Workflows.WorkFlowTriggers
         #region DayOfWeekFlagged
 
         private const string DayOfWeekFlaggedPropertyString = "DayOfWeekFlagged";
-        private RecurrenceDayOfWeek _DayOfWeekF;
+        private RecurrenceDayOfWeek _DayOfWeekFlagged;
         public RecurrenceDayOfWeek DayOfWeekFlagged
         {
-            get{return _DayOfWeekF;}
+            get{return _DayOfWeekFlagged;}
             set
             {
-                if (value == _DayOfWeekF) { return; }
-                _DayOfWeekF = value;
+                if (value == _DayOfWeekFlagged) { return; }
+                _DayOfWeekFlagged = value;
                 OnPropertyChanged(DayOfWeekFlaggedPropertyString);
                 UpdateDescription();
             }

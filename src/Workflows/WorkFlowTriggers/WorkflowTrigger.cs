@@ -125,8 +125,8 @@ namespace LORRIRIA.Workflows.WorkFlowTriggers
             // Null sorts before any trigger. Otherwise, ordering uses Name only, so triggers with
             // the same name compare equal.
             if (obj == null) return 1;
-            WorkFlowTrigger otherDevice = (WorkFlowTrigger)obj;
-            return String.Compare(this.Name, otherDevice.Name);
+            WorkFlowTrigger other = (WorkFlowTrigger)obj;
+            return String.Compare(this.Name, other.Name);
         }
 
         public virtual bool IsValid()
