@@ -193,8 +193,7 @@ namespace LORRIRIA.Workflows.WorkFlowTargets
     /// <returns></returns>
     public override WorkFlowTarget Clone()
     {
-      DeviceModel m = Model;
-      return new DeviceAndSerialWorkFlowTarget(m, Serial);
+      return new DeviceAndSerialWorkFlowTarget(Model, Serial);
     }
 
     /// <summary>

@@ -115,8 +115,7 @@ namespace LORRIRIA.Workflows.WorkFlowTargets
         public override WorkFlowTarget Clone()
         {
             // The copy shares only the serial string and has no listeners.
-            var result = new SerialWorkFlowTarget {Serial = this.Serial};
-            return result;
+            return new SerialWorkFlowTarget {Serial = this.Serial};
         }
 
         /// <summary>
@@ -159,7 +158,7 @@ namespace LORRIRIA.Workflows.WorkFlowTargets
         {
             // The key must stay equal to SerialPropertyString, or the deserialization constructor
             // will not find the value.
-            info.AddValue("Serial", Serial);
+            info.AddValue(SerialPropertyString, Serial);
         }
 
         #endregion Overrides of WorkFlowTarget

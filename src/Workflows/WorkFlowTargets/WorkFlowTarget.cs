@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.Linq;
 using System.Runtime.Serialization;
 using VelleNix;
@@ -100,12 +99,9 @@ namespace LORRIRIA.Workflows.WorkFlowTargets
         /// <returns></returns>
         public IEnumerable<VelleNix.Device> GetTargets()
         {
-            var all = DeviceRegistry.Devices;
-
-            ObservableCollection<VelleNix.Device> devices = all;
             // The filter is deferred. The registry is read when the result is enumerated, not when
             // GetTargets is called, so callers wanting a fixed set should materialize it.
-            return devices.Where(delegate(VelleNix.Device val)
+            return DeviceRegistry.Devices.Where(delegate(VelleNix.Device val)
             {
                 // Only devices that are mine and COM-connected ever reach IncludeInRule, so
                 // subclasses need not check either condition.

@@ -32,9 +32,7 @@ namespace LORRIRIA.Workflows.WorkFlowTriggers
 
             // Target must be set. ToArray takes one snapshot of the matching connected devices, so
             // Test runs once per device.
-            var temp = this.Target.GetTargets().Where(val => this.Test(val)).ToArray();
-            
-            return new TriggerExecutionResult(this,temp);
+            return new TriggerExecutionResult(this, this.Target.GetTargets().Where(val => this.Test(val)).ToArray());
         }
 
     }

@@ -343,8 +343,7 @@ namespace LORRIRIA.Workflows.WorkFlowTriggers
         protected override bool Test(Device d)
         {
             //simply take current time and test against trigger time.  If within minute, return true
-            DateTime now = DateTime.Now;
-            return TestDate(now);
+            return TestDate(DateTime.Now);
         }
 
         private bool TestDate(DateTime now)
@@ -594,12 +593,11 @@ namespace LORRIRIA.Workflows.WorkFlowTriggers
                     // through every year to the last and throw.
                     if (value && DayInterval > 0 && DayInterval <= DateTime.DaysInMonth(2000, (int)MonthOfYear))
                     {
-                        var day = DayInterval;
                         var firstTrigger = GetNextTriggerTime();
                         // Checked against the month length in the year of the next firing, so a 29
                         // in February depends on whether that year is a leap year.
                         // GetNextTriggerTime reads the clock, so the result can change over time.
-                        return day <= DateTime.DaysInMonth(firstTrigger.Year, (int)MonthOfYear);
+                        return DayInterval <= DateTime.DaysInMonth(firstTrigger.Year, (int)MonthOfYear);
                     }
                     return false;
             }
@@ -697,8 +695,7 @@ namespace LORRIRIA.Workflows.WorkFlowTriggers
                         // else that of the next month.
                         if (test.Date != Time.Date)
                         {
-                            DateTime firstTrigger = (test > Time) ? test : GetNthWeekdayOfMonth(Time.AddMonths(1), DayOfWeek, WeekOfMonth) + Time.TimeOfDay;
-                            firstTriggerTime = firstTrigger;
+                            firstTriggerTime = (test > Time) ? test : GetNthWeekdayOfMonth(Time.AddMonths(1), DayOfWeek, WeekOfMonth) + Time.TimeOfDay;
                         }
                     }
                     else
@@ -782,10 +779,8 @@ namespace LORRIRIA.Workflows.WorkFlowTriggers
         /// </summary>
         protected override void UpdateDescription()
         {
-            string format = Helpers.GetShortTimeFormat();
-            string time = Time.ToString(format);
+            string time = Time.ToString(Helpers.GetShortTimeFormat());
             string date = Time.ToString(Helpers.GetShortDateFormat());
-            DayOfWeekToDescriptionConverter converter = DayOfWeekToDescriptionConverter.Instance;
 
             // Recurrence values not listed leave Description unchanged.
             switch (Recurrence)

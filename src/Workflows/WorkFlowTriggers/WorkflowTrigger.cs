@@ -94,7 +94,7 @@ namespace LORRIRIA.Workflows.WorkFlowTriggers
                 // Comparing references means an Equals override on the target cannot block a
                 // reassignment. The description is rebuilt before notifying so listeners see the
                 // new text.
-                if ((object)value == (object)_Target) return;
+                if (value == _Target) return;
                 _Target = value;
                 UpdateDescription();
                 OnPropertyChanged(TargetPropertyString);
