@@ -391,7 +391,7 @@ namespace LORRIRIA.Alarming
             // Order matters. ConditionIndex is set after ChannelUnits, and its UpdateUnits
             // replaces that list for a real channel. Unit comes after ConditionIndex so that call
             // does not overwrite it. A null device is ignored by the setter.
-            AlarmCondition clone = new AlarmCondition()
+            return new AlarmCondition()
             {
                 ConditionDevice = tempCondDevice,
                 ChannelUnits = new ObservableCollection<Unit>(ChannelUnits),
@@ -400,7 +400,6 @@ namespace LORRIRIA.Alarming
                 Threshold = Threshold,
                 Interval = Interval
             };
-            return clone;
         }
         #endregion //Methods
 
@@ -432,7 +431,7 @@ namespace LORRIRIA.Alarming
                 info.AddValue("PreviousSensorEU", engUnit);
                 if (engUnit)
                 {
-                    info.AddValue("Unit", (Unit)Unit);
+                    info.AddValue("Unit", Unit);
                 }
                 else
                 {

@@ -153,10 +153,9 @@ namespace LORRIRIA.Workflows.VMs
 
 			if (enabled)
 			{
-				var warning = WorkflowsRes.EnableWarning;
 				// Only enabling is checked for conflicts. Disabling cannot create a new device
 				// overlap.
-				if (!ConfirmConflictingWorkflows(selected, warning, compareSelected: true))
+				if (!ConfirmConflictingWorkflows(selected, WorkflowsRes.EnableWarning, compareSelected: true))
 					return;
 
 				auditTrailFormat = AuditTrailRes.WorkflowEnabledFormat;
@@ -181,8 +180,7 @@ namespace LORRIRIA.Workflows.VMs
 			// the selection changes.
 			var selected = SelectedWorkflows.ToArray();
 
-			var warning = WorkflowsRes.ManualRunWarning;
-			if (ConfirmConflictingWorkflows(selected, warning, compareSelected: true))
+			if (ConfirmConflictingWorkflows(selected, WorkflowsRes.ManualRunWarning, compareSelected: true))
 			{
 				// Runs off the UI thread so the dialog stays responsive. Selected workflows run
 				// one after another.
@@ -233,8 +231,7 @@ namespace LORRIRIA.Workflows.VMs
 			sb.AppendLine(WorkflowsRes.WorkflowDescTriggersHeading);
 			foreach (WorkFlowTrigger trigger in workflow.Triggers)
 			{
-				var device = trigger.Target.GetDescription();
-				sb.AppendLine($"{device}: {trigger.Description}");
+				sb.AppendLine($"{trigger.Target.GetDescription()}: {trigger.Description}");
 			}
 
 			// Each action is preceded by a line break, so the text has no trailing newline, e.g.

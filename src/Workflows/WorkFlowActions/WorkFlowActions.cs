@@ -134,8 +134,7 @@ namespace LORRIRIA.Workflows.WorkFlowActions
 
             foreach (var device in devices)
             {
-                RealTimeDeviceSaveFolderPair saveDevice = new RealTimeDeviceSaveFolderPair(device, folder);
-                RealtimeAlarming.InitialSaveLocations.Add(saveDevice);
+                RealtimeAlarming.InitialSaveLocations.Add(new RealTimeDeviceSaveFolderPair(device, folder));
             }
 
             // Runs on the UI thread and waits for it, so the save locations registered above are
@@ -155,10 +154,9 @@ namespace LORRIRIA.Workflows.WorkFlowActions
             // The rate is at least 1 second; a reading rate of 0 starts at 1.
             int rate = (int)Math.Max(device.ReadingRate.Seconds, 1);
             device.StartRealtime(rate);
-            DateTime time = DateTime.Now;
             Secure.WriteToAuditTrail(string.Format(
                 string.Format(AuditTrailRes.WorkflowPerformedActionFormat, workflow.Name.Replace("{", "{{").Replace("}", "}}"), AuditTrailRes.StartedDeviceInRealTimeFormat),
-                device.SerialNumber, device.ID, time.ToString()));
+                device.SerialNumber, device.ID, DateTime.Now.ToString()));
             StatisticsManager.UsageStats.AppendStartStatistics(device, UsageStatistics.StartType.RealTimeStart);
         }
 
@@ -238,8 +236,7 @@ namespace LORRIRIA.Workflows.WorkFlowActions
             ProcessException(workflow.LastException,
                 (e, d) =>
                 {
-                    var not = new MTError(errorHeader, e, String.Empty, d);
-                    notifications.Add(not);
+                    notifications.Add(new MTError(errorHeader, e, String.Empty, d));
                 });
 
             UITaskFactoryHelper.UIFactory.StartNew(() =>
