@@ -94,7 +94,7 @@ namespace LORRIRIA.Workflows.WorkFlowTriggers
                 // Comparing references means an Equals override on the target cannot block a
                 // reassignment. The description is rebuilt before notifying so listeners see the
                 // new text.
-                if ((object)value == (object)_Target) return;
+                if (value == _Target) return;
                 _Target = value;
                 UpdateDescription();
                 OnPropertyChanged(TargetPropertyString);
@@ -125,8 +125,8 @@ namespace LORRIRIA.Workflows.WorkFlowTriggers
             // Null sorts before any trigger. Otherwise, ordering uses Name only, so triggers with
             // the same name compare equal.
             if (obj == null) return 1;
-            WorkFlowTrigger otherDevice = (WorkFlowTrigger)obj;
-            return String.Compare(this.Name, otherDevice.Name);
+            WorkFlowTrigger other = (WorkFlowTrigger)obj;
+            return String.Compare(this.Name, other.Name);
         }
 
         public virtual bool IsValid()
