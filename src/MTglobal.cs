@@ -14,10 +14,10 @@ namespace LORRIRIA
     /// <summary>
     /// Keys of the members a derived class adds to what its base class saves.
     /// </summary>
-    public static class Super
+    public static class MemberKeys
     {
         /// <summary>The key of the numbered member: 4 gives "Member4".</summary>
-        public static string MethodName(int number)
+        public static string Numbered(int number)
         {
             return "Member" + number;
         }

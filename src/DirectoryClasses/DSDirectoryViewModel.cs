@@ -39,11 +39,11 @@ namespace LORRIRIA.DirectoryClasses
 
             _menuItems.Add(null);
             var deleteCmd = new CommandViewModel(new RelayCommand(nullObj => MTDB.MoveDSFolderToRecycle(Directory), nullObj => CanDeleteFolder), Resources.DeleteFolder);
-            deleteCmd.BindLocalizedStringToObject(Base.WORD_DELETE_FOLDER, Base.PLUGIN_STRING_KEY);
+            deleteCmd.BindLocalizedStringToObject(CommandTextKeys.WORD_DELETE_FOLDER, CommandTextKeys.RESOURCE_SET);
             _menuItems.Add(deleteCmd);
 
             var moveCmd = new CommandViewModel(new RelayCommand(val => MoveDatasets(SelectedSets.ToArray()), Move_CanExecute), Resources.MoveToFolder);
-            moveCmd.BindLocalizedStringToObject(Base.WORD_REPORT_MOVE, Base.PLUGIN_STRING_KEY);
+            moveCmd.BindLocalizedStringToObject(CommandTextKeys.WORD_REPORT_MOVE, CommandTextKeys.RESOURCE_SET);
 
             OpenDatasetsCommand = new CommandViewModel(new RelayCommand(val => OpenDatasets(SelectedSets.ToArray()), CanOpen), Resources.OpenDataset);
 
@@ -156,7 +156,7 @@ namespace LORRIRIA.DirectoryClasses
                 if (_deleteDatasetsCommand == null)
                 {
                     _deleteDatasetsCommand = new CommandViewModel(new RelayCommand(val => UIResponseHelpers.ConfirmDatasetDelete(SelectedSets.Select(a => a.Dataset).ToArray(), IsRecycleBin), Delete_CanExecute), Resources.Delete);
-                    _deleteDatasetsCommand.BindLocalizedStringToObject(Base.WORD_REPORT_DELETE, Base.PLUGIN_STRING_KEY);
+                    _deleteDatasetsCommand.BindLocalizedStringToObject(CommandTextKeys.WORD_REPORT_DELETE, CommandTextKeys.RESOURCE_SET);
                 }
                 return _deleteDatasetsCommand;
             }

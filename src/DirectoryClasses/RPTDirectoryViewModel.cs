@@ -78,7 +78,7 @@ namespace LORRIRIA.DirectoryClasses
             // CanDeleteFolder allows it, which adds the MoveDeleteReports permission to the base
             // rule.
             var deleteCmd = new CommandViewModel(new RelayCommand(nullObj => MTDB.MoveReportFolderToRecycleBin(Directory), nullObj => CanDeleteFolder), LORRIRIA.Properties.Resources.DeleteFolder);
-            deleteCmd.BindLocalizedStringToObject(Base.WORD_DELETE_FOLDER, Base.PLUGIN_STRING_KEY);
+            deleteCmd.BindLocalizedStringToObject(CommandTextKeys.WORD_DELETE_FOLDER, CommandTextKeys.RESOURCE_SET);
             _menuItems.Add(deleteCmd);
             /////////////////////////////////////////////////////////////------Setup Dataset Child Commands-----//////////////////////////////////////
 
@@ -86,25 +86,25 @@ namespace LORRIRIA.DirectoryClasses
             // These commands, collected into _childCommands below, are handed to every preview
             // model when Reports is first built. They must exist before that getter runs, or the
             // previews get no commands.
-            OpenReportsCommand.BindLocalizedStringToObject(Base.WORD_REPORT_OPEN, Base.PLUGIN_STRING_KEY);
+            OpenReportsCommand.BindLocalizedStringToObject(CommandTextKeys.WORD_REPORT_OPEN, CommandTextKeys.RESOURCE_SET);
 
             // SelectedSets is copied to an array when the command runs, so later selection changes
             // do not alter the set being acted on.
             var moveCmd = new CommandViewModel(new RelayCommand(val => MoveReports(SelectedSets.ToArray()), Move_CanExecute), LORRIRIA.Properties.Resources.MoveToFolder);
-            moveCmd.BindLocalizedStringToObject(Base.WORD_REPORT_MOVE, Base.PLUGIN_STRING_KEY);
+            moveCmd.BindLocalizedStringToObject(CommandTextKeys.WORD_REPORT_MOVE, CommandTextKeys.RESOURCE_SET);
 
             // Indexing [0] relies on Rename_CanExecute allowing this command only when exactly one
             // report is selected.
             var renameCmd = new CommandViewModel(new RelayCommand(val => RenameReport(SelectedSets[0]), Rename_CanExecute), LORRIRIA.Properties.Resources.RenameReport);
-            renameCmd.BindLocalizedStringToObject(Base.WORD_REPORT_RENAME, Base.PLUGIN_STRING_KEY);
+            renameCmd.BindLocalizedStringToObject(CommandTextKeys.WORD_REPORT_RENAME, CommandTextKeys.RESOURCE_SET);
 
             var saveToFileCmd = new CommandViewModel(new RelayCommand(val => SaveReportsToFiles(SelectedSets.ToArray()), SaveToFile_CanExecute), LORRIRIA.Properties.Resources.SaveToFile);
-            saveToFileCmd.BindLocalizedStringToObject(Base.WORD_REPORT_SAVE_TO_FILE, Base.PLUGIN_STRING_KEY);
+            saveToFileCmd.BindLocalizedStringToObject(CommandTextKeys.WORD_REPORT_SAVE_TO_FILE, CommandTextKeys.RESOURCE_SET);
 
             // First() is reached only when exactly one report is selected, so it cannot run on an
             // empty selection.
             ReportPropertiesCommand = new CommandViewModel(new RelayCommand(val => ViewProperties(SelectedSets.First()), val => SelectedSets.Count == 1), LORRIRIA.Properties.Resources.ViewProperties);
-            ReportPropertiesCommand.BindLocalizedStringToObject(Base.WORD_REPORT_VIEW_PROPERTIES, Base.PLUGIN_STRING_KEY);
+            ReportPropertiesCommand.BindLocalizedStringToObject(CommandTextKeys.WORD_REPORT_VIEW_PROPERTIES, CommandTextKeys.RESOURCE_SET);
 
             // Setup all child commands
             _childCommands = new CommandsViewModel
@@ -335,7 +335,7 @@ namespace LORRIRIA.DirectoryClasses
                     // builds _childCommands. The recycle-bin flag is passed on to the delete
                     // confirmation.
                     _deleteReportsCommand = new CommandViewModel(new RelayCommand(val => UIResponseHelpers.ConfirmReportDelete(SelectedSets.Cast<ReportDBPreviewViewModel>().Select(a => a.Report).ToArray(), (Directory is RPTRecycleDirectory)), Delete_CanExecute), LORRIRIA.Properties.Resources.Delete);
-                    _deleteReportsCommand.BindLocalizedStringToObject(Base.WORD_REPORT_DELETE, Base.PLUGIN_STRING_KEY);
+                    _deleteReportsCommand.BindLocalizedStringToObject(CommandTextKeys.WORD_REPORT_DELETE, CommandTextKeys.RESOURCE_SET);
                 }
                 return _deleteReportsCommand;
             }

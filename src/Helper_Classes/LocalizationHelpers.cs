@@ -7,9 +7,9 @@ namespace LORRIRIA.Helper_Classes
     /// <summary>
     /// Keys of the command texts, and the resource set they are read from.
     /// </summary>
-    public static class Base
+    public static class CommandTextKeys
     {
-        public const string PLUGIN_STRING_KEY = "LORRIRIA.Properties.Resources";
+        public const string RESOURCE_SET = "LORRIRIA.Properties.Resources";
         public const string WORD_DELETE_FOLDER = "DeleteFolder";
         public const string WORD_REPORT_OPEN = "OpenReport";
         public const string WORD_REPORT_MOVE = "MoveToFolder";
@@ -39,7 +39,7 @@ namespace LORRIRIA.Helper_Classes
         /// </summary>
         public static void BindLocalizedStringToObject(this CommandViewModel target, string key, string resourceSet)
         {
-            BindLocalizedStringToObject(target, "Name", key, new ResourceManager(resourceSet, typeof(Base).Assembly));
+            BindLocalizedStringToObject(target, "Name", key, new ResourceManager(resourceSet, typeof(CommandTextKeys).Assembly));
         }
 
         private static void BindLocalizedStringToObject(object target, string property, string key, ResourceManager resources)

@@ -18,7 +18,7 @@ namespace LORRIRIA.Reports.Graph
             : base(info, context)
         {
             // This key must match the one written in GetObjectData; -1 stands for no channel.
-            var id = info.GetInt64(Super.MethodName(4));
+            var id = info.GetInt64(MemberKeys.Numbered(4));
             _tempChannel = id < 0 ? null : (context.Context as ISerializerDestination).FetchDSVS(id);
         }
 
@@ -100,7 +100,7 @@ namespace LORRIRIA.Reports.Graph
 
             // The stored id is what FetchDSVS resolves on load; a line without a channel stores -1.
             var id = Channel == null ? -1 : (context.Context as ISerializerDestination).StoreObject(Channel.View);
-            info.AddValue(Super.MethodName(4), id);
+            info.AddValue(MemberKeys.Numbered(4), id);
         }
     }
 }
