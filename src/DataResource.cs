@@ -8,7 +8,7 @@ namespace LORRIRIA
     /// </summary>
     public class DataResource : Freezable
     {
-        public static readonly DependencyProperty BindingTargetProperty = DependencyProperty.Register(StringResolver.A(-1284917784), typeof(object), typeof(DataResource), (PropertyMetadata)new UIPropertyMetadata((PropertyChangedCallback)null));
+        public static readonly DependencyProperty BindingTargetProperty = DependencyProperty.Register(StringResolver.A(-1284917784), typeof(object), typeof(DataResource), new UIPropertyMetadata((PropertyChangedCallback)null));
 
         public object BindingTarget
         {

@@ -24,16 +24,16 @@ namespace LORRIRIA
             if (previewViewModel == null)
             {
                 // Null or any other type yields null.
-                return (object)null;
+                return null;
             }
-            string str1 = previewViewModel.Readings.ToString();
+            string description = previewViewModel.Readings.ToString();
             // More than one trigger uses the plural format and exactly one the singular; both get
             // the same surrounding text.
             if (previewViewModel.Triggers > 1L)
-                str1 = str1 + StringResolver.A(-1284925300) + string.Format(Properties.Resources.TriggersNumFormat, (object)previewViewModel.Triggers) + StringResolver.A(-1284925285);
+                description = description + StringResolver.A(-1284925300) + string.Format(Properties.Resources.TriggersNumFormat, previewViewModel.Triggers) + StringResolver.A(-1284925285);
             else if (previewViewModel.Triggers == 1L)
-                str1 = str1 + StringResolver.A(-1284925300) + string.Format(Properties.Resources.TriggerNumFormat, (object)previewViewModel.Triggers) + StringResolver.A(-1284925285);
-            return (object)str1;
+                description = description + StringResolver.A(-1284925300) + string.Format(Properties.Resources.TriggerNumFormat, previewViewModel.Triggers) + StringResolver.A(-1284925285);
+            return description;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

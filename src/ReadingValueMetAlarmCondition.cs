@@ -51,8 +51,7 @@ namespace LORRIRIA
 
         protected Double ConvertReadingToAlarmUnit(Int32 readingIndex)
         {
-            Int32 localReadingIndex = readingIndex;
-            return DatasetConversionHelper.ConvertSingleReading(localReadingIndex, Dataset, ChannelIndex, AlarmUnit, 0.0);
+            return DatasetConversionHelper.ConvertSingleReading(readingIndex, Dataset, ChannelIndex, AlarmUnit, 0.0);
         }
 
         protected override IEnumerable<ReadingData> GetReadings(ReadingValue reading)

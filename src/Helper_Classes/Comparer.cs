@@ -26,17 +26,14 @@ namespace LORRIRIA.Helper_Classes
         /// </summary>
         private static T? GetValue(IEnumerable<T> values)
         {
-            T last = default(T);
             T? val = null;
             foreach (T current in values)
             {
-                T? curr = new T?(current);
                 if (val == null)
                 {
-                    val = curr;
+                    val = current;
                 }
-                last = val.Value;
-                if (!last.Equals(curr.Value))
+                if (!val.Value.Equals(current))
                 {
                     return null;
                 }

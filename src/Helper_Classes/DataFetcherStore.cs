@@ -39,8 +39,7 @@ namespace LORRIRIA.Helper_Classes
 
             // The database write must come first, because the key it returns becomes the item's
             // DatabaseKey, and Update uses that key for the cache.
-            long databaseKey = PutItemToDatabase(a);
-            a.DatabaseKey = databaseKey;
+            a.DatabaseKey = PutItemToDatabase(a);
 
             Update(a);
         }
@@ -58,7 +57,7 @@ namespace LORRIRIA.Helper_Classes
         {
             if (cache.ContainsKey(a.DatabaseKey))
             {
-                bool b = cache.Remove(a.DatabaseKey);
+                cache.Remove(a.DatabaseKey);
             }
         }
 

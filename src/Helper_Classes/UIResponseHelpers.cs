@@ -430,8 +430,7 @@ namespace LORRIRIA.Helper_Classes
                 // A selection that is not a database directory is treated like a cancel.
                 if ( selectWindow.SelectedDirectory is DBDirectoryViewModel )
                 {
-                    var path = ( (DBDirectoryViewModel)selectWindow.SelectedDirectory ).Directory.GetFullDirectoryPath();
-                    selectedFolder = path;
+                    selectedFolder = ( (DBDirectoryViewModel)selectWindow.SelectedDirectory ).Directory.GetFullDirectoryPath();
                     return true;
                 }
             }

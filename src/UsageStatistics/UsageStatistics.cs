@@ -240,12 +240,10 @@ namespace LORRIRIA.UsageStatistics
 
         public void AppendStatisticUse(Statistic statistic)
         {
-            string name = null;
             try
             {
                 // Usage is keyed by runtime type name, so each subclass counts separately.
-                name = statistic.GetType().Name;
-                StatisticUsages.AddOrUpdate(name);
+                StatisticUsages.AddOrUpdate(statistic.GetType().Name);
             }
             catch (Exception e)
             {
@@ -261,13 +259,10 @@ namespace LORRIRIA.UsageStatistics
         {
 
 
-            int val = 0;
             try
             {
                 var loggerInfo = AddOrUpdateDeviceUsageInfo(device);
-                val = loggerInfo.ConnectionCount;
-
-                loggerInfo.ConnectionCount = val + 1;
+                loggerInfo.ConnectionCount++;
 
                 UpdateSerialHash(device.SerialNumber);
             }
@@ -291,13 +286,10 @@ namespace LORRIRIA.UsageStatistics
 
         public void AppendStopStatistics(Device device)
         {
-            int val = 0;
             try
             {
                 var loggerInfo = AddOrUpdateDeviceUsageInfo(device);
-                val = loggerInfo.StopCount;
-
-                loggerInfo.StopCount = val + 1;
+                loggerInfo.StopCount++;
             }
             catch (Exception e)
             {
@@ -308,13 +300,10 @@ namespace LORRIRIA.UsageStatistics
 
         public void AppendResetStatistics(Device device)
         {
-            int val = 0;
             try
             {
                 var loggerInfo = AddOrUpdateDeviceUsageInfo(device);
-                val = loggerInfo.ResetCount;
-
-                loggerInfo.ResetCount = val + 1;
+                loggerInfo.ResetCount++;
             }
             catch (Exception e)
             {
@@ -326,14 +315,12 @@ namespace LORRIRIA.UsageStatistics
         public void AppendDownloadStatistics(Dataset dSet)
         {
             LoggerInfoUsageStatistic loggerInfo = null;
-            int val = 0;
             try
             {
                 // The download count is raised before the channel loop, so a failure while
                 // collecting channel values still leaves the download counted.
                 loggerInfo = AddOrUpdateDeviceUsageInfo(dSet.Device);
-                val = loggerInfo.DownloadCount;
-                loggerInfo.DownloadCount = val + 1;
+                loggerInfo.DownloadCount++;
 
                 loggerInfo.ReadingCount.UpdateValues(dSet.Readings.Count);
 
@@ -389,14 +376,11 @@ namespace LORRIRIA.UsageStatistics
 
         public void AppendStartStatistics(Device sender, StartType type)
         {
-            int totalStarts = 0;
-
             try
             {
-                totalStarts = TotalStartedDevices;
                 // The total is raised before the per-model update, so it still counts if that
                 // update fails.
-                TotalStartedDevices = totalStarts + 1;
+                TotalStartedDevices++;
 
                 AddOrUpdateDeviceUsageInfoStart(sender, type);
             }
@@ -475,9 +459,7 @@ namespace LORRIRIA.UsageStatistics
             CLRVersionString = Environment.Version.ToString();
             ProcessorCount = Environment.ProcessorCount;
 
-            var platform = System.Environment.OSVersion.Platform;
-
-            OSPlatform = platform.ToString();
+            OSPlatform = Environment.OSVersion.Platform.ToString();
             OSVersionString = Environment.OSVersion.Version.ToString();
             try
             {
@@ -498,10 +480,8 @@ namespace LORRIRIA.UsageStatistics
 
             // The thread is never started. Its CurrentUICulture is the default UI culture a fresh
             // thread would get, not any culture the program has set on the current thread.
-            var mock = new Thread(() => { return; });
-            var ui = mock.CurrentUICulture;
-
-            WindowsUICulture = ui.ToString();
+            var unstarted = new Thread(() => { return; });
+            WindowsUICulture = unstarted.CurrentUICulture.ToString();
 
             CurrentCulture = System.Globalization.CultureInfo.CurrentCulture.ToString();
             CurrentUICulture = System.Globalization.CultureInfo.CurrentUICulture.ToString();
