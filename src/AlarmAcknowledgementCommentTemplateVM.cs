@@ -55,12 +55,12 @@ namespace LORRIRIA
 
         private void DeleteTemplate(object o)
         {
-            AlarmAcknowledgementCommentTemplate deletedSetup = this.SelectedItem;
+            AlarmAcknowledgementCommentTemplate deletedTemplate = this.SelectedItem;
             // The index is taken before removal so the item that slides into that slot becomes
             // selected.
             int index = this.Items.IndexOf(this.SelectedItem);
 
-            this.Items.Remove(deletedSetup);
+            this.Items.Remove(deletedTemplate);
 
             // If the removed item was last, the new last item is selected. For example, deleting
             // index 2 of 3 leaves 2 items and selects index 1. An empty list gives null.

@@ -20,7 +20,7 @@ namespace LORRIRIA
             get { return _standardTemplate; }
             set { _standardTemplate = value; }
         }
-        static DataTemplate sTemplate;
+        static DataTemplate emptyTemplate;
 
         public override DataTemplate SelectTemplate(object item, DependencyObject container)
         {
@@ -39,10 +39,10 @@ namespace LORRIRIA
             }
 
             // One empty template, created on first use, is shared by all selector instances.
-            if (sTemplate == null)
-                sTemplate = new DataTemplate();
+            if (emptyTemplate == null)
+                emptyTemplate = new DataTemplate();
 
-            return sTemplate;
+            return emptyTemplate;
         }
     }
 }

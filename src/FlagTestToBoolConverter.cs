@@ -22,10 +22,10 @@ namespace LORRIRIA
         /// <returns>The boolean result of the test</returns>
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            var MaxMin = System.Convert.ToInt32(parameter);
+            var flag = System.Convert.ToInt32(parameter);
             iOriginalFlag = System.Convert.ToInt32(value);
 
-            return (iOriginalFlag & MaxMin) != 0;
+            return (iOriginalFlag & flag) != 0;
         }
 
         /// <summary>

@@ -21,8 +21,8 @@ internal sealed class RateUnitSurrogate : ISerializationSurrogate
 {
     public void GetObjectData(object obj, SerializationInfo info, StreamingContext context)
     {
-        RateUnit unitRate = obj as RateUnit;
-        unitRate.GetObjectData(info, context);
+        RateUnit unit = obj as RateUnit;
+        unit.GetObjectData(info, context);
     }
 
     public object SetObjectData(object obj, SerializationInfo info,
@@ -42,14 +42,14 @@ internal sealed class DataViewChildrenCollectionSurrogate : ISerializationSurrog
     /// </summary>
     public void GetObjectData(Object obj, SerializationInfo info, StreamingContext context)
     {
-        DataViewChildrenCollection oDVCC = obj as DataViewChildrenCollection;
-        var testvalues = oDVCC.Select(dsvs => (context.Context as ISerializerDestination).StoreObject(dsvs)).ToArray();
-        List<DateRangeViewModel> sc = new List<DateRangeViewModel>();
+        DataViewChildrenCollection collection = obj as DataViewChildrenCollection;
+        var childIds = collection.Select(dsvs => (context.Context as ISerializerDestination).StoreObject(dsvs)).ToArray();
+        List<DateRangeViewModel> dateRanges = new List<DateRangeViewModel>();
         // Wrapped in a one-element list so the date range goes through SerializerHelper as a
         // List<DateRangeViewModel>, which is what SetObjectData casts back to.
-        sc.Add(oDVCC.DateRangeVM);
-        info.AddValue("IDSVS", testvalues);
-        info.AddValue("DatesShown", SerializerHelper.SerializeToDB(sc));
+        dateRanges.Add(collection.DateRangeVM);
+        info.AddValue("IDSVS", childIds);
+        info.AddValue("DatesShown", SerializerHelper.SerializeToDB(dateRanges));
     }
 
     public object SetObjectData(Object obj, SerializationInfo info,
@@ -66,10 +66,10 @@ internal sealed class DataViewChildrenCollectionSurrogate : ISerializationSurrog
             {
                 case "IDSVS":
                     {
-                        var td = info.GetValue("IDSVS", typeof(long[])) as long[];
+                        var ids = info.GetValue("IDSVS", typeof(long[])) as long[];
                         // Ids are resolved through the same ISerializerDestination used when
                         // storing, so context.Context must carry one here too.
-                        retVal.AddMany(td.Select(i => (context.Context as ISerializerDestination).FetchDSVS(i)));
+                        retVal.AddMany(ids.Select(i => (context.Context as ISerializerDestination).FetchDSVS(i)));
                         break;
                     }
                 case "DatesShown":

@@ -55,7 +55,7 @@ namespace LORRIRIA.Helper_Classes
             {
                 // The previous override, possibly null, is kept so finally restores it whether the
                 // save succeeds or throws.
-                Cursor cache = Mouse.OverrideCursor;
+                Cursor previousCursor = Mouse.OverrideCursor;
                 try
                 {
                     Mouse.OverrideCursor = Cursors.Wait;
@@ -90,7 +90,7 @@ namespace LORRIRIA.Helper_Classes
                 }
                 finally
                 {
-                    Mouse.OverrideCursor = cache;
+                    Mouse.OverrideCursor = previousCursor;
                 }
             }
 
@@ -116,7 +116,7 @@ namespace LORRIRIA.Helper_Classes
             // If they selected OK, save
             if (dResult == Forms.DialogResult.OK)
             {
-                Cursor cache = Mouse.OverrideCursor;
+                Cursor previousCursor = Mouse.OverrideCursor;
                 // There is no catch: a failed save propagates to the caller after the cursor is
                 // restored.
                 try
@@ -133,7 +133,7 @@ namespace LORRIRIA.Helper_Classes
                 }
                 finally
                 {
-                    Mouse.OverrideCursor = cache;
+                    Mouse.OverrideCursor = previousCursor;
                 }
             }
 
